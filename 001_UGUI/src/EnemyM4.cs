@@ -1,0 +1,360 @@
+using CGExtend;
+using TorlaBex;
+using UnityEngine;
+
+//  枪兵
+public class EnemyM4 : EnemyBase
+{
+    /// <summary>
+    /// Bullet prefab id set in DoInit. The spread fired below uses id 101 directly rather than this
+    /// field.
+    /// </summary>
+    int mBltGOId = 0;
+
+    //前进的向量
+    Vector3 mMoveForward;
+
+    /// <summary>
+    /// Shared by all EnemyM4 instances. Each DoInit advances it through 3, 4, 5 and back to 3.
+    /// </summary>
+    public static int sOutX = 3;
+
+    //随机移动方向
+    Vector3 mRandomMoveForward;
+
+    #region 生命周期函数
+
+    // Use this for initialization
+    public EnemyM4(int lv,
+        int beginPosX,
+        int beginPosY,
+        float turnToward,
+        float hp,
+        float modelScale = 1,
+        float moveSpeedMul = 1,
+        float bltTiMul = 1,
+        bool ifBoss = false)
+    {
+        pLMB = 2;
+        pId = 310;
+
+        pLv = lv;
+        pBeginPosX = beginPosX;
+        pBeginPosY = beginPosY;
+        pTurnToward = turnToward;
+        pHP = hp;
+        pModelScale = modelScale;
+        pMoveSpeedMul = moveSpeedMul;
+        pBltTiMul = bltTiMul;
+        pIfBoss = ifBoss;
+
+        // A horizontal start vector, so rotating it around the vertical axis keeps the circling
+        // flat.
+        mMoveForward = Vector3.left;
+        mRandomMoveForward = Vector3.up;
+    }
+
+    /// <summary>
+    /// Picks the model by level, places it on its spawn cell and scales its hit points. Any level
+    /// other than 1 or 2 uses the level-3 model.
+    /// </summary>
+    public override void DoInit()
+    {
+        base.DoInit();
+        int monsterGOId = 11;
+        if (pLv == 1)
+        {
+            monsterGOId = 11;
+        }
+        else if (pLv == 2)
+        {
+            monsterGOId = 72;
+        }
+        else
+        {
+            monsterGOId = 73;
+        }
+
+        mBltGOId = 149;
+
+        // A pGOInfo that is already set is kept, and only the transform and stats below are
+        // applied to it.
+        if (pGOInfo == null)
+        {
+            pGOInfo = LogicGOCache.instance.GetGOInfoIns(monsterGOId);
+        }
+
+        LoadRenderers();
+
+        // This runs on every init, including for copies, so the cycle order depends on the order
+        // in which enemies spawn.
+        sOutX++;
+        if (sOutX > 5)
+            sOutX = 3;
+        pGOInfo.mTrans.position = LogicGame.instance.GetPostionByScreenXY(pBeginPosX, pBeginPosY);
+        pGOInfo.mTrans.rotation = Quaternion.Euler(0, pTurnToward, 0);
+        // The HP ratio is applied once before pMaxHP is captured. Calling DoInit twice would apply
+        // it twice.
+        pHP *= MainObj.instance.pEnemyHPRatio;
+        pMaxHP = pHP;
+        pCollisionSize = 1.8f * pModelScale;
+
+        pGOInfo.mTrans.localScale = Vector3.one * pModelScale;
+    }
+
+    /// <summary>
+    /// The base class death handling runs first, then the score, effects and drops, and DoDestroy
+    /// runs last.
+    /// </summary>
+    public override void OnDead()
+    {
+        base.OnDead();
+
+        // 加分
+        LogicGame.instance.AddScore(1);
+        // Endless bonus: map 3 at wave 10 gives 3 * 521 * 2 = 3126, or (uint)(0.2 * 3126) = 625
+        // past the time limit.
+        if (LogicGame.instance.pBattleMode == EBattleMode.EndlessMode)
+        {
+            uint addScore = 0;
+            float mapMul = 1;
+            if (LogicEndless.instance.pSelectedMapId == 1)
+            {
+                mapMul = 1;
+            }
+            else if (LogicEndless.instance.pSelectedMapId == 2)
+            {
+                mapMul = 2;
+            }
+            else if (LogicEndless.instance.pSelectedMapId == 3)
+            {
+                mapMul = 3;
+            }
+
+
+            if (LogicEndless.instance.pIfOverTime)
+            {
+                addScore = (uint)(0.2f * (mapMul * 521 *
+                                  (1 + LogicEndless.instance.pCurMonsterWave * 0.1f)));
+            }
+            else
+            {
+                addScore = (uint)(mapMul * 521 * (1 + LogicEndless.instance.pCurMonsterWave * 0.1f));
+            }
+
+            LogicEndless.instance.AddScore(addScore);
+        }
+
+        // 死亡特效
+        GOInfo dyingGOInfo = LogicGOCache.instance.GetGOInfoIns(50, 3);
+        dyingGOInfo.mTrans.position = pGOInfo.mTrans.position;
+        ParticleSystem dyingEF = dyingGOInfo.mTrans.GetComponent<ParticleSystem>();
+        dyingEF.Play(true);
+
+        // 死亡声音
+        SoundParam soundParam = new SoundParam(
+            new SoundContent("Monster/die", ESoundType.Game));
+        soundParam.pAutoDestroy = true;
+        AudioSystem.instance.pSound.PlaySound(soundParam);
+
+        CameraMgr.instance.ShakeCamera(0.28f, 0.2f);
+
+        // 概率掉落金币,碎片,水晶
+        bool getDrop = Random.Range(0f, 1f) <=
+                       0.70f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul)
+            ? true
+            : false;
+
+        if (getDrop)
+        {
+            // The roll is 1 to 100: 1 to 80 gives a coin, 81 to 87 a fragment and 91 to 100 a
+            // crystal.
+            int getDropRandomNum = Random.Range(1, 101);
+
+            if (getDropRandomNum <= 80)
+            {
+                // 金币
+                WutiCoin wuti = new WutiCoin(false);
+                wuti.DoInit(19);
+                wuti.pGOInfo.mTrans.position = pGOInfo.mTrans.position;
+                wuti.pGOInfo.mTrans.forward = Vector3.back;
+                LogicGame.instance.mWutiList.Add(wuti);
+            }
+            else if (80 < getDropRandomNum && getDropRandomNum <= 87)
+            {
+                //碎片
+                WutiFragment wuti = new WutiFragment();
+                wuti.DoInit(93);
+                wuti.pGOInfo.mTrans.position = pGOInfo.mTrans.position;
+                wuti.pGOInfo.mTrans.forward = Vector3.back;
+                LogicGame.instance.mWutiList.Add(wuti);
+            }
+            else if (90 < getDropRandomNum && getDropRandomNum <= 100)
+            {
+                // 水晶
+                WutiCrystal wuti = new WutiCrystal();
+                wuti.DoInit(92);
+                wuti.pGOInfo.mTrans.position = pGOInfo.mTrans.position;
+                wuti.pGOInfo.mTrans.forward = Vector3.back;
+                LogicGame.instance.mWutiList.Add(wuti);
+            }
+        }
+
+        if (LogicSwitch.instance.pShowLuckyChest)
+        {
+            float tStart = 0;
+            // The first chest in a wave has a 10% chance and each later one 0.3%, both raised by
+            // pTechnoDropMul percent.
+            if (LogicGame.instance.mCurMissionWaveChestCnt >= 1)
+            {
+                tStart = 0.003f;
+            }
+            else
+            {
+                tStart = 0.1f;
+            }
+
+            bool getChest = Random.Range(0f, 1f) <=
+                            tStart * (1 + 0.01 * LogicGame.instance.pTechnoDropMul)
+                ? true
+                : false;
+            if (getChest)
+            {
+                WutiChest wuti = new WutiChest();
+                wuti.DoInit(91);
+                wuti.pGOInfo.mTrans.position = pGOInfo.mTrans.position;
+                wuti.pGOInfo.mTrans.forward = Vector3.back;
+                LogicGame.instance.mWutiList.Add(wuti);
+
+                // Raising the count is what switches later kills to the lower chest chance.
+                LogicGame.instance.mCurMissionWaveChestCnt++;
+            }
+        }
+
+        // Must stay last, because the spawns above read this enemy's position.
+        DoDestroy();
+    }
+
+    /// <summary>
+    /// The current pHP is passed on, so the HP ratio is applied again in the copy's DoInit.
+    /// </summary>
+    public override EnemyBase CopySelf()
+    {
+        return new EnemyM4(pLv,
+            pBeginPosX,
+            pBeginPosY,
+            pTurnToward,
+            pHP,
+            pModelScale,
+            pMoveSpeedMul,
+            pBltTiMul,
+            pIfBoss);
+    }
+
+    // Update is called once per frame
+    public override void DoUpdate(float deltaTime)
+    {
+        base.DoUpdate(deltaTime);
+
+        //技能状态=0, 正常往下走
+        if (pSkillState == 0)
+        {
+            pSkillStateTimeElapse += deltaTime;
+            //小怪正常往下走
+            pGOInfo.mTrans.position += pGOInfo.mTrans.forward * deltaTime *
+                                       (-10) * pMoveSpeedMul;
+
+            //技能状态切换
+            if ((pGOInfo.mTrans.position.z <=
+                 LogicGame.instance.GetPostionByScreenXY(0, 1).z))
+            {
+                pSkillStateTimeElapse = 0;
+                pSkillState = 1;
+            }
+        }
+        //技能状态=1, 静止0.4秒
+        else if (pSkillState == 1)
+        {
+            pSkillStateTimeElapse += deltaTime;
+
+            //技能状态终止
+            if (pSkillStateTimeElapse > 0.4f)
+            {
+                pSkillStateTimeElapse = 0;
+                pSkillState = 2;
+
+                //随机其中一个方向
+                if (Random.Range(0f, 1f) >= 0.5f)
+                {
+                    mRandomMoveForward = Vector3.down;
+                }
+                else
+                {
+                    mRandomMoveForward = Vector3.up;
+                }
+            }
+        }
+        //技能状态=2, 盘旋发动技能
+        else if (pSkillState == 2)
+        {
+            pSkillStateTimeElapse += deltaTime;
+
+            //盘旋移动
+            pGOInfo.mTrans.position += mMoveForward * deltaTime * (3);
+
+            // A turn of 240°/s at 3 units/s traces a circle every 1.5 s, with a radius of 3 / 4.19
+            // ≈ 0.72 units.
+            mMoveForward = Quaternion.AngleAxis(deltaTime * 240, mRandomMoveForward) * mMoveForward;
+
+            pBltGenTi -= deltaTime;
+
+            //发射散弹
+            if (pBltGenTi < 0)
+            {
+                //发射锥形弹
+                for (int i = 0; i < 3; i++)
+                {
+                    WutiM2Blt wuti = new WutiM2Blt();
+                    wuti.DoInit(101);
+                    wuti.pGOInfo.mTrans.position = pGOInfo.mTrans.position;
+                    wuti.pGOInfo.mTrans.forward = -1 * pGOInfo.mTrans.forward;
+                    if (i == 0)
+                    {
+                        wuti.pGOInfo.mTrans.Rotate(0, (-30f) + Random.Range(-12f, 12f), 0);
+                    }
+                    else if (i == 1)
+                    {
+                        wuti.pGOInfo.mTrans.Rotate(0, 30f + Random.Range(-12f, 12f), 0);
+                    }
+                    else
+                    {
+                        wuti.pGOInfo.mTrans.Rotate(0, 0f + Random.Range(-12f, 12f), 0);
+                    }
+                    LogicGame.instance.mWutiList.Add(wuti);
+                }
+
+
+                // The next spread comes after 1.6 s times pBltTiMul with ±10% jitter, which gives
+                // 1.44 to 1.76 s at a multiplier of 1.
+                pBltGenTi = 0.8f * 2f * pBltTiMul *
+                            Random.Range(0.9f, 1.1f);
+            }
+        }
+
+        //当小兵出了屏幕
+        {
+            // 10 units below the bottom edge the enemy is removed without OnDead, so there is no
+            // score and no drop.
+            if (pGOInfo.mTrans.position.z <
+                LogicGame.instance.pBottomPos.z - 10)
+            {
+                //把自己删掉
+                pIsDead = true;
+
+                DoDestroy();
+            }
+        }
+    }
+
+    #endregion
+}
