@@ -1,0 +1,48 @@
+// Stand-in for the Unity engine: AudioSource and AudioClip keep their state; nothing is heard.
+namespace UnityEngine
+{
+    public sealed class AudioClip : Object
+    {
+        public float length { get; private set; }
+    }
+
+    public sealed class AudioSource : Behaviour
+    {
+        [SerializeField]
+        private AudioClip mClip;
+        [SerializeField]
+        private bool mLoop;
+        [SerializeField]
+        private float mVolume = 1f;
+        [SerializeField]
+        private float mPitch = 1f;
+        [SerializeField]
+        private bool mMute;
+        [SerializeField]
+        private bool mPlayOnAwake = true;
+        private bool mPlaying;
+
+        public AudioClip clip { get { return mClip; } set { mClip = value; } }
+        public bool loop { get { return mLoop; } set { mLoop = value; } }
+        public float volume { get { return mVolume; } set { mVolume = Mathf.Clamp01(value); } }
+        public float pitch { get { return mPitch; } set { mPitch = value; } }
+        public bool mute { get { return mMute; } set { mMute = value; } }
+        public bool playOnAwake { get { return mPlayOnAwake; } set { mPlayOnAwake = value; } }
+        public bool isPlaying { get { return mPlaying; } }
+
+        public void Play()
+        {
+            mPlaying = true;
+        }
+
+        public void Stop()
+        {
+            mPlaying = false;
+        }
+
+        public void Pause()
+        {
+            mPlaying = false;
+        }
+    }
+}

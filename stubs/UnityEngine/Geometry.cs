@@ -1,0 +1,125 @@
+// Stand-in for the Unity engine: Rect, Bounds, Ray and Plane.
+using System;
+
+namespace UnityEngine
+{
+    public struct Rect
+    {
+        public float x;
+        public float y;
+        public float width;
+        public float height;
+
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
+
+        public Rect(Vector2 position, Vector2 size)
+        {
+            x = position.x;
+            y = position.y;
+            width = size.x;
+            height = size.y;
+        }
+
+        public Vector2 position { get { return new Vector2(x, y); } set { x = value.x; y = value.y; } }
+        public Vector2 size { get { return new Vector2(width, height); } set { width = value.x; height = value.y; } }
+        public Vector2 min { get { return new Vector2(xMin, yMin); } }
+        public Vector2 max { get { return new Vector2(xMax, yMax); } }
+        public float xMin { get { return Math.Min(x, x + width); } }
+        public float xMax { get { return Math.Max(x, x + width); } }
+        public float yMin { get { return Math.Min(y, y + height); } }
+        public float yMax { get { return Math.Max(y, y + height); } }
+
+        public bool Contains(Vector2 point)
+        {
+            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+        }
+
+        public override string ToString()
+        {
+            return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+        }
+    }
+
+    public struct Bounds
+    {
+        private Vector3 mCenter;
+        private Vector3 mExtents;
+
+        public Bounds(Vector3 center, Vector3 size)
+        {
+            mCenter = center;
+            mExtents = size * 0.5f;
+        }
+
+        public Vector3 center { get { return mCenter; } set { mCenter = value; } }
+        public Vector3 extents { get { return mExtents; } set { mExtents = value; } }
+        public Vector3 size { get { return mExtents * 2f; } set { mExtents = value * 0.5f; } }
+        public Vector3 min { get { return mCenter - mExtents; } }
+        public Vector3 max { get { return mCenter + mExtents; } }
+
+        public override string ToString()
+        {
+            return string.Format("Center: {0}, Extents: {1}", mCenter, mExtents);
+        }
+    }
+
+    public struct Ray
+    {
+        private Vector3 mOrigin;
+        private Vector3 mDirection;
+
+        public Ray(Vector3 origin, Vector3 direction)
+        {
+            mOrigin = origin;
+            mDirection = direction.normalized;
+        }
+
+        public Vector3 origin { get { return mOrigin; } set { mOrigin = value; } }
+        public Vector3 direction { get { return mDirection; } set { mDirection = value.normalized; } }
+
+        public Vector3 GetPoint(float distance)
+        {
+            return mOrigin + mDirection * distance;
+        }
+
+        public override string ToString()
+        {
+            return string.Format("Origin: {0}, Dir: {1}", mOrigin, mDirection);
+        }
+    }
+
+    public struct Plane
+    {
+        private Vector3 mNormal;
+        private float mDistance;
+
+        public Plane(Vector3 inNormal, Vector3 inPoint)
+        {
+            mNormal = inNormal.normalized;
+            mDistance = -Vector3.Dot(mNormal, inPoint);
+        }
+
+        public Vector3 normal { get { return mNormal; } set { mNormal = value; } }
+        public float distance { get { return mDistance; } set { mDistance = value; } }
+
+        /// <summary>False when the ray runs parallel to the plane or meets it behind its origin.</summary>
+        public bool Raycast(Ray ray, out float enter)
+        {
+            float vdot = Vector3.Dot(ray.direction, mNormal);
+            float ndot = -Vector3.Dot(ray.origin, mNormal) - mDistance;
+            if (Math.Abs(vdot) < 1E-06f)
+            {
+                enter = 0f;
+                return false;
+            }
+            enter = ndot / vdot;
+            return enter > 0f;
+        }
+    }
+}
