@@ -1,7 +1,5 @@
 using UnityEngine;
-using CG;
 using UI;
-using Tutorial;
 
 /// <summary>
 /// Enemy type 3 enters from a screen edge, drifts in for a fixed time, then stops and fires aimed

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CG;
 
 /// <summary>
 /// Enemy type 4 enters from a side, loops in a circle, then falls straight down. It never fires.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CG;
 
 /// <summary>
 /// Enemy type 5 falls from the top while weaving side to side and banking. It never fires.

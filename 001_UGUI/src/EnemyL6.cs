@@ -1,5 +1,4 @@
 using UnityEngine;
-using CG;
 
 /// <summary>
 /// Enemy type 6 falls down a fixed column, sways, and fires single bullets on a random timer.

@@ -1,4 +1,3 @@
-using CGExtend;
 using TorlaBex;
 using UnityEngine;
 

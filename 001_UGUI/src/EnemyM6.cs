@@ -1,4 +1,5 @@
 using UnityEngine;
+using UI;
 
 /// <summary>
 /// Enemy that enters either from the bottom edge or from a side, then sways in a two-phase loop

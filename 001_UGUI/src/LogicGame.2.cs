@@ -1,33 +1,7 @@
-using RenreRenDogBase;
-using RenreRenDogBase.Data;
-using RenreRenDogBase.Logic;
-using RenreRenDogBase.ParseData;
-using RenreRenDogBase.UIConst;
-using RenreRenDogBase.UIController;
-using RenreRenDogBase.Window;
-using RenreRenLogic.Logic;
-using RenreRenLogic.Logic.Function;
-using RenreRenLogic.UIController;
-using RenreRenLogicCore.Rule.Unit.Def;
 using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using RenreRenLogicCore.Manager;
-using RenreRenLogicCore.Rule.Base.Data;
-using RenreRenLogicCore.Rule.Game;
-using RenreRenLogicCore.Rule.Unit.Tower;
-using RenreRenLogicCore.Rule.Base;
-using RenreRenLogicCore.Rule.Data;
-using RenreRenLogicCore.Rule.Game.Essential;
-using RenreRenLogicEnum;
-using RenreRenDogBase.Define;
-using RenreRenLogicCore.Rule.Game.PackData;
-using RenreRenLogicCore.Rule.Unit.Essential;
-using RenreRenLogicCore.Rule.Unit.Enemy;
-using RenreRenLogicCore.Rule.Unit.PackUnit;
-using RenreRenLogicCore.Rule.Game.Map;
-using RenreRenLogicCore.Rule.Game.Item;
 
 
 public partial class LogicGame:ISysMsgDlg

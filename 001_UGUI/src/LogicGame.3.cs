@@ -1,5 +1,4 @@
 using UnityEngine;
-using CGNet;
 using UnityEngine.UI;
 
 public partial class LogicGame : ISysMsgDlg

@@ -1,6 +1,5 @@
 using UnityEngine;
 using TorlaBex;
-using fastJSON;
 
 public partial class LogicGame : ISysMsgDlg
 {

@@ -884,12 +884,14 @@ public partial class LogicGame : ISysMsgDlg
 
             if(10 >= tmpPrice)
             {
+                UI.UIPageSystem.instance.pSysMsg.ShowBuy(this, tmpBuyTitle, tmpBuyContent, tmpPayType, (int)tmpPrice, tmpBuyText, 1, null);
                 LogicGiftSystem.instance.ShowGiftPage(EGiftID.Revive, EGiftID.None);
                 m_IsReLiveUI = true;
             }
             else if(20>=tmpPrice)
             {
                 m_IsReLiveUI = true;
+                UI.UIPageSystem.instance.pSysMsg.ShowBuy(this, tmpBuyTitle, tmpBuyContent, tmpPayType, (int)tmpPrice, tmpBuyText, 1, null);
                 LogicGiftSystem.instance.ShowGiftPage(EGiftID.Revive, EGiftID.None);
             }
             else
@@ -926,5 +928,102 @@ public partial class LogicGame : ISysMsgDlg
         // The price is the same 30 diamonds as the shield. Only the EPayKind and the text keys
         // differ.
         UI.UIPageSystem.instance.pSysMsg.ShowBuy(this, tmpBuyTitle, tmpBuyContent, EPayType.Diamond, 30, tmpBuyTextt, (int)EPayKind.QuanPing, null);
+    }
+
+    /// <summary>
+    /// Mission mode's spawn rules: one rule per enemy row of the current mission, in row order.
+    /// A row names the rules it waits on, or runs alongside, by their rule ids.
+    /// </summary>
+    private void AddEnemyReady()
+    {
+        mEnemyReadyRuleList.Clear();
+
+        // The mission sets how hard enemy shots and bodies hit, as each endless wave does.
+        pCharacterHurtParam = mCurMissionInfo.pMissionCfg.pHurtParam;
+
+        System.Collections.Generic.Dictionary<int, EnemyReadyRule> ruleById = new System.Collections.Generic.Dictionary<int, EnemyReadyRule>();
+        System.Collections.Generic.List<MissionEnemyCfg> rows = mCurMissionInfo.pMissionCfg.pEnemyList;
+        for (int i = 0; i < rows.Count; ++i)
+        {
+            MissionEnemyCfg row = rows[i];
+            float hp = row.mHP * mEnemyHpMul;
+            EnemyReadyRule rule = new EnemyReadyRule();
+            switch (row.mEnemyCode)
+            {
+                case "L1": rule.mEnemy = new EnemyL1(row.mLv, hp, row.mMoveSpeedMul); break;
+                case "L2": rule.mEnemy = new EnemyL2(row.mLv, hp, row.mMoveSpeedMul); break;
+                case "L3": rule.mEnemy = new EnemyL3(row.mLv, row.mBehavior, hp, row.mBltTiMul); break;
+                case "L4": rule.mEnemy = new EnemyL4(row.mLv, hp, row.mMoveSpeedMul); break;
+                case "L5": rule.mEnemy = new EnemyL5(row.mLv, hp, row.mMoveSpeedMul); break;
+                case "L6": rule.mEnemy = new EnemyL6(row.mLv, row.mBehavior, hp, row.mMoveSpeedMul); break;
+                case "L7": rule.mEnemy = new EnemyL7(row.mLv, row.mBehavior, hp, row.mMoveSpeedMul); break;
+                case "L8": rule.mEnemy = new EnemyL8(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "L9": rule.mEnemy = new EnemyL9(row.mLv, hp, row.mMoveSpeedMul); break;
+                case "L10": rule.mEnemy = new EnemyL10(row.mLv, hp, row.mBltTiMul); break;
+                case "M1": rule.mEnemy = new EnemyM1(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "M2": rule.mEnemy = new EnemyM2(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "M3": rule.mEnemy = new EnemyM3(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "M4": rule.mEnemy = new EnemyM4(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "M5": rule.mEnemy = new EnemyM5(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "M6": rule.mEnemy = new EnemyM6(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "M7": rule.mEnemy = new EnemyM7(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "M8": rule.mEnemy = new EnemyM8(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "M9": rule.mEnemy = new EnemyM9(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "M11": rule.mEnemy = new EnemyM11(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "M12": rule.mEnemy = new EnemyM12(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "M13": rule.mEnemy = new EnemyM13(row.mLv, hp, row.mMoveSpeedMul); break;
+                case "M14": rule.mEnemy = new EnemyM14(row.mLv, hp, row.mModelScale, row.mMoveSpeedMul); break;
+                case "M15": rule.mEnemy = new EnemyM15(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "M16": rule.mEnemy = new EnemyM16(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "M17": rule.mEnemy = new EnemyM17(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "LittleBoss": rule.mEnemy = new EnemyLittleBoss(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "LittleBoss2": rule.mEnemy = new EnemyLittleBoss2(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "LittleBoss3": rule.mEnemy = new EnemyLittleBoss3(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "Boss1": rule.mEnemy = new EnemyBoss1(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "BossCactus": rule.mEnemy = new EnemyBossCactus(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
+                case "Pinenut": rule.mEnemy = new EnemyPinenut(row.mBehavior, hp, row.mModelScale, row.mMoveSpeedMul); break;
+                case "G1": rule.mEnemy = new EnemyG1(hp); break;
+                case "G3": rule.mEnemy = new EnemyG3(hp); break;
+                case "Yuanbao": rule.mEnemy = new EnemyYuanbao(row.mBehavior, hp); break;
+            }
+            rule.mIsBoss = row.mIsBossRule;
+            rule.mMaxCnt = row.mMaxCnt;
+            rule.mIntervalTime = row.mIntervalTime;
+            rule.mWaitTime = row.mWaitTime;
+            rule.mStartTime = row.mStartTime;
+            ruleById[row.mRuleId] = rule;
+            mEnemyReadyRuleList.Add(rule);
+        }
+
+        // Links are made once every rule exists, so a row may name any rule of its mission.
+        for (int i = 0; i < rows.Count; ++i)
+        {
+            EnemyReadyRule rule = ruleById[rows[i].mRuleId];
+            for (int j = 0; j < rows[i].mPreRuleIds.Length; ++j)
+            {
+                rule.mPreClearRuleList.Add(ruleById[rows[i].mPreRuleIds[j]]);
+            }
+            for (int j = 0; j < rows[i].mStopRuleIds.Length; ++j)
+            {
+                rule.mPreClearRuleToStopList.Add(ruleById[rows[i].mStopRuleIds[j]]);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Sets what every weapon reads: base damage and shot interval from the gun's damage and
+    /// interval levels, the shot speed from the gun. The trial gun has no archive and plays at
+    /// the top level.
+    /// </summary>
+    private void UpdateBaseDamage(ItemArchiveInfo ia, ItemInfo gun)
+    {
+        GunCfg gunCfg = gun.pGunCfg;
+        int damageLv = (int)(null != ia ? ia.pLv_GunParam_1 : gunCfg.pMaxLv);
+        int betweenLv = (int)(null != ia ? ia.pLv_GunParam_2 : gunCfg.pMaxLv);
+
+        // Level 1 gives init; e.g. damage init 10, inc 0.1 at level 3 gives 12.1.
+        mBaseDamage = (float)(gunCfg.pDamageParam_Init * Math.Pow(1 + gunCfg.pDamageParam_Inc, damageLv - 1));
+        mBaseBetweenTi = (float)(gunCfg.pBetweenTiParam_Init * Math.Pow(1 - gunCfg.pBetweenTiParam_Inc, betweenLv - 1));
+        mBaseSpeed = gunCfg.pSpeed;
     }
 }

@@ -1,8 +1,5 @@
-using CG;
-using CG.Client.LogicCode.System;
 using UI;
 using UnityEngine;
-using XmlConfig;
 
 public partial class LogicGame : ISysMsgDlg
 {

@@ -1,0 +1,9 @@
+public enum EAchievementType
+{
+    StarCnt,
+    FinishMission,
+    PickUpCoin,
+    WinCnt,
+    KillCnt,
+    FullHpWinCnt,
+}

@@ -1,0 +1,5 @@
+public enum EBattleMode
+{
+    MissionMode,
+    EndlessMode,
+}

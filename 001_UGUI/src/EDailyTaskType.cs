@@ -1,0 +1,8 @@
+public enum EDailyTaskType
+{
+    PickUpCoin,
+    WinCount,
+    Get3StarCount,
+    KillCount,
+    FullHpWinCount,
+}

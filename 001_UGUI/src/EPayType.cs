@@ -1,0 +1,7 @@
+public enum EPayType
+{
+    Diamond,
+    Coin,
+    // Real money, paid through the app store.
+    Money,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Which sounds AudioSystem.SetBlock mutes: None plays everything, All mutes everything.
+/// </summary>
+public enum ESoundBlockType
+{
+    None,
+    All,
+}

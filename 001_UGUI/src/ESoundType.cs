@@ -1,0 +1,7 @@
+/// <summary>
+/// 声音类型
+/// </summary>
+public enum ESoundType
+{
+    Game,
+}

@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using Services;
+
+/// <summary>
+/// Purchases in battle: the shield and special-attack items and revives. Diamonds and coins are
+/// the game's own currencies, paid from the save; real money goes through the app store.
+/// </summary>
+public class LogicBuySystem
+{
+    #region Instance
+
+    private static LogicBuySystem mInstance = null;
+
+    public static LogicBuySystem instance
+    {
+        get
+        {
+            if (mInstance == null)
+            {
+                mInstance = new LogicBuySystem();
+            }
+            return mInstance;
+        }
+    }
+
+    #endregion
+
+    #region Data
+
+    // A revive costs this many diamonds more for each revive already used: 10, 20, 30...
+    public const uint RELIVE_PRICE_STEP = 10;
+
+    private Dictionary<string, uint> mPriceDict = new Dictionary<string, uint>();
+
+    #endregion
+
+    #region Life
+
+    public void DoInit()
+    {
+        mPriceDict.Clear();
+        foreach (string[] row in DataTableReader.Read("Shop.txt"))
+        {
+            mPriceDict[row[0] + "." + row[1]] = uint.Parse(row[2]);
+        }
+    }
+
+    #endregion
+
+    #region Buy
+
+    private uint GetItemPrice(EItemType itemType, EPayType payType)
+    {
+        return mPriceDict[itemType.ToString() + "." + payType.ToString()];
+    }
+
+    /// <summary>
+    /// Buys count items of the type (itemId is the item in the save) and pays for them.
+    /// </summary>
+    public EPayResultCode BuyItem(uint itemId, EItemType itemType, int count, EPayType payType)
+    {
+        EPayResultCode result;
+        if (payType == EPayType.Money)
+        {
+            result = PayMoney("item." + itemType.ToString() + "." + count);
+        }
+        else
+        {
+            result = Pay(payType, GetItemPrice(itemType, payType) * (uint)count);
+        }
+
+        if (result != EPayResultCode.PC_SUCCESS)
+        {
+            return result;
+        }
+
+        if (itemType == EItemType.Hudun)
+        {
+            PlayerArchiveMgr.instance.UpdateHudun(count, true);
+        }
+        else if (itemType == EItemType.Dazhao)
+        {
+            PlayerArchiveMgr.instance.UpdateDazhao(count, true);
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// Pays for a revive after reliveCnt revives; the caller revives the craft on success.
+    /// </summary>
+    public EPayResultCode BuyReLive(EPayType payType, uint reliveCnt)
+    {
+        if (payType == EPayType.Money)
+        {
+            return PayMoney("relive." + (reliveCnt + 1));
+        }
+        return Pay(payType, RELIVE_PRICE_STEP * (1 + reliveCnt));
+    }
+
+    private EPayResultCode Pay(EPayType payType, uint price)
+    {
+        if (payType == EPayType.Diamond)
+        {
+            if (PlayerArchiveMgr.instance.GetDiamond() < price)
+            {
+                return EPayResultCode.PC_NO_DIAMOND;
+            }
+            PlayerArchiveMgr.instance.UpdateDiamond(-(int)price, true);
+            return EPayResultCode.PC_SUCCESS;
+        }
+
+        if (PlayerArchiveMgr.instance.GetCoin() < price)
+        {
+            return EPayResultCode.PC_NO_COIN;
+        }
+        PlayerArchiveMgr.instance.UpdateCoin(-(int)price, true);
+        return EPayResultCode.PC_SUCCESS;
+    }
+
+    private EPayResultCode PayMoney(string productId)
+    {
+        bool paid = false;
+        AppStore.instance.Purchase(productId, (string product, bool isPaid) => { paid = isPaid; });
+        return paid ? EPayResultCode.PC_SUCCESS : EPayResultCode.PC_NOT_PAID;
+    }
+
+    #endregion
+}

@@ -1,0 +1,115 @@
+using UnityEngine;
+
+/// <summary>
+/// One sound: a GameObject with an AudioSource set up from a SoundParam. Nothing is heard here;
+/// the source only keeps its state. A play that does not loop ends after its clip's length
+/// (no clip is loaded here, so at the next update).
+/// </summary>
+public class SoundObj
+{
+    #region 私有数据
+
+    private SoundParam mParam;
+    private GameObject mGO;
+    private AudioSource mAudioSource;
+
+    /// <summary>
+    /// Seconds since the last Play.
+    /// </summary>
+    private float mPlayTime;
+
+    private bool mIsDestroyed;
+
+    #endregion
+
+    #region 构造方法
+
+    public SoundObj(SoundParam param, Transform parent, bool mute)
+    {
+        mParam = param;
+        mGO = new GameObject(param.pContent.pPath);
+        mGO.transform.SetParent(parent);
+        mAudioSource = mGO.AddComponent<AudioSource>();
+        mAudioSource.playOnAwake = false;
+        mAudioSource.loop = param.pLoop;
+        mAudioSource.pitch = param.pPitch;
+        mAudioSource.mute = mute;
+    }
+
+    #endregion
+
+    #region 公有属性
+
+    public SoundParam pParam
+    {
+        get { return mParam; }
+    }
+
+    public GameObject pGameObject
+    {
+        get { return mGO; }
+    }
+
+    public AudioSource pAudioSource
+    {
+        get { return mAudioSource; }
+    }
+
+    public bool pIsPlaying
+    {
+        get { return mAudioSource.isPlaying; }
+    }
+
+    public bool pIsDestroyed
+    {
+        get { return mIsDestroyed; }
+    }
+
+    #endregion
+
+    #region 播放控制
+
+    public void Play()
+    {
+        mPlayTime = 0f;
+        mAudioSource.Play();
+    }
+
+    public void Stop()
+    {
+        mAudioSource.Stop();
+    }
+
+    /// <summary>
+    /// Stops the sound and removes its object; a second call does nothing.
+    /// </summary>
+    public void Destroy()
+    {
+        if (mIsDestroyed)
+        {
+            return;
+        }
+        mAudioSource.Stop();
+        Object.Destroy(mGO);
+        mIsDestroyed = true;
+    }
+
+    /// <summary>
+    /// Ends a play that does not loop once its clip has run (length over pitch).
+    /// </summary>
+    public void DoUpdate(float deltaTime)
+    {
+        if (!mAudioSource.isPlaying || mAudioSource.loop)
+        {
+            return;
+        }
+        mPlayTime += deltaTime;
+        float length = mAudioSource.clip != null ? mAudioSource.clip.length / mAudioSource.pitch : 0f;
+        if (mPlayTime >= length)
+        {
+            mAudioSource.Stop();
+        }
+    }
+
+    #endregion
+}

@@ -1,0 +1,70 @@
+// Stand-in for the app store (real-money purchases and the store's rating page). No payment can
+// be made here: every purchase answers unpaid. Only a test's own call to SetPaid marks a product
+// paid. Opening the rating page is recorded and does nothing else.
+using System;
+using System.Collections.Generic;
+
+namespace Services
+{
+    public class AppStore
+    {
+        private static AppStore mInstance = null;
+
+        private readonly HashSet<string> mPaidProducts = new HashSet<string>();
+        private int mRatingPageOpenCnt = 0;
+
+        public static AppStore instance
+        {
+            get
+            {
+                if (mInstance == null)
+                {
+                    mInstance = new AppStore();
+                }
+                return mInstance;
+            }
+        }
+
+        public int pRatingPageOpenCnt { get { return mRatingPageOpenCnt; } }
+
+        /// <summary>
+        /// Starts a purchase of the product. The answer is unpaid unless a test set it paid.
+        /// </summary>
+        public void Purchase(string productId, Action<string, bool> callBack)
+        {
+            bool paid = IsPurchased(productId);
+            if (callBack != null)
+            {
+                callBack(productId, paid);
+            }
+        }
+
+        /// <summary>
+        /// Whether the product was ever paid for.
+        /// </summary>
+        public bool IsPurchased(string productId)
+        {
+            return productId != null && mPaidProducts.Contains(productId);
+        }
+
+        /// <summary>
+        /// For tests only: marks a product paid (or unpaid again).
+        /// </summary>
+        public void SetPaid(string productId, bool paid)
+        {
+            if (paid)
+            {
+                mPaidProducts.Add(productId);
+            }
+            else
+            {
+                mPaidProducts.Remove(productId);
+            }
+        }
+
+        public void OpenRatingPage()
+        {
+            ++mRatingPageOpenCnt;
+        }
+    }
+}
