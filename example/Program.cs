@@ -66,9 +66,9 @@ public static class Program
     static void PrintState()
     {
         LogicGame game = LogicGame.instance;
-        string line = string.Format("t={0,5:0.0} state={1} hp={2} score={3} coin={4} enemies={5}",
+        string line = string.Format("{6,5:0.0}s battle={0,5:0.0} state={1} hp={2} score={3} coin={4} enemies={5}",
             game.pGameTimeElapse, game.pUpdateState, game.pCharacter == null ? 0 : game.pCharacter.pHP,
-            game.pScore, game.pCoin, game.mEnemyActiveList.Count);
+            game.pScore, game.pCoin, game.mEnemyActiveList.Count, Time.time);
         if (game.pBattleMode == EBattleMode.EndlessMode)
         {
             line += string.Format(" wave={0} endlessScore={1}", LogicEndless.instance.pCurMonsterWave, LogicEndless.instance.pCurScore);
@@ -78,12 +78,18 @@ public static class Program
 
     /// <summary>
     /// What the player does with a page that stops the battle: reads the first-game lesson and
-    /// resumes, says no to gifts, and says no to a revive (closes the revive gift page, then gives
+    /// resumes, follows a skill guide, says no to gifts, and says no to a revive (closes the revive gift page, then gives
     /// up on the revive prompt).
     /// </summary>
     static void AnswerPages()
     {
-        if (!Click<UIPGift>("BtnClose") && !Click<UIPFirstGameTeach>("BtnOK") && !Click<UIPMissionPause>("BtnResume"))
+        UI.GuideState guide = UI.UIGuideSystem.instance.pGuideState;
+        if (guide == UI.GuideState.BattleSkillDefenseGuide || guide == UI.GuideState.BattleSkillAngryGuide)
+        {
+            // The skill guide waits for its skill to be used.
+            Click<UIPBattleMenu>(guide == UI.GuideState.BattleSkillDefenseGuide ? "Skill1Blank" : "Skill2Blank");
+        }
+        else if (!Click<UIPGift>("BtnClose") && !Click<UIPFirstGameTeach>("BtnOK") && !Click<UIPMissionPause>("BtnResume"))
         {
             UI.UIPSysMsg msg = UI.UIPageSystem.instance.GetUIPage<UI.UIPSysMsg>();
             if (msg != null && msg.pVisible && msg.pMsgID == 1)
