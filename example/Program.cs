@@ -51,11 +51,16 @@ public static class Program
             if (finish != null && finish.pVisible)
             {
                 // Lets the finish page's delayed score and the pages after it come up.
-                for (int i = 0; i < 180; i++)
+                for (int i = 0; i < 240; i++)
                 {
                     Time.Step(FrameTime);
                 }
                 PrintResult(finish);
+                UIPGetNewFunction notice = UI.UIPageSystem.instance.GetUIPage<UIPGetNewFunction>();
+                if (notice != null && notice.pVisible)
+                {
+                    Console.WriteLine("new function: " + Text(notice.transform, "TxtTitle") + " - " + Text(notice.transform, "TxtContent"));
+                }
                 return 0;
             }
         }

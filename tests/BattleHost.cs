@@ -21,13 +21,26 @@ public static class BattleHost
     {
         if (MainObj.instance != null)
         {
-            LogicGame.instance.DoDestroy(false);
+            // The last battle ends, what it left pending runs out, then every page left open is closed.
+            if (LogicGame.instance.pCharacter != null)
+            {
+                LogicGame.instance.DoDestroy(false);
+            }
+            Run(15f, () => !UI.UIPageSystem.instance.pBlockOP.pIsBlocking);
             UnityEngine.Object.Destroy(MainObj.instance.gameObject);
-            HideIfShown<UIPFinishMission>();
-            HideIfShown<UIPGift>();
-            HideIfShown<UI.UIPSysMsg>();
+            // The player reads every new-function notice; they queue behind the one shown.
+            for (int i = 0; i < 10 && Visible<UIPGetNewFunction>(); i++)
+            {
+                Click<UIPGetNewFunction>("BtnOK");
+            }
+            foreach (UGUI.UIPageCore page in UGUI.UISystem.Get2DCameraPageRoot().GetComponentsInChildren<UGUI.UIPageCore>())
+            {
+                page.Hide();
+            }
         }
         Time.timeScale = 1f;
+        // Every test plays the same rolls.
+        UnityEngine.Random.InitState(20261214);
         Screen.SetResolution(1080, 1920, false);
         if (!sPlanes)
         {
@@ -48,14 +61,6 @@ public static class BattleHost
         }
         Time.Step(0f);
         return save;
-    }
-
-    static void HideIfShown<T>() where T : UGUI.UIPageCore
-    {
-        if (Visible<T>())
-        {
-            Page<T>().Hide();
-        }
     }
 
     public static void StartMission(uint missionId)

@@ -57,7 +57,6 @@ public class MissionTests
         Assert.True(LogicGame.instance.pCharacter.pIsDead);
         BattleHost.Run(2f);
         Assert.True(Shown("ImgLose"));
-        PlayerArchiveMgr.instance.DoInit();
         Assert.Equal(0, PlayerArchiveMgr.instance.GetMissionArchive(3).pStarCnt);
         Assert.Equal(1, PlayerArchiveMgr.instance.GetMissionArchive(4).pIsLock);
         Assert.Equal(0u, PlayerArchiveMgr.instance.pPlayerArchiveInfo.pMissionWinAccCnt);

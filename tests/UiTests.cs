@@ -22,7 +22,7 @@ public class UiTests
     [Fact]
     public void ShowBuyStaysOpenUntilTheDialogAgreesToClose()
     {
-        UIPageSystem.instance.DoInit();
+        BattleHost.NewScene();
         UIPSysMsg sysMsg = UIPageSystem.instance.pSysMsg;
         TestDlg dlg = new TestDlg();
         sysMsg.ShowBuy(dlg, "Shield", "3 shields", EPayType.Diamond, 30, "Buy", 2, null);

@@ -432,7 +432,8 @@ public class CharacterBase
     }
 
     /// <summary>
-    /// An enemy body within reach on the XZ plane hurts the craft like one shot.
+    /// An enemy body within reach on the XZ plane hurts the craft like one shot. The yuanbao
+    /// bonus enemy (320) is only there to be shot for coins.
     /// </summary>
     private void UpdateBodyHurt(float deltaTime)
     {
@@ -446,7 +447,7 @@ public class CharacterBase
         for (int i = enemies.Count - 1; i >= 0; i--)
         {
             EnemyBase e = enemies[i];
-            if (e.pIsDead || !e.IfCanHurt())
+            if (e.pIsDead || !e.IfCanHurt() || e.pId == 320)
             {
                 continue;
             }

@@ -45,12 +45,12 @@ public class LogicAchievement
     public void DoInit()
     {
         mAchievementCfgList.Clear();
-        foreach (string[] row in DataTableReader.Read("Achievements.txt"))
+        foreach (Dictionary<string, string> row in ItemSystem.ReadTable("Achievements.txt"))
         {
             AchievementCfg cfg = new AchievementCfg();
-            cfg.mId = uint.Parse(row[0]);
-            cfg.mType = (EAchievementType)Enum.Parse(typeof(EAchievementType), row[1]);
-            cfg.mTarget = uint.Parse(row[2]);
+            cfg.mId = uint.Parse(row["Id"]);
+            cfg.mType = (EAchievementType)Enum.Parse(typeof(EAchievementType), row["Type"]);
+            cfg.mTarget = uint.Parse(row["Target"]);
             mAchievementCfgList.Add(cfg);
         }
     }

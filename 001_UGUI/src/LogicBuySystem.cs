@@ -40,9 +40,9 @@ public class LogicBuySystem
     public void DoInit()
     {
         mPriceDict.Clear();
-        foreach (string[] row in DataTableReader.Read("Shop.txt"))
+        foreach (Dictionary<string, string> row in ItemSystem.ReadTable("Shop.txt"))
         {
-            mPriceDict[row[0] + "." + row[1]] = uint.Parse(row[2]);
+            mPriceDict[row["ItemType"] + "." + row["PayType"]] = uint.Parse(row["Price"]);
         }
     }
 

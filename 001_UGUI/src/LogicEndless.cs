@@ -56,7 +56,6 @@ public class LogicEndless
     private float mNextTipTime = 0f;
     // The endless start count when the tip began; a restart since then drops the tip.
     private uint mNextTipPlayCnt = 0;
-    private int mLastUploadRank = 0;
 
     // The current wave's time limit in seconds.
     public float mTotalTime = 0f;
@@ -70,8 +69,6 @@ public class LogicEndless
     public bool pIfNewScore { get { return mIfNewScore; } set { mIfNewScore = value; } }
     public bool pStopUpdate { get { return mStopUpdate; } set { mStopUpdate = value; } }
     public bool pIsShowingNextTipPage { get { return mIsShowingNextTipPage; } }
-    // The rank the leaderboard gave the last uploaded score (0: none uploaded).
-    public int pLastUploadRank { get { return mLastUploadRank; } }
 
     /// <summary>
     /// True once the current wave has run past its time limit.
@@ -88,15 +85,15 @@ public class LogicEndless
     public void DoInit()
     {
         mMapCfgDict.Clear();
-        foreach (string[] row in DataTableReader.Read("Endless.txt"))
+        foreach (Dictionary<string, string> row in ItemSystem.ReadTable("Endless.txt"))
         {
             EndlessMapCfg cfg = new EndlessMapCfg();
-            cfg.mMapId = uint.Parse(row[0]);
-            cfg.mNormalTime = float.Parse(row[1], System.Globalization.CultureInfo.InvariantCulture);
-            cfg.mWave5Time = float.Parse(row[2], System.Globalization.CultureInfo.InvariantCulture);
-            cfg.mWave10Time = float.Parse(row[3], System.Globalization.CultureInfo.InvariantCulture);
-            cfg.mMaxDps = float.Parse(row[4], System.Globalization.CultureInfo.InvariantCulture);
-            cfg.mBoard = row[5];
+            cfg.mMapId = uint.Parse(row["MapId"]);
+            cfg.mNormalTime = float.Parse(row["NormalTime"], System.Globalization.CultureInfo.InvariantCulture);
+            cfg.mWave5Time = float.Parse(row["Wave5Time"], System.Globalization.CultureInfo.InvariantCulture);
+            cfg.mWave10Time = float.Parse(row["Wave10Time"], System.Globalization.CultureInfo.InvariantCulture);
+            cfg.mMaxDps = float.Parse(row["MaxDps"], System.Globalization.CultureInfo.InvariantCulture);
+            cfg.mBoard = row["Board"];
             mMapCfgDict[cfg.mMapId] = cfg;
         }
 
@@ -231,16 +228,11 @@ public class LogicEndless
     }
 
     /// <summary>
-    /// Sends the run's score to the map's leaderboard; the rank comes back in the callback.
+    /// Sends the run's score to the map's leaderboard.
     /// </summary>
     public void BeginUploadScore()
     {
-        LeaderboardServer.instance.SubmitScore(mMapCfgDict[mSelectedMapId].mBoard, mCurScore, OnUploadScoreFinish);
-    }
-
-    private void OnUploadScoreFinish(string board, int rank)
-    {
-        mLastUploadRank = rank;
+        LeaderboardServer.instance.SubmitScore(mMapCfgDict[mSelectedMapId].mBoard, mCurScore, null);
     }
 
     #endregion

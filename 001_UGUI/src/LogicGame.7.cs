@@ -836,6 +836,8 @@ public partial class LogicGame : ISysMsgDlg
     {
         mStopUpdate = true;
         LogicEndless.instance.pStopUpdate = true;
+        // A battle left or replayed from its pause is no longer paused.
+        Time.timeScale = 1f;
 
         mCharacter.DoDestroy();
         mCharacter = null;

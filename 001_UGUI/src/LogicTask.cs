@@ -44,12 +44,12 @@ public class LogicTask
     public void DoInit()
     {
         mTaskCfgList.Clear();
-        foreach (string[] row in DataTableReader.Read("Tasks.txt"))
+        foreach (Dictionary<string, string> row in ItemSystem.ReadTable("Tasks.txt"))
         {
             TaskCfg cfg = new TaskCfg();
-            cfg.mId = uint.Parse(row[0]);
-            cfg.mType = (EDailyTaskType)Enum.Parse(typeof(EDailyTaskType), row[1]);
-            cfg.mTarget = uint.Parse(row[2]);
+            cfg.mId = uint.Parse(row["Id"]);
+            cfg.mType = (EDailyTaskType)Enum.Parse(typeof(EDailyTaskType), row["Type"]);
+            cfg.mTarget = uint.Parse(row["Target"]);
             mTaskCfgList.Add(cfg);
         }
     }

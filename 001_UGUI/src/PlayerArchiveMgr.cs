@@ -8,7 +8,8 @@ using System.Reflection;
 /// The player's save: holds PlayerArchiveInfo and keeps it in a plain text file, at the path in
 /// the environment variable BATTLE_SAVE, else player.save in the working folder. DoInit reads the
 /// file (a new player when there is none); every Update* or Save* call with save = true writes
-/// the whole archive back, so the next start reads what this one wrote.
+/// the whole archive back, and so does the end of the program, so the next start reads what this
+/// one wrote.
 /// </summary>
 public class PlayerArchiveMgr
 {
@@ -73,6 +74,8 @@ public class PlayerArchiveMgr
 
     private string mSavePath;
 
+    private bool mIsSaveOnQuit = false;
+
     #endregion
 
     #region 属性
@@ -104,6 +107,14 @@ public class PlayerArchiveMgr
         else
         {
             mPlayerArchiveInfo = NewPlayer();
+        }
+
+        // Values changed with save = false are written when the program ends, the way Unity
+        // writes the player prefs when the application quits.
+        if (!mIsSaveOnQuit)
+        {
+            mIsSaveOnQuit = true;
+            AppDomain.CurrentDomain.ProcessExit += delegate { Save(); };
         }
 
         foreach (ItemInfo mission in ItemSystem.instance.pMissionCfgMgr.pDataList)
@@ -207,7 +218,7 @@ public class PlayerArchiveMgr
     /// <summary>
     /// Count of a stacked item, 0 when none is owned.
     /// </summary>
-    public uint GetItemCount(uint itemId)
+    private uint GetItemCount(uint itemId)
     {
         ItemArchiveInfo info = GetItemArchiveInfo(itemId);
         return info == null ? 0 : info.pCount;
@@ -221,11 +232,6 @@ public class PlayerArchiveMgr
     public uint GetDazhao()
     {
         return GetItemCount(DAZHAO_ITEM_ID);
-    }
-
-    public uint GetEndlessTicket()
-    {
-        return GetItemCount(ENDLESSTICKET_ITEM_ID);
     }
 
     public uint GetCoin()
@@ -256,30 +262,9 @@ public class PlayerArchiveMgr
     }
 
     /// <summary>
-    /// Gives the player an item at level 1, or returns the one owned.
-    /// </summary>
-    public ItemArchiveInfo AddItemArchiveInfo(uint itemId, bool save)
-    {
-        ItemArchiveInfo info = GetItemArchiveInfo(itemId);
-        if (info == null)
-        {
-            info = NewItem(mPlayerArchiveInfo, itemId);
-            info.pCharacterLevel = 1;
-            info.pLv_GunParam_1 = 1;
-            info.pLv_GunParam_2 = 1;
-            info.pLv_GunParam_3 = 1;
-        }
-        if (save)
-        {
-            Save();
-        }
-        return info;
-    }
-
-    /// <summary>
     /// Adds delta to a stacked item's count, never below 0.
     /// </summary>
-    public void UpdateItemCount(uint itemId, int delta, bool save)
+    private void UpdateItemCount(uint itemId, int delta, bool save)
     {
         ItemArchiveInfo info = GetItemArchiveInfo(itemId);
         if (info == null)

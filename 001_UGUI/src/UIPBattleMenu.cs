@@ -407,6 +407,7 @@ public class UIPBattleMenu : UIPageCore
         if (LogicGame.instance.pBattleMode == EBattleMode.EndlessMode)
         {
             mCtrScore.Show();
+            mCtrWaveProgress.Show();
             RefreshUIScore();
             RefreshUIWave();
             RefreshMonsterWaveFlag(0, 1);
@@ -1068,6 +1069,7 @@ public class UIPBattleMenu : UIPageCore
                 ShowHudunTxtTip();
 
                 mImgSkillDefenseBtnMask.Show();
+                mTxtSkillDefenseCD.Show();
                 mImgSkillDefenseBtnMask.pFillAmount = 1;
 
                 // Base cooldown is 9 s plus a level bonus of init × (1 + inc)^(lvl − 1). Example:
@@ -1127,6 +1129,7 @@ public class UIPBattleMenu : UIPageCore
                 ShowDazhaoTxtTip();
 
                 mImgSkillAngryBtnMask.Show();
+                mTxtSkillAngryCD.Show();
                 mImgSkillAngryBtnMask.pFillAmount = 1;
 
                 // Base cooldown 6 s, plus the same level formula as the defense skill.

@@ -5,7 +5,9 @@ using UGUI;
 /// <summary>
 /// The gift page LogicGiftSystem opens: a gift pack offer (name and icon from the pack's item),
 /// with a second pack beside it when one is given. Buy buys through LogicGiftSystem and closes
-/// the page when paid; close closes it.
+/// the page when paid; close closes it. A battle paused for the page alone (the battle page's gift
+/// button) resumes through the countdown when it closes; one under the pause page or a dialog is
+/// left to them.
 /// </summary>
 public class UIPGift : UIPageCore
 {
@@ -84,19 +86,32 @@ public class UIPGift : UIPageCore
         {
             if (LogicGiftSystem.instance.BuyGift(mGift))
             {
-                Hide();
+                Close();
             }
         }
         else if (go == mBtnBuyExtra.pGameObject)
         {
             if (LogicGiftSystem.instance.BuyGift(mExtraGift))
             {
-                Hide();
+                Close();
             }
         }
         else if (go == mBtnClose.pGameObject)
         {
-            Hide();
+            Close();
+        }
+    }
+
+    private void Close()
+    {
+        Hide();
+        if (Time.timeScale == 0f && !UI.UIPageSystem.instance.pSysMsg.pVisible)
+        {
+            UIPMissionPause pausePage = UI.UIPageSystem.instance.GetUIPage<UIPMissionPause>();
+            if (pausePage == null || !pausePage.pVisible)
+            {
+                LogicGame.instance.PauseMission(false, 3f, true);
+            }
         }
     }
 }
