@@ -129,6 +129,11 @@ public static class Program
             Text(page, "TxtScore"), Text(page, "Items/TxtCoin"), Text(page, "Items/TxtCrystal"), Text(page, "Items/TxtChest"), Text(page, "Items/TxtFragment")));
         Console.WriteLine(string.Format("save: coin={0} diamond={1} crystal={2} fragment={3} chest={4} gun={5} missionWins={6}",
             save.pCoin, save.pDiamond, save.pCrystal, save.pGunFragment, save.pChest, save.pCurGunId, save.pMissionWinAccCnt));
+        if (LogicGame.instance.pBattleMode == EBattleMode.EndlessMode)
+        {
+            Console.WriteLine(string.Format("save: endless best score map1={0} map2={1} map3={2}, best round map1={3} map2={4} map3={5}",
+                save.pMap1BestScore, save.pMap2BestScore, save.pMap3BestScore, save.pMap1BestRound, save.pMap2BestRound, save.pMap3BestRound));
+        }
         foreach (uint missionId in new uint[] { 1, 2, 3 })
         {
             MissionArchiveInfo mission = PlayerArchiveMgr.instance.GetMissionArchive(missionId);
