@@ -52,11 +52,6 @@ public class AudioSystem
         get { return mBGMusic; }
     }
 
-    public ESoundBlockType pBlockType
-    {
-        get { return mBlockType; }
-    }
-
     #endregion
 
     #region 生命周期

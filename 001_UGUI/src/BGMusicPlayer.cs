@@ -19,7 +19,6 @@ public class BGMusicPlayer
 
     private GameObject mGO;
     private AudioSource mAudioSource;
-    private string mCurName;
     private float mFadeTimeLeft;
 
     #endregion
@@ -37,23 +36,6 @@ public class BGMusicPlayer
 
     #endregion
 
-    #region 公有属性
-
-    /// <summary>
-    /// Name of the track last played.
-    /// </summary>
-    public string pCurName
-    {
-        get { return mCurName; }
-    }
-
-    public AudioSource pAudioSource
-    {
-        get { return mAudioSource; }
-    }
-
-    #endregion
-
     #region 播放
 
     /// <summary>
@@ -61,7 +43,6 @@ public class BGMusicPlayer
     /// </summary>
     public void Play(string name)
     {
-        mCurName = name;
         mFadeTimeLeft = 0f;
         mAudioSource.volume = 1f;
         mAudioSource.Play();

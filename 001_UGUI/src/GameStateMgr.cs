@@ -23,14 +23,11 @@ public class GameStateMgr
     #endregion
 
     private string mCurGameState = "GSBattle";
-    private string mCurPageName = "UIPBattleMenu";
 
     public string pCurGameState { get { return mCurGameState; } }
-    public string pCurPageName { get { return mCurPageName; } }
 
     public void ChangeToGameState(string gameState, string pageName)
     {
         mCurGameState = gameState;
-        mCurPageName = pageName;
     }
 }

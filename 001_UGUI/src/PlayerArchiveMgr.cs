@@ -41,11 +41,9 @@ public class PlayerArchiveMgr
     #region 常量
 
     public const uint COIN_ITEM_ID = 10001;
-    public const uint DIAMOND_ITEM_ID = 10002;
     public const uint CRYSTAL_ITEM_ID = 10003;
     public const uint CHEST_ITEM_ID = 10004;
     public const uint GUN_FRAGMENT_ITEM_ID = 10005;
-    public const uint MONSTER_SOUL_ITEM_ID = 10006;
     public const uint HUDUN_ITEM_ID = 10007;
     public const uint DAZHAO_ITEM_ID = 10008;
     public const uint ENDLESSTICKET_ITEM_ID = 10009;

@@ -6,7 +6,6 @@ public class SoundContent
     #region 私有数据
 
     private string mPath;
-    private ESoundType mType;
 
     #endregion
 
@@ -15,7 +14,6 @@ public class SoundContent
     public SoundContent(string path, ESoundType type)
     {
         mPath = path;
-        mType = type;
     }
 
     #endregion
@@ -25,11 +23,6 @@ public class SoundContent
     public string pPath
     {
         get { return mPath; }
-    }
-
-    public ESoundType pType
-    {
-        get { return mType; }
     }
 
     #endregion

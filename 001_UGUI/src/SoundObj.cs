@@ -45,11 +45,6 @@ public class SoundObj
         get { return mParam; }
     }
 
-    public GameObject pGameObject
-    {
-        get { return mGO; }
-    }
-
     public AudioSource pAudioSource
     {
         get { return mAudioSource; }

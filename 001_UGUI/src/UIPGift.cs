@@ -29,14 +29,6 @@ public class UIPGift : UIPageCore
             return mGift;
         }
     }
-
-    public EGiftID pExtraGift
-    {
-        get
-        {
-            return mExtraGift;
-        }
-    }
     #endregion
 
     protected override void OnCreateChild()

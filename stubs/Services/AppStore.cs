@@ -11,7 +11,6 @@ namespace Services
         private static AppStore mInstance = null;
 
         private readonly HashSet<string> mPaidProducts = new HashSet<string>();
-        private int mRatingPageOpenCnt = 0;
 
         public static AppStore instance
         {
@@ -24,8 +23,6 @@ namespace Services
                 return mInstance;
             }
         }
-
-        public int pRatingPageOpenCnt { get { return mRatingPageOpenCnt; } }
 
         /// <summary>
         /// Starts a purchase of the product. The answer is unpaid unless a test set it paid.
@@ -64,7 +61,6 @@ namespace Services
 
         public void OpenRatingPage()
         {
-            ++mRatingPageOpenCnt;
         }
     }
 }

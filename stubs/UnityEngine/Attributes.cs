@@ -8,17 +8,11 @@ namespace UnityEngine
     {
         public AddComponentMenu(string menuName)
         {
-            componentMenu = menuName;
         }
 
         public AddComponentMenu(string menuName, int order)
         {
-            componentMenu = menuName;
-            componentOrder = order;
         }
-
-        public string componentMenu { get; private set; }
-        public int componentOrder { get; private set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -57,34 +51,5 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : Attribute
-    {
-        public readonly string header;
-
-        public HeaderAttribute(string header)
-        {
-            this.header = header;
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute
-    {
-        public readonly float min;
-        public readonly float max;
-
-        public RangeAttribute(float min, float max)
-        {
-            this.min = min;
-            this.max = max;
-        }
     }
 }

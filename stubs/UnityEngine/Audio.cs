@@ -39,10 +39,5 @@ namespace UnityEngine
         {
             mPlaying = false;
         }
-
-        public void Pause()
-        {
-            mPlaying = false;
-        }
     }
 }

@@ -11,8 +11,6 @@ namespace UnityEngine
         [SerializeField]
         private float mNearClipPlane = 0.3f;
         [SerializeField]
-        private float mFarClipPlane = 1000f;
-        [SerializeField]
         private bool mOrthographic;
         [SerializeField]
         private float mOrthographicSize = 5f;
@@ -22,24 +20,15 @@ namespace UnityEngine
         /// <summary>Vertical field of view in degrees.</summary>
         public float fieldOfView { get { return mFieldOfView; } set { mFieldOfView = value; } }
         public float nearClipPlane { get { return mNearClipPlane; } set { mNearClipPlane = value; } }
-        public float farClipPlane { get { return mFarClipPlane; } set { mFarClipPlane = value; } }
         public bool orthographic { get { return mOrthographic; } set { mOrthographic = value; } }
         /// <summary>Half the view's height in world units.</summary>
         public float orthographicSize { get { return mOrthographicSize; } set { mOrthographicSize = value; } }
-
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
 
         /// <summary>Width over height of the screen, unless set.</summary>
         public float aspect
         {
             get { return mAspect > 0f ? mAspect : (float)Screen.width / Screen.height; }
             set { mAspect = value; }
-        }
-
-        public void ResetAspect()
-        {
-            mAspect = -1f;
         }
 
         /// <summary>World to camera space; camera space looks down -z, as in Unity.</summary>

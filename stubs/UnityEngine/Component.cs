@@ -18,10 +18,7 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
         public Component[] GetComponents(Type type) { return mGameObject.GetComponents(type); }
-        public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return mGameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return mGameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
 
         /// <summary>Old accessor for the ParticleSystem on this object (null when none).</summary>
         public ParticleSystem particleSystem { get { return mGameObject.GetComponent<ParticleSystem>(); } }

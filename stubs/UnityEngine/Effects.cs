@@ -29,11 +29,6 @@ namespace UnityEngine
             }
         }
 
-        public void Stop()
-        {
-            Stop(true);
-        }
-
         public void Stop(bool withChildren)
         {
             foreach (ParticleSystem ps in Systems(withChildren))
@@ -54,7 +49,6 @@ namespace UnityEngine
 
     public sealed class AnimationState
     {
-        private readonly string mName;
         private readonly float mLength;
         private float mSpeed = 1f;
         private bool mPlaying;
@@ -63,14 +57,8 @@ namespace UnityEngine
 
         internal AnimationState(string name, float length)
         {
-            mName = name;
             mLength = length;
         }
-
-        public string name { get { return mName; } }
-
-        /// <summary>Seconds at speed 1; zero for a clip that loops.</summary>
-        public float length { get { return mLength; } }
 
         public float speed
         {
@@ -93,8 +81,6 @@ namespace UnityEngine
                 mMark = Time.time;
             }
         }
-
-        public bool enabled { get { return mPlaying; } set { if (value) { Play(); } else { mPlaying = false; } } }
 
         internal bool playing
         {
@@ -135,11 +121,6 @@ namespace UnityEngine
             mStates = null;
         }
 
-        public int GetClipCount()
-        {
-            return mClipNames.Count;
-        }
-
         private Dictionary<string, AnimationState> States()
         {
             if (mStates == null)
@@ -161,27 +142,6 @@ namespace UnityEngine
                 AnimationState s;
                 return States().TryGetValue(name, out s) ? s : null;
             }
-        }
-
-        public bool isPlaying
-        {
-            get
-            {
-                foreach (AnimationState s in States().Values)
-                {
-                    if (s.playing)
-                    {
-                        return true;
-                    }
-                }
-                return false;
-            }
-        }
-
-        /// <summary>Plays the first clip.</summary>
-        public bool Play()
-        {
-            return mClipNames.Count > 0 && Play(mClipNames[0]);
         }
 
         /// <summary>Plays the clip from its start and stops the others; false when it is missing.</summary>
@@ -210,32 +170,10 @@ namespace UnityEngine
             Play(animation);
         }
 
-        public void CrossFade(string animation, float fadeLength)
-        {
-            Play(animation);
-        }
-
         public bool IsPlaying(string name)
         {
             AnimationState s = this[name];
             return s != null && s.playing;
-        }
-
-        public void Stop()
-        {
-            foreach (AnimationState s in States().Values)
-            {
-                s.Stop();
-            }
-        }
-
-        public void Stop(string name)
-        {
-            AnimationState s = this[name];
-            if (s != null)
-            {
-                s.Stop();
-            }
         }
     }
 }

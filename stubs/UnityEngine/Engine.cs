@@ -329,11 +329,6 @@ namespace UnityEngine
             }
             c.mDestroyed = true;
         }
-
-        internal static void DestroyLater(Object obj, float t)
-        {
-            sDestroyLater.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
-        }
         #endregion
 
         #region Instantiate

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
     public abstract class UnityEventBase
@@ -18,30 +17,11 @@ namespace UnityEngine.Events
         }
     }
 
-    public class UnityEvent : UnityEventBase
-    {
-        private readonly List<UnityAction> mListeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) { mListeners.Add(call); }
-        public void RemoveListener(UnityAction call) { mListeners.Remove(call); }
-        internal override void ClearListeners() { mListeners.Clear(); }
-
-        public void Invoke()
-        {
-            UnityAction[] calls = mListeners.ToArray();
-            for (int i = 0; i < calls.Length; i++)
-            {
-                calls[i]();
-            }
-        }
-    }
-
     public class UnityEvent<T0> : UnityEventBase
     {
         private readonly List<UnityAction<T0>> mListeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { mListeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { mListeners.Remove(call); }
         internal override void ClearListeners() { mListeners.Clear(); }
 
         public void Invoke(T0 arg0)

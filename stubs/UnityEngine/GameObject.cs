@@ -51,7 +51,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return mTransform; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return mActiveSelf; } }
 
         public bool activeInHierarchy
@@ -155,17 +154,6 @@ namespace UnityEngine
             List<Component> list = new List<Component>();
             CollectComponents(this, type, list, true, false);
             return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
         }
 
         public T[] GetComponentsInChildren<T>()

@@ -18,22 +18,7 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public Rect(Vector2 position, Vector2 size)
-        {
-            x = position.x;
-            y = position.y;
-            width = size.x;
-            height = size.y;
-        }
-
-        public Vector2 position { get { return new Vector2(x, y); } set { x = value.x; y = value.y; } }
         public Vector2 size { get { return new Vector2(width, height); } set { width = value.x; height = value.y; } }
-        public Vector2 min { get { return new Vector2(xMin, yMin); } }
-        public Vector2 max { get { return new Vector2(xMax, yMax); } }
-        public float xMin { get { return Math.Min(x, x + width); } }
-        public float xMax { get { return Math.Max(x, x + width); } }
-        public float yMin { get { return Math.Min(y, y + height); } }
-        public float yMax { get { return Math.Max(y, y + height); } }
 
         public override string ToString()
         {
@@ -52,9 +37,6 @@ namespace UnityEngine
             mExtents = size * 0.5f;
         }
 
-        public Vector3 center { get { return mCenter; } set { mCenter = value; } }
-        public Vector3 extents { get { return mExtents; } set { mExtents = value; } }
-        public Vector3 size { get { return mExtents * 2f; } set { mExtents = value * 0.5f; } }
         public Vector3 min { get { return mCenter - mExtents; } }
         public Vector3 max { get { return mCenter + mExtents; } }
 
@@ -99,9 +81,6 @@ namespace UnityEngine
             mNormal = inNormal.normalized;
             mDistance = -Vector3.Dot(mNormal, inPoint);
         }
-
-        public Vector3 normal { get { return mNormal; } set { mNormal = value; } }
-        public float distance { get { return mDistance; } set { mDistance = value; } }
 
         /// <summary>False when the ray runs parallel to the plane or meets it behind its origin.</summary>
         public bool Raycast(Ray ray, out float enter)

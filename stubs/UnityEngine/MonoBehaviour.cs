@@ -40,16 +40,6 @@ namespace UnityEngine
                 routine.Stop();
             }
         }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutines(this, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this, null);
-        }
     }
 
     public class ScriptableObject : Object
@@ -68,10 +58,6 @@ namespace UnityEngine
         {
             mSeconds = seconds;
         }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
     }
 
     /// <summary>

@@ -19,8 +19,6 @@ namespace UnityEngine
         internal virtual string GetName() { return mName; }
         internal virtual void SetName(string value) { mName = value; }
 
-        public int GetInstanceID() { return mInstanceId; }
-
         #region Comparison
         private static bool IsNull(Object o)
         {
@@ -74,49 +72,9 @@ namespace UnityEngine
             return Engine.Instantiate(original, null, true, false, Vector3.zero, Quaternion.identity);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Engine.Instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Engine.Instantiate(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Engine.Instantiate(original, null, true, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Engine.Instantiate(original, parent, true, true, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Instantiate((Object)original);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
         }
 
         /// <summary>Copy of a plain asset (material and the like); game objects are cloned by Engine.</summary>
@@ -135,17 +93,6 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             Engine.Destroy(obj);
-        }
-
-        /// <summary>Destroys the object once t seconds of scaled time have passed.</summary>
-        public static void Destroy(Object obj, float t)
-        {
-            Engine.DestroyLater(obj, t);
-        }
-
-        /// <summary>There is a single scene here, so nothing is ever unloaded.</summary>
-        public static void DontDestroyOnLoad(Object target)
-        {
         }
         #endregion
     }

@@ -14,12 +14,6 @@ namespace UnityEngine
             Bottom = 3
         }
 
-        public enum Axis
-        {
-            Horizontal = 0,
-            Vertical = 1
-        }
-
         [NonSerialized]
         private Vector2 mAnchorMin = new Vector2(0.5f, 0.5f);
         [NonSerialized]
@@ -43,17 +37,6 @@ namespace UnityEngine
 
         public Vector2 anchorMin { get { return mAnchorMin; } set { SetAnchors(value, mAnchorMax); } }
         public Vector2 anchorMax { get { return mAnchorMax; } set { SetAnchors(mAnchorMin, value); } }
-
-        public Vector2 pivot
-        {
-            get { return mPivot; }
-            set
-            {
-                Vector2 keep = anchoredPosition;
-                mPivot = value;
-                anchoredPosition = keep;
-            }
-        }
 
         public Vector2 sizeDelta
         {
@@ -127,15 +110,6 @@ namespace UnityEngine
                 anchoredPosition = new Vector2(value.x, value.y);
                 mLocalPosition.z = value.z;
             }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            int i = (int)axis;
-            Rect pr = ParentRect();
-            Vector2 sd = mSizeDelta;
-            sd[i] = size - (mAnchorMax[i] - mAnchorMin[i]) * pr.size[i];
-            sizeDelta = sd;
         }
 
         /// <summary>Anchors the rectangle to one parent edge, inset from it, with the given size.</summary>

@@ -8,11 +8,7 @@ namespace UnityEngine
     {
         [SerializeField]
         private Material mSharedMaterial;
-        [SerializeField]
-        private bool mEnabled = true;
         private Material mInstance;
-
-        public bool enabled { get { return mEnabled; } set { mEnabled = value; } }
 
         public Material sharedMaterial
         {

@@ -44,11 +44,6 @@ namespace UnityEngine
             return template;
         }
 
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path) as T;
-        }
-
         private static GameObject Parse(string rootName, string[] lines)
         {
             Dictionary<string, GameObject> byPath = new Dictionary<string, GameObject>();

@@ -57,22 +57,10 @@ namespace UnityEngine
             set { mLocalPosition = value; }
         }
 
-        public Quaternion localRotation
-        {
-            get { return mLocalRotation; }
-            set { mLocalRotation = value; }
-        }
-
         public Vector3 localScale
         {
             get { return mLocalScale; }
             set { mLocalScale = value; }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return mLocalRotation.eulerAngles; }
-            set { mLocalRotation = Quaternion.Euler(value); }
         }
         #endregion
 
@@ -105,16 +93,6 @@ namespace UnityEngine
         {
             get { return rotation * Vector3.forward; }
             set { rotation = Quaternion.LookRotation(value); }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
         }
         #endregion
 
@@ -160,30 +138,6 @@ namespace UnityEngine
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
             Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position, Vector3.up);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            LookAt(worldPosition, Vector3.up);
-        }
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            Vector3 dir = worldPosition - position;
-            if (dir.sqrMagnitude > 0f)
-            {
-                rotation = Quaternion.LookRotation(dir, worldUp);
-            }
         }
         #endregion
 
