@@ -1,6 +1,6 @@
 // Stand-in for the app store (real-money purchases and the store's rating page). No payment can
 // be made here: every purchase answers unpaid. Only a test's own call to SetPaid marks a product
-// paid. Opening the rating page is recorded and does nothing else.
+// paid. There is no store page to open for a rating.
 using System;
 using System.Collections.Generic;
 
@@ -61,6 +61,7 @@ namespace Services
 
         public void OpenRatingPage()
         {
+            // No store here: the page is not shown.
         }
     }
 }
