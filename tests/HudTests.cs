@@ -360,7 +360,10 @@ public class HudTests
         Assert.False(BattleHost.Visible<UIPGuideMask>());
         Assert.True(Time.timeScale == 1f && Save.GetDazhao() == 2u);
 
-        Assert.True(BattleHost.Run(60f, () => BattleHost.Visible<UIPGuideMask>(), finger));
+        // The finger lifts, so the craft holds its fire and the enemy that brings the shield
+        // guide lives long enough to bring it.
+        Hud.transform.Find("ImgDrag").GetComponent<IPointerUpHandler>().OnPointerUp(new PointerEventData(null));
+        Assert.True(BattleHost.Run(60f, () => BattleHost.Visible<UIPGuideMask>()));
         Assert.Equal(GuideState.BattleSkillDefenseGuide, UIGuideSystem.instance.pGuideState);
         BattleHost.Click<UIPBattleMenu>("Skill1Blank");
         Assert.Equal(GuideState.EndGuide, UIGuideSystem.instance.pGuideState);
