@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 public class EnemyTests
@@ -96,6 +97,21 @@ public class EnemyTests
         Assert.Equal(0u, Game.pScore);
         BattleHost.Run(0.1f);
         Assert.DoesNotContain(e, Game.mEnemyActiveList);
+    }
+
+    [Fact]
+    public void ALittleBossInItsRingStateKeepsItsPlaceOnTheScreen()
+    {
+        Start(12, "LittleBoss", 1e6f);
+        EnemyBase e = null;
+        Assert.True(BattleHost.Run(10f, () => (e = Game.mEnemyActiveList.FirstOrDefault()) != null && e.pSkillState == 1));
+        e.pIsLowHP = true;
+        Game.pCharacterMissMul = 1f;
+        BattleHost.Page<UIPBattleMenu>().transform.Find("ImgDrag").GetComponent<IPointerUpHandler>().OnPointerUp(new PointerEventData(null));
+        Assert.True(BattleHost.Run(2f, () => e.pSkillState == 3));
+
+        float z = 0f;
+        Assert.False(BattleHost.Run(20f, () => e.pIsDead || (z = e.pGOInfo.mTrans.position.z) < Game.pBottomPos.z || z > Game.pTopPos.z));
     }
 
     [Theory]

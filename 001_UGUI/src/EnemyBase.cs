@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Base of every enemy. A rule keeps one instance as a template and LogicGame plays copies made by
 /// CopySelf, so the constructor only stores values; DoInit takes the model and places it.
-/// Enemies do not scroll with the screen: one that stops moving falls behind and leaves at the
-/// bottom.
+/// Like drops, every enemy drifts forward with the scrolling screen at 3 units per second, so one
+/// that stops moving keeps its place on the screen.
 /// </summary>
 public class EnemyBase
 {
@@ -164,6 +164,7 @@ public class EnemyBase
 
     public virtual void DoUpdate(float deltaTime)
     {
+        mGOInfo.mTrans.position += Vector3.forward * deltaTime * 3f;
         mLiveTime += deltaTime;
 
         if (mHurtBlinkTime > 0f)

@@ -126,7 +126,6 @@ public class EnemyBossCactus : EnemyBase
         }
 
         // Keeps its place on the screen and sways between columns 1 and 5.
-        pGOInfo.mTrans.position += Vector3.forward * deltaTime * 3f;
         pGOInfo.mTrans.position += (mIfLeftMove ? Vector3.left : Vector3.right) * deltaTime * 2.5f * pMoveSpeedMul;
         if (mIfLeftMove && pGOInfo.mTrans.position.x <= LogicGame.instance.GetPostionByScreenXY(1, 1).x)
         {

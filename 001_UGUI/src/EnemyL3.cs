@@ -3,7 +3,7 @@ using UI;
 
 /// <summary>
 /// Enemy type 3 enters from a screen edge, drifts in for a fixed time, then stops and fires aimed
-/// pairs of bullets at the player until it leaves the bottom of the screen.
+/// pairs of bullets at the player until it dies.
 /// </summary>
 public class EnemyL3 : EnemyBase
 {

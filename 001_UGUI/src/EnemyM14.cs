@@ -176,7 +176,7 @@ public class EnemyM14 : EnemyBase
         {
             float dis = Vector3.Distance(pGOInfo.mTrans.position, mNextMovePos);
             // 0.3 is the arrival tolerance. The approach speed of 3.5 must stay above the target's
-            // drift speed of 3, or the enemy never arrives.
+            // drift past the screen's scroll, or the enemy never arrives.
             if (dis > 0.3f)
             {
                 pGOInfo.mTrans.position += (mNextMovePos - pGOInfo.mTrans.position).normalized * deltaTime * 3.5f * pMoveSpeedMul;
