@@ -187,8 +187,10 @@ public class WeaponTests
         Assert.Equal(3u, LogicGame.instance.pCurCraftFireLv);
     }
 
-    [Fact]
-    public void TheTrialGunRestartsTheBattleAtLevelThreeAndTheOwnGunComesBackAtTheEnd()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheTrialGunRestartsTheBattleAtLevelThreeAndTheOwnGunComesBackAtTheEndOrOnLeaving(bool leave)
     {
         Battle(30001, 0);
 
@@ -204,7 +206,20 @@ public class WeaponTests
         Assert.Equal("BulletRefraction,BulletA", string.Join(",", LogicGame.instance.mBulletList.Select(b => b.GetType().Name)));
         Assert.True(HurtEnemyAhead(LogicGame.instance.pCharacter.pGOInfo.mTrans) > 0f);
 
-        LogicGame.instance.FinishGame(true);
+        if (leave)
+        {
+            BattleHost.Click<UIPBattleMenu>("BtnPause");
+            BattleHost.Click<UIPBattleMenu>("BtnBack");
+            BattleHost.Run(0.5f);
+            Assert.Null(LogicGame.instance.pCharacter);
+            // What the save file holds when the program ends, read back.
+            PlayerArchiveMgr.instance.Save();
+            PlayerArchiveMgr.instance.DoInit();
+        }
+        else
+        {
+            LogicGame.instance.FinishGame(true);
+        }
         Assert.Equal(30001u, PlayerArchiveMgr.instance.pPlayerArchiveInfo.pCurGunId);
         Assert.False(LogicGame.instance.pIfProbationGun);
     }

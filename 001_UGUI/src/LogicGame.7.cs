@@ -877,6 +877,12 @@ public partial class LogicGame : ISysMsgDlg
         if (!bRestart)
         {
             mPlaneList.Clear();
+            // A battle left with the trial gun gives the player's own gun back, as its finish does.
+            if (pIfProbationGun)
+            {
+                PlayerArchiveMgr.instance.pPlayerArchiveInfo.pCurGunId = mTrueGunId;
+                pIfProbationGun = false;
+            }
         }
     }
 
