@@ -104,7 +104,7 @@ public class HudTests
     }
 
     [Fact]
-    public void PauseStopsTheBattleAndResumeCountsDownBeforeItGoesOn()
+    public void PauseStopsTheBattleAndResumeCountsDownBeforeItGoesOnWithTheGunHeard()
     {
         BattleHost.NewScene();
         Fight();
@@ -128,6 +128,8 @@ public class HudTests
         Assert.Equal(1f, Time.timeScale);
         BattleHost.Run(0.5f);
         Assert.True(Game.pGameTimeElapse > elapse + 0.4f);
+        // The finger was held throughout, so the gun fires and is heard again.
+        Assert.Equal(1, GunsFiring());
     }
 
     [Theory]

@@ -145,8 +145,10 @@ public class ResultTests
     [Theory]
     [InlineData(5u, "NewFunctionTip.UnlockPet")]
     [InlineData(10u, "NewFunctionTip.UnlockSkill")]
-    public void WinningTheMissionBeforeSixOrElevenUnlocksItsFeature(uint missionId, string notice)
+    public void WinningTheMissionBeforeSixOrElevenUnlocksItsFeatureAndOpensTheRatingPageForNothing(uint missionId, string notice)
     {
+        // A new session, so the good finish opens the store's rating page.
+        LogicRating.instance.pIsPopOnce = false;
         PlayerArchiveInfo save = Finish(missionId, true, s =>
         {
             for (uint id = 1; id <= missionId; id++)
@@ -163,6 +165,9 @@ public class ResultTests
             BattleHost.Page<UIPGetNewFunction>().transform.Find("TxtContent").GetComponent<UGUI.UIText>().pText);
         Assert.False(missionId == 5 ? LogicPet.instance.pIsLockPetSystem : LogicSkill.instance.pIsLockSkillSystem);
         Assert.Equal(missionId == 10 ? 1 : 0, save.pMap1UnLock);
+        Assert.True(LogicRating.instance.pIsPopOnce);
+        Assert.False(save.pIsObtainRatingReward);
+        Assert.Equal(PlayerArchiveMgr.START_DIAMOND, save.pDiamond);
     }
 
     [Theory]

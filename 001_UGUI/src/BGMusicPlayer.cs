@@ -39,10 +39,12 @@ public class BGMusicPlayer
     #region 播放
 
     /// <summary>
-    /// Plays the named track from the start at full volume, ending any fade.
+    /// Plays the named track from the start at full volume, ending any fade. The player's object
+    /// keeps the track's name, as a SoundObj's keeps its sound's path.
     /// </summary>
     public void Play(string name)
     {
+        mGO.name = name;
         mFadeTimeLeft = 0f;
         mAudioSource.volume = 1f;
         mAudioSource.Play();

@@ -149,6 +149,7 @@ public class BulletBase
 
     public void OnStopFire()
     {
+        mFiring = false;
         if (mGunSound != null)
         {
             mGunSound.Stop();

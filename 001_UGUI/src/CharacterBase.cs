@@ -146,7 +146,21 @@ public class CharacterBase
     /// <summary>
     /// Time left of the shield.
     /// </summary>
-    public float pSkillDefenseTime { get { return mSkillDefenseTime; } set { mSkillDefenseTime = value; } }
+    /// <summary>
+    /// Setting it to 0 ends the shield and its effect at once.
+    /// </summary>
+    public float pSkillDefenseTime
+    {
+        get { return mSkillDefenseTime; }
+        set
+        {
+            mSkillDefenseTime = value;
+            if (mSkillDefenseTime <= 0f)
+            {
+                StopDefenseEffect();
+            }
+        }
+    }
 
     public int pSkillState { get { return mSkillState; } set { mSkillState = value; } }
     public List<Renderer> pRenderers { get { return mRenderers; } }

@@ -2,8 +2,7 @@ using Services;
 
 /// <summary>
 /// Asks for a rating in the app store once a session, after a good finish from mission
-/// POP_MISSION on. The store's rating dialog is opened, and the player gets the rating reward
-/// once.
+/// POP_MISSION on, by opening the store's rating dialog.
 /// </summary>
 public class LogicRating
 {
@@ -26,7 +25,6 @@ public class LogicRating
     #endregion
 
     public const uint POP_MISSION = 3;
-    public const int RATING_REWARD_DIAMOND = 20;
 
     private bool mIsPopOnce = false;
 
@@ -35,11 +33,5 @@ public class LogicRating
     public void PopRatingDialog()
     {
         AppStore.instance.OpenRatingPage();
-
-        if (!PlayerArchiveMgr.instance.pPlayerArchiveInfo.pIsObtainRatingReward)
-        {
-            PlayerArchiveMgr.instance.pPlayerArchiveInfo.pIsObtainRatingReward = true;
-            PlayerArchiveMgr.instance.UpdateDiamond(RATING_REWARD_DIAMOND, true);
-        }
     }
 }
