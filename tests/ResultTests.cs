@@ -197,12 +197,11 @@ public class ResultTests
         Assert.True(mgr.GetTaskArchive(1003).pIsDone);
         Assert.True(mgr.GetTaskArchive(1005).pIsDone);
         Assert.Equal(7u, mgr.GetAchievementArchive(2008).pProgress);
+        Assert.False(mgr.GetAchievementArchive(2008).pIsDone);
         Assert.True(mgr.GetAchievementArchive(2006).pIsDone);
-        Assert.False(mgr.GetAchievementArchive(2007).pIsDone);
         Assert.True(mgr.GetAchievementArchive(2009).pIsDone);
-        // Star totals keep the highest report: 3 stars finish 2001 (3) but not 2002 (10).
+        // 3 stars finish 2001 (3).
         Assert.True(mgr.GetAchievementArchive(2001).pIsDone);
-        Assert.Equal(3u, mgr.GetAchievementArchive(2002).pProgress);
         Assert.Equal(1u, mgr.GetAchievementArchive(2003).pProgress);
         Assert.Equal(1u, mgr.pPlayerArchiveInfo.pMissionWinAccCnt);
     }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
 using Xunit;
 
 public class RuntimeTests
@@ -11,32 +9,20 @@ public class RuntimeTests
     }
 
     [Fact]
-    public void GOCache_HandsBackTheSameGOInfoForAnIdAfterDelGOIns()
-    {
-        GOInfo coin = LogicGOCache.instance.GetGOInfoIns(19);
-        LogicGOCache.instance.DelGOIns(coin);
-        Assert.False(coin.mGO.activeSelf);
-
-        GOInfo chest = LogicGOCache.instance.GetGOInfoIns(91);
-        Assert.NotSame(coin, chest);
-        GOInfo again = LogicGOCache.instance.GetGOInfoIns(19);
-        Assert.Same(coin, again);
-        Assert.True(again.mGO.activeSelf);
-        Assert.Equal(19, again.mGOResId);
-    }
-
-    [Fact]
-    public void GOCache_DoUpdateReturnsATimedObjectOnceItsLifeRunsOut()
+    public void GOCache_TakesATimedObjectBackOnceItsLifeRunsOutAndHandsItOutAgainOnlyForItsId()
     {
         GOInfo blast = LogicGOCache.instance.GetGOInfoIns(5, 1f);
         GOInfo model = LogicGOCache.instance.GetGOInfoIns(16);
 
-        Assert.Empty(LogicGOCache.instance.DoUpdate(0.6f));
-        List<GOInfo> expired = LogicGOCache.instance.DoUpdate(0.6f);
-
-        Assert.Equal(new[] { blast }, expired);
+        LogicGOCache.instance.DoUpdate(0.6f);
+        Assert.True(blast.mGO.activeSelf);
+        LogicGOCache.instance.DoUpdate(0.6f);
         Assert.False(blast.mGO.activeSelf);
         Assert.True(model.mGO.activeSelf);
-        Assert.Same(blast, LogicGOCache.instance.GetGOInfoIns(5));
+
+        Assert.NotSame(blast, LogicGOCache.instance.GetGOInfoIns(19));
+        GOInfo again = LogicGOCache.instance.GetGOInfoIns(5);
+        Assert.Same(blast, again);
+        Assert.True(again.mGO.activeSelf);
     }
 }

@@ -169,15 +169,8 @@ public class BulletBase
 
         mFiring = false;
 
-        if (mBulletUnitList != null)
-        {
-            DestroyUnits(mBulletUnitList);
-        }
-
-        if (mBulletUnitCacheList != null)
-        {
-            DestroyUnits(mBulletUnitCacheList);
-        }
+        DestroyUnits(mBulletUnitList);
+        DestroyUnits(mBulletUnitCacheList);
     }
 
     #endregion

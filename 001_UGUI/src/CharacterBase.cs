@@ -331,7 +331,6 @@ public class CharacterBase
         {
             mDefenseGOInfo = LogicGOCache.instance.GetGOInfoIns(SHIELD_GO_ID, -1f, mGOInfo.mTrans);
         }
-        mDefenseGOInfo.mTrans.position = mGOInfo.mTrans.position;
     }
 
     /// <summary>
@@ -347,7 +346,6 @@ public class CharacterBase
         {
             mJuNengGOInfo = LogicGOCache.instance.GetGOInfoIns(JUNENG_GO_ID, -1f, mGOInfo.mTrans);
         }
-        mJuNengGOInfo.mTrans.position = mGOInfo.mTrans.position;
     }
 
     /// <summary>

@@ -5,8 +5,6 @@ public class CharacterLevelCfg
 {
     #region 私有数据
 
-    private uint mLevel;
-
     private float mSkillTwoValue;
 
     private float mSkillThreeValue;
@@ -14,8 +12,6 @@ public class CharacterLevelCfg
     #endregion
 
     #region 属性
-
-    public uint pLevel { get { return mLevel; } set { mLevel = value; } }
 
     /// <summary>
     /// Critical hit chance.

@@ -99,8 +99,7 @@ public class EnemyReadyRule
     {
         if (mPreClearRuleToStopList.Count <= 0)
         {
-            // The placeholder rule has nothing to copy, so it can only stop.
-            return mEnemy == null;
+            return false;
         }
 
         return IsAllCleared(mPreClearRuleToStopList);

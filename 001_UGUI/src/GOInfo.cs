@@ -39,10 +39,5 @@ public class GOInfo
     /// </summary>
     public Transform mFollowTrans;
 
-    /// <summary>
-    /// 跟随忽略
-    /// </summary>
-    public EFollowIgnore mFollowIgnore;
-
     #endregion
 }

@@ -153,7 +153,6 @@ public class ItemSystem
         foreach (Dictionary<string, string> row in ReadTable("CharacterLevel.txt"))
         {
             CharacterLevelCfg lvl = new CharacterLevelCfg();
-            lvl.pLevel = ToUInt(row["Level"]);
             lvl.pSkillTwoValue = ToFloat(row["SkillTwoValue"]);
             lvl.pSkillThreeValue = ToFloat(row["SkillThreeValue"]);
             GetItemInfo(ToUInt(row["ItemId"])).pCharacterCfg.pLevelList.Add(lvl);

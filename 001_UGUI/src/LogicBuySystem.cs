@@ -1,10 +1,8 @@
-using System;
 using System.Collections.Generic;
-using Services;
 
 /// <summary>
-/// Purchases in battle: the shield and special-attack items and revives. Diamonds and coins are
-/// the game's own currencies, paid from the save; real money goes through the app store.
+/// Purchases in battle: the shield and special-attack items and revives, paid in diamonds, the
+/// game's own currency, from the save.
 /// </summary>
 public class LogicBuySystem
 {
@@ -60,16 +58,7 @@ public class LogicBuySystem
     /// </summary>
     public EPayResultCode BuyItem(uint itemId, EItemType itemType, int count, EPayType payType)
     {
-        EPayResultCode result;
-        if (payType == EPayType.Money)
-        {
-            result = PayMoney("item." + itemType.ToString() + "." + count);
-        }
-        else
-        {
-            result = Pay(payType, GetItemPrice(itemType, payType) * (uint)count);
-        }
-
+        EPayResultCode result = Pay(GetItemPrice(itemType, payType) * (uint)count);
         if (result != EPayResultCode.PC_SUCCESS)
         {
             return result;
@@ -92,38 +81,17 @@ public class LogicBuySystem
     /// </summary>
     public EPayResultCode BuyReLive(EPayType payType, uint reliveCnt)
     {
-        if (payType == EPayType.Money)
-        {
-            return PayMoney("relive." + (reliveCnt + 1));
-        }
-        return Pay(payType, RELIVE_PRICE_STEP * (1 + reliveCnt));
+        return Pay(RELIVE_PRICE_STEP * (1 + reliveCnt));
     }
 
-    private EPayResultCode Pay(EPayType payType, uint price)
+    private EPayResultCode Pay(uint price)
     {
-        if (payType == EPayType.Diamond)
+        if (PlayerArchiveMgr.instance.GetDiamond() < price)
         {
-            if (PlayerArchiveMgr.instance.GetDiamond() < price)
-            {
-                return EPayResultCode.PC_NO_DIAMOND;
-            }
-            PlayerArchiveMgr.instance.UpdateDiamond(-(int)price, true);
-            return EPayResultCode.PC_SUCCESS;
+            return EPayResultCode.PC_NO_DIAMOND;
         }
-
-        if (PlayerArchiveMgr.instance.GetCoin() < price)
-        {
-            return EPayResultCode.PC_NO_COIN;
-        }
-        PlayerArchiveMgr.instance.UpdateCoin(-(int)price, true);
+        PlayerArchiveMgr.instance.UpdateDiamond(-(int)price, true);
         return EPayResultCode.PC_SUCCESS;
-    }
-
-    private EPayResultCode PayMoney(string productId)
-    {
-        bool paid = false;
-        AppStore.instance.Purchase(productId, (string product, bool isPaid) => { paid = isPaid; });
-        return paid ? EPayResultCode.PC_SUCCESS : EPayResultCode.PC_NOT_PAID;
     }
 
     #endregion

@@ -54,8 +54,6 @@ public class LogicEndless
     private bool mStopUpdate = true;
     private bool mIsShowingNextTipPage = false;
     private float mNextTipTime = 0f;
-    // The endless start count when the tip began; a restart since then drops the tip.
-    private uint mNextTipPlayCnt = 0;
 
     // The current wave's time limit in seconds.
     public float mTotalTime = 0f;
@@ -115,12 +113,6 @@ public class LogicEndless
 
         if (mIsShowingNextTipPage)
         {
-            if (mNextTipPlayCnt != PlayerArchiveMgr.instance.pPlayerArchiveInfo.pEndlessPlayAccCnt)
-            {
-                mIsShowingNextTipPage = false;
-                return;
-            }
-
             mNextTipTime -= deltaTime;
             if (mNextTipTime <= 0f)
             {
@@ -137,7 +129,6 @@ public class LogicEndless
     {
         mIsShowingNextTipPage = true;
         mNextTipTime = delay;
-        mNextTipPlayCnt = PlayerArchiveMgr.instance.pPlayerArchiveInfo.pEndlessPlayAccCnt;
 
         UIPageSystem.instance.pFloatTips.Show_GT("Endless.NextWave");
     }

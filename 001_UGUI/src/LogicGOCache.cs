@@ -52,11 +52,6 @@ public class LogicGOCache
     /// </summary>
     private List<GOInfo> mUsingList = new List<GOInfo>();
 
-    /// <summary>
-    /// Timed objects taken back by the last DoUpdate.
-    /// </summary>
-    private List<GOInfo> mTimeOutList = new List<GOInfo>();
-
     #endregion
 
     #region 生命周期
@@ -82,11 +77,10 @@ public class LogicGOCache
 
     /// <summary>
     /// Counts down the timed objects and keeps followers on their targets. Objects whose time
-    /// ran out go back to the pool; the returned list holds them until the next call.
+    /// ran out go back to the pool.
     /// </summary>
-    public List<GOInfo> DoUpdate(float deltaTime)
+    public void DoUpdate(float deltaTime)
     {
-        mTimeOutList.Clear();
         for (int i = mUsingList.Count - 1; i >= 0; i--)
         {
             GOInfo info = mUsingList[i];
@@ -100,35 +94,19 @@ public class LogicGOCache
                 if (info.mLiveTime <= 0f)
                 {
                     DelGOIns(info);
-                    mTimeOutList.Add(info);
                 }
             }
         }
-        return mTimeOutList;
     }
 
     /// <summary>
-    /// Takes back every object still handed out. With bDestroyGO the pooled objects are destroyed
-    /// and the pool is emptied; otherwise they stay, deactivated, for the next battle.
+    /// Takes back every object still handed out; they stay, deactivated, for the next battle.
     /// </summary>
     public void DoDestroy(bool bDestroyGO)
     {
         for (int i = mUsingList.Count - 1; i >= 0; i--)
         {
             DelGOIns(mUsingList[i]);
-        }
-        mTimeOutList.Clear();
-
-        if (bDestroyGO)
-        {
-            foreach (List<GOInfo> idleList in mIdleDict.Values)
-            {
-                for (int i = 0; i < idleList.Count; i++)
-                {
-                    UnityEngine.Object.Destroy(idleList[i].mGO);
-                }
-            }
-            mIdleDict.Clear();
         }
     }
 
@@ -161,7 +139,6 @@ public class LogicGOCache
 
         info.mLiveTime = liveTime;
         info.mFollowTrans = followTrans;
-        info.mFollowIgnore = followIgnore;
         if (followTrans != null)
         {
             info.mTrans.position = followTrans.position;

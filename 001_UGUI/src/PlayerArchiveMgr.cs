@@ -232,11 +232,6 @@ public class PlayerArchiveMgr
         return GetItemCount(DAZHAO_ITEM_ID);
     }
 
-    public uint GetCoin()
-    {
-        return mPlayerArchiveInfo.pCoin;
-    }
-
     public uint GetDiamond()
     {
         return mPlayerArchiveInfo.pDiamond;

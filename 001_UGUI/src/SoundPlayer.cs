@@ -87,17 +87,5 @@ public class SoundPlayer
         }
     }
 
-    /// <summary>
-    /// Destroys every sound.
-    /// </summary>
-    public void DoDestroy()
-    {
-        for (int i = 0; i < mSoundList.Count; i++)
-        {
-            mSoundList[i].Destroy();
-        }
-        mSoundList.Clear();
-    }
-
     #endregion
 }

@@ -57,7 +57,7 @@ namespace UI
         private void ShowGuide(GuideState state)
         {
             mGuideState = state;
-            UIPageSystem.instance.CreateAndGetUIPage<UIPGuideMask>().ShowGuide(state);
+            UIPageSystem.instance.CreateAndGetUIPage<UIPGuideMask>().Show();
             LogicGame.instance.PauseMission(true, 0f, false);
         }
     }
