@@ -4,9 +4,10 @@
 /// </summary>
 public class GameStateMgr
 {
-    #region Instance
+    #region 单例
 
-    private static GameStateMgr mInstance = null;
+    private static volatile GameStateMgr mInstance = null;
+    private static readonly object mSyncRoot = new System.Object();
 
     public static GameStateMgr instance
     {
@@ -14,7 +15,13 @@ public class GameStateMgr
         {
             if (mInstance == null)
             {
-                mInstance = new GameStateMgr();
+                lock (mSyncRoot)
+                {
+                    if (mInstance == null)
+                    {
+                        mInstance = new GameStateMgr();
+                    }
+                }
             }
             return mInstance;
         }

@@ -296,7 +296,7 @@ public class ItemSystem
         return int.Parse(s, CultureInfo.InvariantCulture);
     }
 
-    private static float ToFloat(string s)
+    public static float ToFloat(string s)
     {
         return float.Parse(s, CultureInfo.InvariantCulture);
     }

@@ -9,9 +9,10 @@ using System.Collections.Generic;
 /// </summary>
 public class LogicAchievement
 {
-    #region Instance
+    #region 单例
 
-    private static LogicAchievement mInstance = null;
+    private static volatile LogicAchievement mInstance = null;
+    private static readonly object mSyncRoot = new System.Object();
 
     public static LogicAchievement instance
     {
@@ -19,7 +20,13 @@ public class LogicAchievement
         {
             if (mInstance == null)
             {
-                mInstance = new LogicAchievement();
+                lock (mSyncRoot)
+                {
+                    if (mInstance == null)
+                    {
+                        mInstance = new LogicAchievement();
+                    }
+                }
             }
             return mInstance;
         }

@@ -7,9 +7,10 @@ using Services;
 /// </summary>
 public class LogicAds
 {
-    #region Instance
+    #region 单例
 
-    private static LogicAds mInstance = null;
+    private static volatile LogicAds mInstance = null;
+    private static readonly object mSyncRoot = new System.Object();
 
     public static LogicAds instance
     {
@@ -17,7 +18,13 @@ public class LogicAds
         {
             if (mInstance == null)
             {
-                mInstance = new LogicAds();
+                lock (mSyncRoot)
+                {
+                    if (mInstance == null)
+                    {
+                        mInstance = new LogicAds();
+                    }
+                }
             }
             return mInstance;
         }

@@ -8,9 +8,10 @@ using Services;
 /// </summary>
 public class LogicBuySystem
 {
-    #region Instance
+    #region 单例
 
-    private static LogicBuySystem mInstance = null;
+    private static volatile LogicBuySystem mInstance = null;
+    private static readonly object mSyncRoot = new System.Object();
 
     public static LogicBuySystem instance
     {
@@ -18,7 +19,13 @@ public class LogicBuySystem
         {
             if (mInstance == null)
             {
-                mInstance = new LogicBuySystem();
+                lock (mSyncRoot)
+                {
+                    if (mInstance == null)
+                    {
+                        mInstance = new LogicBuySystem();
+                    }
+                }
             }
             return mInstance;
         }
@@ -32,6 +39,9 @@ public class LogicBuySystem
     public const uint RELIVE_PRICE_STEP = 10;
 
     private Dictionary<string, uint> mPriceDict = new Dictionary<string, uint>();
+
+    // The app store's answer to the last real-money purchase, set by OnPurchaseFinish.
+    private bool mPurchasePaid = false;
 
     #endregion
 
@@ -121,9 +131,14 @@ public class LogicBuySystem
 
     private EPayResultCode PayMoney(string productId)
     {
-        bool paid = false;
-        AppStore.instance.Purchase(productId, (string product, bool isPaid) => { paid = isPaid; });
-        return paid ? EPayResultCode.PC_SUCCESS : EPayResultCode.PC_NOT_PAID;
+        mPurchasePaid = false;
+        AppStore.instance.Purchase(productId, OnPurchaseFinish);
+        return mPurchasePaid ? EPayResultCode.PC_SUCCESS : EPayResultCode.PC_NOT_PAID;
+    }
+
+    private void OnPurchaseFinish(string product, bool isPaid)
+    {
+        mPurchasePaid = isPaid;
     }
 
     #endregion

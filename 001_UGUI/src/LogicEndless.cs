@@ -11,9 +11,10 @@ using Services;
 /// </summary>
 public class LogicEndless
 {
-    #region Instance
+    #region 单例
 
-    private static LogicEndless mInstance = null;
+    private static volatile LogicEndless mInstance = null;
+    private static readonly object mSyncRoot = new System.Object();
 
     public static LogicEndless instance
     {
@@ -21,7 +22,13 @@ public class LogicEndless
         {
             if (mInstance == null)
             {
-                mInstance = new LogicEndless();
+                lock (mSyncRoot)
+                {
+                    if (mInstance == null)
+                    {
+                        mInstance = new LogicEndless();
+                    }
+                }
             }
             return mInstance;
         }
@@ -89,10 +96,10 @@ public class LogicEndless
         {
             EndlessMapCfg cfg = new EndlessMapCfg();
             cfg.mMapId = uint.Parse(row["MapId"]);
-            cfg.mNormalTime = float.Parse(row["NormalTime"], System.Globalization.CultureInfo.InvariantCulture);
-            cfg.mWave5Time = float.Parse(row["Wave5Time"], System.Globalization.CultureInfo.InvariantCulture);
-            cfg.mWave10Time = float.Parse(row["Wave10Time"], System.Globalization.CultureInfo.InvariantCulture);
-            cfg.mMaxDps = float.Parse(row["MaxDps"], System.Globalization.CultureInfo.InvariantCulture);
+            cfg.mNormalTime = ItemSystem.ToFloat(row["NormalTime"]);
+            cfg.mWave5Time = ItemSystem.ToFloat(row["Wave5Time"]);
+            cfg.mWave10Time = ItemSystem.ToFloat(row["Wave10Time"]);
+            cfg.mMaxDps = ItemSystem.ToFloat(row["MaxDps"]);
             cfg.mBoard = row["Board"];
             mMapCfgDict[cfg.mMapId] = cfg;
         }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using TorlaBex;
 using System;
+using System.Collections.Generic;
 using UnityEngine.UI;
 using UGUI;
 using UI;
@@ -941,71 +942,71 @@ public partial class LogicGame : ISysMsgDlg
         // The mission sets how hard enemy shots and bodies hit, as each endless wave does.
         pCharacterHurtParam = mCurMissionInfo.pMissionCfg.pHurtParam;
 
-        System.Collections.Generic.Dictionary<int, EnemyReadyRule> ruleById = new System.Collections.Generic.Dictionary<int, EnemyReadyRule>();
-        System.Collections.Generic.List<MissionEnemyCfg> rows = mCurMissionInfo.pMissionCfg.pEnemyList;
-        for (int i = 0; i < rows.Count; ++i)
+        Dictionary<int, EnemyReadyRule> tmpRuleById = new Dictionary<int, EnemyReadyRule>();
+        List<MissionEnemyCfg> tmpRows = mCurMissionInfo.pMissionCfg.pEnemyList;
+        for (int i = 0; i < tmpRows.Count; ++i)
         {
-            MissionEnemyCfg row = rows[i];
-            float hp = row.mHP * mEnemyHpMul;
-            EnemyReadyRule rule = new EnemyReadyRule();
-            switch (row.mEnemyCode)
+            MissionEnemyCfg tmpRow = tmpRows[i];
+            float tmpHp = tmpRow.mHP * mEnemyHpMul;
+            EnemyReadyRule tmpRule = new EnemyReadyRule();
+            switch (tmpRow.mEnemyCode)
             {
-                case "L1": rule.mEnemy = new EnemyL1(row.mLv, hp, row.mMoveSpeedMul); break;
-                case "L2": rule.mEnemy = new EnemyL2(row.mLv, hp, row.mMoveSpeedMul); break;
-                case "L3": rule.mEnemy = new EnemyL3(row.mLv, row.mBehavior, hp, row.mBltTiMul); break;
-                case "L4": rule.mEnemy = new EnemyL4(row.mLv, hp, row.mMoveSpeedMul); break;
-                case "L5": rule.mEnemy = new EnemyL5(row.mLv, hp, row.mMoveSpeedMul); break;
-                case "L6": rule.mEnemy = new EnemyL6(row.mLv, row.mBehavior, hp, row.mMoveSpeedMul); break;
-                case "L7": rule.mEnemy = new EnemyL7(row.mLv, row.mBehavior, hp, row.mMoveSpeedMul); break;
-                case "L8": rule.mEnemy = new EnemyL8(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "L9": rule.mEnemy = new EnemyL9(row.mLv, hp, row.mMoveSpeedMul); break;
-                case "L10": rule.mEnemy = new EnemyL10(row.mLv, hp, row.mBltTiMul); break;
-                case "M1": rule.mEnemy = new EnemyM1(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "M2": rule.mEnemy = new EnemyM2(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "M3": rule.mEnemy = new EnemyM3(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "M4": rule.mEnemy = new EnemyM4(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "M5": rule.mEnemy = new EnemyM5(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "M6": rule.mEnemy = new EnemyM6(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "M7": rule.mEnemy = new EnemyM7(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "M8": rule.mEnemy = new EnemyM8(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "M9": rule.mEnemy = new EnemyM9(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "M11": rule.mEnemy = new EnemyM11(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "M12": rule.mEnemy = new EnemyM12(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "M13": rule.mEnemy = new EnemyM13(row.mLv, hp, row.mMoveSpeedMul); break;
-                case "M14": rule.mEnemy = new EnemyM14(row.mLv, hp, row.mModelScale, row.mMoveSpeedMul); break;
-                case "M15": rule.mEnemy = new EnemyM15(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "M16": rule.mEnemy = new EnemyM16(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "M17": rule.mEnemy = new EnemyM17(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "LittleBoss": rule.mEnemy = new EnemyLittleBoss(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "LittleBoss2": rule.mEnemy = new EnemyLittleBoss2(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "LittleBoss3": rule.mEnemy = new EnemyLittleBoss3(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "Boss1": rule.mEnemy = new EnemyBoss1(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "BossCactus": rule.mEnemy = new EnemyBossCactus(row.mLv, row.mBeginPosX, row.mBeginPosY, row.mTurnToward, hp, row.mModelScale, row.mMoveSpeedMul, row.mBltTiMul, row.mIfBoss); break;
-                case "Pinenut": rule.mEnemy = new EnemyPinenut(row.mBehavior, hp, row.mModelScale, row.mMoveSpeedMul); break;
-                case "G1": rule.mEnemy = new EnemyG1(hp); break;
-                case "G3": rule.mEnemy = new EnemyG3(hp); break;
-                case "Yuanbao": rule.mEnemy = new EnemyYuanbao(row.mBehavior, hp); break;
+                case "L1": tmpRule.mEnemy = new EnemyL1(tmpRow.mLv, tmpHp, tmpRow.mMoveSpeedMul); break;
+                case "L2": tmpRule.mEnemy = new EnemyL2(tmpRow.mLv, tmpHp, tmpRow.mMoveSpeedMul); break;
+                case "L3": tmpRule.mEnemy = new EnemyL3(tmpRow.mLv, tmpRow.mBehavior, tmpHp, tmpRow.mBltTiMul); break;
+                case "L4": tmpRule.mEnemy = new EnemyL4(tmpRow.mLv, tmpHp, tmpRow.mMoveSpeedMul); break;
+                case "L5": tmpRule.mEnemy = new EnemyL5(tmpRow.mLv, tmpHp, tmpRow.mMoveSpeedMul); break;
+                case "L6": tmpRule.mEnemy = new EnemyL6(tmpRow.mLv, tmpRow.mBehavior, tmpHp, tmpRow.mMoveSpeedMul); break;
+                case "L7": tmpRule.mEnemy = new EnemyL7(tmpRow.mLv, tmpRow.mBehavior, tmpHp, tmpRow.mMoveSpeedMul); break;
+                case "L8": tmpRule.mEnemy = new EnemyL8(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "L9": tmpRule.mEnemy = new EnemyL9(tmpRow.mLv, tmpHp, tmpRow.mMoveSpeedMul); break;
+                case "L10": tmpRule.mEnemy = new EnemyL10(tmpRow.mLv, tmpHp, tmpRow.mBltTiMul); break;
+                case "M1": tmpRule.mEnemy = new EnemyM1(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "M2": tmpRule.mEnemy = new EnemyM2(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "M3": tmpRule.mEnemy = new EnemyM3(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "M4": tmpRule.mEnemy = new EnemyM4(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "M5": tmpRule.mEnemy = new EnemyM5(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "M6": tmpRule.mEnemy = new EnemyM6(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "M7": tmpRule.mEnemy = new EnemyM7(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "M8": tmpRule.mEnemy = new EnemyM8(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "M9": tmpRule.mEnemy = new EnemyM9(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "M11": tmpRule.mEnemy = new EnemyM11(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "M12": tmpRule.mEnemy = new EnemyM12(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "M13": tmpRule.mEnemy = new EnemyM13(tmpRow.mLv, tmpHp, tmpRow.mMoveSpeedMul); break;
+                case "M14": tmpRule.mEnemy = new EnemyM14(tmpRow.mLv, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul); break;
+                case "M15": tmpRule.mEnemy = new EnemyM15(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "M16": tmpRule.mEnemy = new EnemyM16(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "M17": tmpRule.mEnemy = new EnemyM17(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "LittleBoss": tmpRule.mEnemy = new EnemyLittleBoss(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "LittleBoss2": tmpRule.mEnemy = new EnemyLittleBoss2(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "LittleBoss3": tmpRule.mEnemy = new EnemyLittleBoss3(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "Boss1": tmpRule.mEnemy = new EnemyBoss1(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "BossCactus": tmpRule.mEnemy = new EnemyBossCactus(tmpRow.mLv, tmpRow.mBeginPosX, tmpRow.mBeginPosY, tmpRow.mTurnToward, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul, tmpRow.mBltTiMul, tmpRow.mIfBoss); break;
+                case "Pinenut": tmpRule.mEnemy = new EnemyPinenut(tmpRow.mBehavior, tmpHp, tmpRow.mModelScale, tmpRow.mMoveSpeedMul); break;
+                case "G1": tmpRule.mEnemy = new EnemyG1(tmpHp); break;
+                case "G3": tmpRule.mEnemy = new EnemyG3(tmpHp); break;
+                case "Yuanbao": tmpRule.mEnemy = new EnemyYuanbao(tmpRow.mBehavior, tmpHp); break;
             }
-            rule.mIsBoss = row.mIsBossRule;
-            rule.mMaxCnt = row.mMaxCnt;
-            rule.mIntervalTime = row.mIntervalTime;
-            rule.mWaitTime = row.mWaitTime;
-            rule.mStartTime = row.mStartTime;
-            ruleById[row.mRuleId] = rule;
-            mEnemyReadyRuleList.Add(rule);
+            tmpRule.mIsBoss = tmpRow.mIsBossRule;
+            tmpRule.mMaxCnt = tmpRow.mMaxCnt;
+            tmpRule.mIntervalTime = tmpRow.mIntervalTime;
+            tmpRule.mWaitTime = tmpRow.mWaitTime;
+            tmpRule.mStartTime = tmpRow.mStartTime;
+            tmpRuleById[tmpRow.mRuleId] = tmpRule;
+            mEnemyReadyRuleList.Add(tmpRule);
         }
 
         // Links are made once every rule exists, so a row may name any rule of its mission.
-        for (int i = 0; i < rows.Count; ++i)
+        for (int i = 0; i < tmpRows.Count; ++i)
         {
-            EnemyReadyRule rule = ruleById[rows[i].mRuleId];
-            for (int j = 0; j < rows[i].mPreRuleIds.Length; ++j)
+            EnemyReadyRule tmpRule = tmpRuleById[tmpRows[i].mRuleId];
+            for (int j = 0; j < tmpRows[i].mPreRuleIds.Length; ++j)
             {
-                rule.mPreClearRuleList.Add(ruleById[rows[i].mPreRuleIds[j]]);
+                tmpRule.mPreClearRuleList.Add(tmpRuleById[tmpRows[i].mPreRuleIds[j]]);
             }
-            for (int j = 0; j < rows[i].mStopRuleIds.Length; ++j)
+            for (int j = 0; j < tmpRows[i].mStopRuleIds.Length; ++j)
             {
-                rule.mPreClearRuleToStopList.Add(ruleById[rows[i].mStopRuleIds[j]]);
+                tmpRule.mPreClearRuleToStopList.Add(tmpRuleById[tmpRows[i].mStopRuleIds[j]]);
             }
         }
     }
@@ -1017,13 +1018,13 @@ public partial class LogicGame : ISysMsgDlg
     /// </summary>
     private void UpdateBaseDamage(ItemArchiveInfo ia, ItemInfo gun)
     {
-        GunCfg gunCfg = gun.pGunCfg;
-        int damageLv = (int)(null != ia ? ia.pLv_GunParam_1 : gunCfg.pMaxLv);
-        int betweenLv = (int)(null != ia ? ia.pLv_GunParam_2 : gunCfg.pMaxLv);
+        GunCfg tmpGunCfg = gun.pGunCfg;
+        int tmpDamageLv = (int)(null != ia ? ia.pLv_GunParam_1 : tmpGunCfg.pMaxLv);
+        int tmpBetweenLv = (int)(null != ia ? ia.pLv_GunParam_2 : tmpGunCfg.pMaxLv);
 
         // Level 1 gives init; e.g. damage init 10, inc 0.1 at level 3 gives 12.1.
-        mBaseDamage = (float)(gunCfg.pDamageParam_Init * Math.Pow(1 + gunCfg.pDamageParam_Inc, damageLv - 1));
-        mBaseBetweenTi = (float)(gunCfg.pBetweenTiParam_Init * Math.Pow(1 - gunCfg.pBetweenTiParam_Inc, betweenLv - 1));
-        mBaseSpeed = gunCfg.pSpeed;
+        mBaseDamage = (float)(tmpGunCfg.pDamageParam_Init * Math.Pow(1 + tmpGunCfg.pDamageParam_Inc, tmpDamageLv - 1));
+        mBaseBetweenTi = (float)(tmpGunCfg.pBetweenTiParam_Init * Math.Pow(1 - tmpGunCfg.pBetweenTiParam_Inc, tmpBetweenLv - 1));
+        mBaseSpeed = tmpGunCfg.pSpeed;
     }
 }

@@ -7,9 +7,10 @@ using UI;
 /// </summary>
 public class LogicGiftSystem
 {
-    #region Instance
+    #region 单例
 
-    private static LogicGiftSystem mInstance = null;
+    private static volatile LogicGiftSystem mInstance = null;
+    private static readonly object mSyncRoot = new System.Object();
 
     public static LogicGiftSystem instance
     {
@@ -17,11 +18,24 @@ public class LogicGiftSystem
         {
             if (mInstance == null)
             {
-                mInstance = new LogicGiftSystem();
+                lock (mSyncRoot)
+                {
+                    if (mInstance == null)
+                    {
+                        mInstance = new LogicGiftSystem();
+                    }
+                }
             }
             return mInstance;
         }
     }
+
+    #endregion
+
+    #region Data
+
+    // The app store's answer to the last gift purchase, set by OnPurchaseFinish.
+    private bool mPurchasePaid = false;
 
     #endregion
 
@@ -78,9 +92,14 @@ public class LogicGiftSystem
     /// </summary>
     public bool BuyGift(EGiftID gift)
     {
-        bool paid = false;
-        AppStore.instance.Purchase(GetProductId(gift), (string product, bool isPaid) => { paid = isPaid; });
-        return paid;
+        mPurchasePaid = false;
+        AppStore.instance.Purchase(GetProductId(gift), OnPurchaseFinish);
+        return mPurchasePaid;
+    }
+
+    private void OnPurchaseFinish(string product, bool isPaid)
+    {
+        mPurchasePaid = isPaid;
     }
 
     #endregion

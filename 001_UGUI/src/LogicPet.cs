@@ -4,9 +4,10 @@
 /// </summary>
 public class LogicPet
 {
-    #region Instance
+    #region 单例
 
-    private static LogicPet mInstance = null;
+    private static volatile LogicPet mInstance = null;
+    private static readonly object mSyncRoot = new System.Object();
 
     public static LogicPet instance
     {
@@ -14,7 +15,13 @@ public class LogicPet
         {
             if (mInstance == null)
             {
-                mInstance = new LogicPet();
+                lock (mSyncRoot)
+                {
+                    if (mInstance == null)
+                    {
+                        mInstance = new LogicPet();
+                    }
+                }
             }
             return mInstance;
         }

@@ -6,9 +6,10 @@ using Services;
 /// </summary>
 public class LogicRating
 {
-    #region Instance
+    #region 单例
 
-    private static LogicRating mInstance = null;
+    private static volatile LogicRating mInstance = null;
+    private static readonly object mSyncRoot = new System.Object();
 
     public static LogicRating instance
     {
@@ -16,7 +17,13 @@ public class LogicRating
         {
             if (mInstance == null)
             {
-                mInstance = new LogicRating();
+                lock (mSyncRoot)
+                {
+                    if (mInstance == null)
+                    {
+                        mInstance = new LogicRating();
+                    }
+                }
             }
             return mInstance;
         }

@@ -4,9 +4,10 @@
 /// </summary>
 public class LogicSkill
 {
-    #region Instance
+    #region 单例
 
-    private static LogicSkill mInstance = null;
+    private static volatile LogicSkill mInstance = null;
+    private static readonly object mSyncRoot = new System.Object();
 
     public static LogicSkill instance
     {
@@ -14,7 +15,13 @@ public class LogicSkill
         {
             if (mInstance == null)
             {
-                mInstance = new LogicSkill();
+                lock (mSyncRoot)
+                {
+                    if (mInstance == null)
+                    {
+                        mInstance = new LogicSkill();
+                    }
+                }
             }
             return mInstance;
         }

@@ -6,9 +6,10 @@ using System;
 /// </summary>
 public class LogicSwitch
 {
-    #region Instance
+    #region 单例
 
-    private static LogicSwitch mInstance = null;
+    private static volatile LogicSwitch mInstance = null;
+    private static readonly object mSyncRoot = new System.Object();
 
     public static LogicSwitch instance
     {
@@ -16,7 +17,13 @@ public class LogicSwitch
         {
             if (mInstance == null)
             {
-                mInstance = new LogicSwitch();
+                lock (mSyncRoot)
+                {
+                    if (mInstance == null)
+                    {
+                        mInstance = new LogicSwitch();
+                    }
+                }
             }
             return mInstance;
         }

@@ -8,9 +8,10 @@ using System.Collections.Generic;
 /// </summary>
 public class LogicTask
 {
-    #region Instance
+    #region 单例
 
-    private static LogicTask mInstance = null;
+    private static volatile LogicTask mInstance = null;
+    private static readonly object mSyncRoot = new System.Object();
 
     public static LogicTask instance
     {
@@ -18,7 +19,13 @@ public class LogicTask
         {
             if (mInstance == null)
             {
-                mInstance = new LogicTask();
+                lock (mSyncRoot)
+                {
+                    if (mInstance == null)
+                    {
+                        mInstance = new LogicTask();
+                    }
+                }
             }
             return mInstance;
         }

@@ -6,9 +6,10 @@ using Services;
 /// </summary>
 public class LogicVIP
 {
-    #region Instance
+    #region 单例
 
-    private static LogicVIP mInstance = null;
+    private static volatile LogicVIP mInstance = null;
+    private static readonly object mSyncRoot = new System.Object();
 
     public static LogicVIP instance
     {
@@ -16,7 +17,13 @@ public class LogicVIP
         {
             if (mInstance == null)
             {
-                mInstance = new LogicVIP();
+                lock (mSyncRoot)
+                {
+                    if (mInstance == null)
+                    {
+                        mInstance = new LogicVIP();
+                    }
+                }
             }
             return mInstance;
         }

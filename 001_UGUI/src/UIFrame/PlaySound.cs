@@ -8,8 +8,10 @@ namespace UGUI
     /// </summary>
     public class PlaySound : MonoBehaviour
     {
-        public string soundName = "";
-        public string soundPath = "";
+        [SerializeField]
+        private string mSoundName = "";
+        [SerializeField]
+        private string mSoundPath = "";
 
         /// <summary>
         /// The PlaySound named name on t's object, added (with that name) when there is none.
@@ -19,19 +21,19 @@ namespace UGUI
             PlaySound[] sounds = t.GetComponents<PlaySound>();
             for (int i = 0; i < sounds.Length; i++)
             {
-                if (sounds[i].soundName == name)
+                if (sounds[i].mSoundName == name)
                 {
                     return sounds[i];
                 }
             }
             PlaySound sound = t.gameObject.AddComponent<PlaySound>();
-            sound.soundName = name;
+            sound.mSoundName = name;
             return sound;
         }
 
         public void Play()
         {
-            SoundParam sp = new SoundParam(new SoundContent(soundPath, ESoundType.Game));
+            SoundParam sp = new SoundParam(new SoundContent(mSoundPath, ESoundType.Game));
             sp.pAutoDestroy = true;
             AudioSystem.instance.pSound.PlaySound(sp);
         }

@@ -10,7 +10,8 @@ namespace UGUI
     /// </summary>
     public class PlayTween : MonoBehaviour
     {
-        public string tweenName = "";
+        [SerializeField]
+        private string mTweenName = "";
         public UnityEvent<PlayTween> onFinish = new UnityEvent<PlayTween>();
 
         private bool mIsPlaying;
@@ -31,13 +32,13 @@ namespace UGUI
             PlayTween[] plays = t.GetComponents<PlayTween>();
             for (int i = 0; i < plays.Length; i++)
             {
-                if (plays[i].tweenName == name)
+                if (plays[i].mTweenName == name)
                 {
                     return plays[i];
                 }
             }
             PlayTween play = t.gameObject.AddComponent<PlayTween>();
-            play.tweenName = name;
+            play.mTweenName = name;
             return play;
         }
 
@@ -105,14 +106,14 @@ namespace UGUI
         private UITweenerBase[] GetGroup()
         {
             UITweenerBase[] all = GetComponents<UITweenerBase>();
-            if (tweenName == "")
+            if (mTweenName == "")
             {
                 return all;
             }
             System.Collections.Generic.List<UITweenerBase> group = new System.Collections.Generic.List<UITweenerBase>();
             for (int i = 0; i < all.Length; i++)
             {
-                if (all[i].tweenName == tweenName)
+                if (all[i].pTweenName == mTweenName)
                 {
                     group.Add(all[i]);
                 }

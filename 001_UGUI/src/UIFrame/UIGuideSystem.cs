@@ -7,9 +7,10 @@ namespace UI
     /// </summary>
     public class UIGuideSystem
     {
-        private static UIGuideSystem mInstance = null;
+        #region 单例
 
-        private GuideState mGuideState = GuideState.BattleBlank;
+        private static volatile UIGuideSystem mInstance = null;
+        private static readonly object mSyncRoot = new System.Object();
 
         public static UIGuideSystem instance
         {
@@ -17,11 +18,21 @@ namespace UI
             {
                 if (mInstance == null)
                 {
-                    mInstance = new UIGuideSystem();
+                    lock (mSyncRoot)
+                    {
+                        if (mInstance == null)
+                        {
+                            mInstance = new UIGuideSystem();
+                        }
+                    }
                 }
                 return mInstance;
             }
         }
+
+        #endregion
+
+        private GuideState mGuideState = GuideState.BattleBlank;
 
         public GuideState pGuideState
         {

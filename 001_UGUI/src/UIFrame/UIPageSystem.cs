@@ -13,13 +13,10 @@ namespace UI
     {
         public const string PAGE_VIEW_PATH = "DwzUI/Page/";
 
-        private static UIPageSystem mInstance = null;
+        #region 单例
 
-        private Dictionary<System.Type, UIPageCore> mPageDict = new Dictionary<System.Type, UIPageCore>();
-        private List<UIPageCore> mPageList = new List<UIPageCore>();
-        private UIBlockOP mBlockOP = new UIBlockOP();
-        private UIPFloatTips mFloatTips;
-        private UIPSysMsg mSysMsg;
+        private static volatile UIPageSystem mInstance = null;
+        private static readonly object mSyncRoot = new System.Object();
 
         public static UIPageSystem instance
         {
@@ -27,11 +24,25 @@ namespace UI
             {
                 if (mInstance == null)
                 {
-                    mInstance = new UIPageSystem();
+                    lock (mSyncRoot)
+                    {
+                        if (mInstance == null)
+                        {
+                            mInstance = new UIPageSystem();
+                        }
+                    }
                 }
                 return mInstance;
             }
         }
+
+        #endregion
+
+        private Dictionary<System.Type, UIPageCore> mPageDict = new Dictionary<System.Type, UIPageCore>();
+        private List<UIPageCore> mPageList = new List<UIPageCore>();
+        private UIBlockOP mBlockOP = new UIBlockOP();
+        private UIPFloatTips mFloatTips;
+        private UIPSysMsg mSysMsg;
 
         #region Properties
         public UIBlockOP pBlockOP

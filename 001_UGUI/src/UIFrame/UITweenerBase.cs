@@ -11,13 +11,23 @@ namespace UGUI
         /// <summary>
         /// The tween's name; a PlayTween of the same name plays it.
         /// </summary>
-        public string tweenName = "";
-        public float duration = 0.5f;
+        [SerializeField]
+        private string mTweenName = "";
+        [SerializeField]
+        private float mDuration = 0.5f;
 
         private float mElapsed;
         private bool mIsPlaying;
 
         #region Properties
+        public string pTweenName
+        {
+            get
+            {
+                return mTweenName;
+            }
+        }
+
         public bool pIsPlaying
         {
             get
@@ -43,13 +53,13 @@ namespace UGUI
             T[] tweens = t.GetComponents<T>();
             for (int i = 0; i < tweens.Length; i++)
             {
-                if (tweens[i].tweenName == name)
+                if (tweens[i].mTweenName == name)
                 {
                     return tweens[i];
                 }
             }
             T tween = t.gameObject.AddComponent<T>();
-            tween.tweenName = name;
+            tween.mTweenName = name;
             return tween;
         }
 
@@ -58,7 +68,7 @@ namespace UGUI
         /// </summary>
         public void Play()
         {
-            if (mElapsed >= duration)
+            if (mElapsed >= mDuration)
             {
                 mElapsed = 0f;
             }
@@ -83,7 +93,7 @@ namespace UGUI
                 return;
             }
             mElapsed += Time.unscaledDeltaTime;
-            float factor = duration > 0f ? Mathf.Clamp01(mElapsed / duration) : 1f;
+            float factor = mDuration > 0f ? Mathf.Clamp01(mElapsed / mDuration) : 1f;
             OnSample(factor);
             if (factor >= 1f)
             {
