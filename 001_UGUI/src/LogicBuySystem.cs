@@ -6,9 +6,10 @@ using System.Collections.Generic;
 /// </summary>
 public class LogicBuySystem
 {
-    #region Instance
+    #region 单例
 
-    private static LogicBuySystem mInstance = null;
+    private static volatile LogicBuySystem mInstance = null;
+    private static readonly object mSyncRoot = new System.Object();
 
     public static LogicBuySystem instance
     {
@@ -16,7 +17,13 @@ public class LogicBuySystem
         {
             if (mInstance == null)
             {
-                mInstance = new LogicBuySystem();
+                lock (mSyncRoot)
+                {
+                    if (mInstance == null)
+                    {
+                        mInstance = new LogicBuySystem();
+                    }
+                }
             }
             return mInstance;
         }
