@@ -12,10 +12,12 @@ public static class BattleHost
     public const float FrameTime = 1f / 30f;
 
     static bool sPlanes;
+    static string sSavePath;
+    static bool sDeleteAtExit;
 
     /// <summary>
-    /// Tears down the last battle and scene object, points the save at a new file and loads the
-    /// scene again. setup may edit the new player's save before the battle starts.
+    /// Tears down the last battle and scene object and deletes its save file, points the save at a
+    /// new file and loads the scene again. setup may edit the new player's save before the battle starts.
     /// </summary>
     public static PlayerArchiveInfo NewScene(Action<PlayerArchiveInfo> setup = null)
     {
@@ -37,6 +39,7 @@ public static class BattleHost
             {
                 page.Hide();
             }
+            File.Delete(sSavePath);
         }
         Time.timeScale = 1f;
         // Every test plays the same rolls.
@@ -49,9 +52,15 @@ public static class BattleHost
             new GameObject("P3x");
             sPlanes = true;
         }
-        string path = Path.Combine(Path.GetTempPath(), "battle-test-" + Guid.NewGuid().ToString("N") + ".save");
-        Environment.SetEnvironmentVariable("BATTLE_SAVE", path);
+        sSavePath = Path.Combine(Path.GetTempPath(), "battle-test-" + Guid.NewGuid().ToString("N") + ".save");
+        Environment.SetEnvironmentVariable("BATTLE_SAVE", sSavePath);
         new GameObject("MainObj").AddComponent<MainObj>();
+        if (!sDeleteAtExit)
+        {
+            // Runs after the save the program writes when it ends, which the first MainObj set up.
+            sDeleteAtExit = true;
+            AppDomain.CurrentDomain.ProcessExit += delegate { File.Delete(sSavePath); };
+        }
         PlayerArchiveInfo save = PlayerArchiveMgr.instance.pPlayerArchiveInfo;
         // The first-game lesson and guides are their own job; other tests start past them.
         save.pIsFirstInGame = false;

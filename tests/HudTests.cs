@@ -273,6 +273,8 @@ public class HudTests
     {
         BattleHost.NewScene();
         Fight();
+        // The endless score and wave marker are for endless mode only.
+        Assert.False(On("ImgEndlessScore") || On("MEndlessFlag"));
         Assert.Equal("DwzUI/Page/UIPBattleMenu/kszd", Hud.GetChildCtrl<UIImage>("TxtTip").pSprite.name);
         Assert.True(BattleHost.Run(60f, () => Game.pScore > 0 && Game.pCoin > 0, BattleHost.SweepingFinger()));
         Assert.Equal("x " + Game.pScore, Text("ImgKill/Txt"));
@@ -325,21 +327,6 @@ public class HudTests
         Hud.RefrashShowGift();
         Services.AppStore.instance.SetPaid(gift, false);
         Assert.False(On("BtnGift"));
-    }
-
-    [Fact]
-    public void EndlessShowsScoreWaveAndTheWaveMarker()
-    {
-        BattleHost.NewScene();
-        Fight();
-        Assert.False(On("ImgEndlessScore") || On("MEndlessFlag"));
-        Game.DoDestroy(true);
-        BattleHost.StartEndless(1);
-        Assert.True(On("ImgEndlessScore") && On("MEndlessFlag"));
-        Assert.True(BattleHost.Run(60f, () => LogicEndless.instance.pCurScore > 0, BattleHost.SweepingFinger()));
-        Assert.Equal(LogicEndless.instance.pCurScore.ToString(), Text("ImgEndlessScore/TxtScore"));
-        Assert.Equal(LogicEndless.instance.pCurMonsterWave.ToString(), Text("ImgEndlessScore/ImgWave/TxtWave"));
-        Assert.True(Hud.GetChildCtrl<UIImage>("MEndlessFlag/ProgressRect/Image").pRectTransform.anchoredPosition.x > 0f);
     }
 
     [Fact]

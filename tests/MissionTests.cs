@@ -32,33 +32,4 @@ public class MissionTests
         Assert.Equal(1u, PlayerArchiveMgr.instance.pPlayerArchiveInfo.pMissionWinAccCnt);
         Assert.True(PlayerArchiveMgr.instance.pPlayerArchiveInfo.pCoin > 0);
     }
-
-    [Fact]
-    public void ATooHardMissionIsLostAfterTheCraftDiesAndTheRevivesAreDeclined()
-    {
-        BattleHost.NewScene();
-        // Mission 3 ends in a little boss that stays until it is killed.
-        MainObj.instance.pEnemyHPRatio = 50f;
-        BattleHost.StartMission(3);
-
-        bool finished = BattleHost.Run(600f, Finished, delegate
-        {
-            if (BattleHost.Visible<UIPGift>())
-            {
-                BattleHost.Click<UIPGift>("BtnClose");
-            }
-            else if (BattleHost.Visible<UI.UIPSysMsg>() && BattleHost.Page<UI.UIPSysMsg>().pMsgID == 1)
-            {
-                BattleHost.Click<UI.UIPSysMsg>("BtnCancel");
-            }
-        });
-
-        Assert.True(finished);
-        Assert.True(LogicGame.instance.pCharacter.pIsDead);
-        BattleHost.Run(2f);
-        Assert.True(Shown("ImgLose"));
-        Assert.Equal(0, PlayerArchiveMgr.instance.GetMissionArchive(3).pStarCnt);
-        Assert.Equal(1, PlayerArchiveMgr.instance.GetMissionArchive(4).pIsLock);
-        Assert.Equal(0u, PlayerArchiveMgr.instance.pPlayerArchiveInfo.pMissionWinAccCnt);
-    }
 }

@@ -65,31 +65,6 @@ public class ResultTests
         return PlayerArchiveMgr.instance.GetMissionArchive(id);
     }
 
-    [Fact]
-    public void AnEmptyMissionIsWonWithThreeStarsShownAndSaved()
-    {
-        BattleHost.NewScene();
-        MainObj.instance.pEmptyMissionTest = true;
-        BattleHost.StartMission(1);
-        try
-        {
-            Assert.True(BattleHost.Run(30f, () => BattleHost.Visible<UIPFinishMission>()));
-        }
-        finally
-        {
-            MainObj.instance.pEmptyMissionTest = false;
-        }
-        Settle();
-
-        Assert.Equal(3, ShownStars());
-        Assert.True(FinishPage("ImgUnlockNext").gameObject.activeSelf);
-        Assert.Equal("x 110", FinishPage("Items/TxtCoin").GetComponent<UGUI.UIText>().pText);
-        PlayerArchiveMgr.instance.DoInit();
-        Assert.Equal(3, Mission(1).pStarCnt);
-        Assert.Equal(0, Mission(2).pIsLock);
-        Assert.Equal(110u, PlayerArchiveMgr.instance.pPlayerArchiveInfo.pCoin);
-    }
-
     [Theory]
     [InlineData(0f, 7f, 3)]
     [InlineData(1f, 7f, 2)]
@@ -110,6 +85,8 @@ public class ResultTests
     {
         PlayerArchiveInfo save = Finish(1, true, s => s.pMissionDict[1].pStarCnt = storedStars);
 
+        Assert.True(FinishPage("ImgUnlockNext").gameObject.activeSelf);
+        Assert.Equal("x " + coin, FinishPage("Items/TxtCoin").GetComponent<UGUI.UIText>().pText);
         Assert.Equal(coin, save.pCoin);
         Assert.Equal(crystal, save.pCrystal);
         Assert.Equal(fragment, save.pGunFragment);

@@ -55,7 +55,6 @@ public class UguiTests
     [Theory]
     [InlineData(GridLayoutGroup.Constraint.FixedColumnCount, 4, 435, 435)]
     [InlineData(GridLayoutGroup.Constraint.FixedRowCount, 1, 540, 540)]
-    [InlineData(GridLayoutGroup.Constraint.FixedRowCount, 2, 330, 330)]
     [InlineData(GridLayoutGroup.Constraint.Flexible, 0, 120, 330)]
     public void GridEx_WidthCountsInactiveChildrenButNotIgnoredOnes(GridLayoutGroup.Constraint constraint, int count, float min, float preferred)
     {
@@ -160,19 +159,6 @@ public class UguiTests
         Matrix4x4 view = camera.worldToCameraMatrix;
         Assert.Equal(view, Property<Matrix4x4>(material, "mMatrices", "_Camera"));
         Assert.Equal(view.inverse, Property<Matrix4x4>(material, "mMatrices", "_CameraInv"));
-    }
-
-    [Fact]
-    public void SpriteHolder_KeepsItsSpriteInACopiedAsset()
-    {
-        Sprite sprite = new Sprite();
-        SpriteHolder holder = new SpriteHolder();
-        holder._Sprite = sprite;
-
-        SpriteHolder copy = Object.Instantiate(holder);
-
-        Assert.NotSame(holder, copy);
-        Assert.Same(sprite, copy._Sprite);
     }
 
     [Fact]

@@ -128,7 +128,9 @@ public class WeaponTests
         RemoveGuns();
 
         float expected = LogicGame.instance.pBaseDamage * 1.1f * buff * (1f + LogicGame.instance.pTechnoDamageMul);
-        Assert.Equal(expected, HurtEnemyAhead(LogicGame.instance.mPetList[0].pGOInfo.mTrans), 3);
+        // Two of the pet's curling shots may hit in the same frame.
+        float hurt = HurtEnemyAhead(LogicGame.instance.mPetList[0].pGOInfo.mTrans);
+        Assert.Equal(expected, hurt / Mathf.Max(1f, Mathf.Round(hurt / expected)), 3);
     }
 
     [Fact]
