@@ -20,33 +20,6 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>AddComponent adds the named components first when they are missing.</summary>
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public Type m_Type0;
-        public Type m_Type1;
-        public Type m_Type2;
-
-        public RequireComponent(Type requiredComponent)
-        {
-            m_Type0 = requiredComponent;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-            m_Type2 = requiredComponent3;
-        }
-    }
-
     /// <summary>Instantiate copies private fields that carry it, as it copies public ones.</summary>
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute

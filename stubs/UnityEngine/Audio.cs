@@ -9,8 +9,6 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         [SerializeField]
-        private AudioClip mClip;
-        [SerializeField]
         private bool mLoop;
         [SerializeField]
         private float mVolume = 1f;
@@ -22,12 +20,13 @@ namespace UnityEngine
         private bool mPlayOnAwake = true;
         private bool mPlaying;
 
-        public AudioClip clip { get { return mClip; } set { mClip = value; } }
+        /// <summary>Nothing sets a clip here, so there is none.</summary>
+        public AudioClip clip { get { return null; } }
         public bool loop { get { return mLoop; } set { mLoop = value; } }
-        public float volume { get { return mVolume; } set { mVolume = Mathf.Clamp01(value); } }
+        public float volume { set { mVolume = Mathf.Clamp01(value); } }
         public float pitch { get { return mPitch; } set { mPitch = value; } }
-        public bool mute { get { return mMute; } set { mMute = value; } }
-        public bool playOnAwake { get { return mPlayOnAwake; } set { mPlayOnAwake = value; } }
+        public bool mute { set { mMute = value; } }
+        public bool playOnAwake { set { mPlayOnAwake = value; } }
         public bool isPlaying { get { return mPlaying; } }
 
         public void Play()

@@ -14,21 +14,18 @@ namespace UnityEngine
         private bool mOrthographic;
         [SerializeField]
         private float mOrthographicSize = 5f;
-        [SerializeField]
-        private float mAspect = -1f;
 
         /// <summary>Vertical field of view in degrees.</summary>
-        public float fieldOfView { get { return mFieldOfView; } set { mFieldOfView = value; } }
-        public float nearClipPlane { get { return mNearClipPlane; } set { mNearClipPlane = value; } }
-        public bool orthographic { get { return mOrthographic; } set { mOrthographic = value; } }
+        public float fieldOfView { set { mFieldOfView = value; } }
+        public float nearClipPlane { set { mNearClipPlane = value; } }
+        public bool orthographic { set { mOrthographic = value; } }
         /// <summary>Half the view's height in world units.</summary>
-        public float orthographicSize { get { return mOrthographicSize; } set { mOrthographicSize = value; } }
+        public float orthographicSize { set { mOrthographicSize = value; } }
 
-        /// <summary>Width over height of the screen, unless set.</summary>
+        /// <summary>Width over height of the screen.</summary>
         public float aspect
         {
-            get { return mAspect > 0f ? mAspect : (float)Screen.width / Screen.height; }
-            set { mAspect = value; }
+            get { return (float)Screen.width / Screen.height; }
         }
 
         /// <summary>World to camera space; camera space looks down -z, as in Unity.</summary>

@@ -35,18 +35,6 @@ namespace UnityEngine
         public bool enabled
         {
             get { return mEnabled; }
-            set
-            {
-                if (mEnabled == value)
-                {
-                    return;
-                }
-                mEnabled = value;
-                if (mGameObject != null && mGameObject.mLive)
-                {
-                    Engine.RefreshActivation(mGameObject, this);
-                }
-            }
         }
 
         public bool isActiveAndEnabled

@@ -13,8 +13,8 @@ namespace UnityEngine
         private bool mPlaying;
 
         public bool isPlaying { get { return mPlaying; } }
-        public bool loop { get { return mLoop; } set { mLoop = value; } }
-        public bool enableEmission { get { return mEnableEmission; } set { mEnableEmission = value; } }
+        public bool loop { set { mLoop = value; } }
+        public bool enableEmission { set { mEnableEmission = value; } }
 
         public void Play()
         {
@@ -62,7 +62,6 @@ namespace UnityEngine
 
         public float speed
         {
-            get { return mSpeed; }
             set
             {
                 mTimeAtMark = time;
@@ -75,11 +74,6 @@ namespace UnityEngine
         public float time
         {
             get { return mPlaying ? mTimeAtMark + (Time.time - mMark) * mSpeed : mTimeAtMark; }
-            set
-            {
-                mTimeAtMark = value;
-                mMark = Time.time;
-            }
         }
 
         internal bool playing

@@ -16,7 +16,6 @@ namespace UnityEngine
         private static readonly List<GameObject> sObjects = new List<GameObject>();
         private static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
         private static readonly List<Coroutine> sCoroutines = new List<Coroutine>();
-        private static readonly List<KeyValuePair<Object, float>> sDestroyLater = new List<KeyValuePair<Object, float>>();
         private static readonly Dictionary<string, MethodInfo> sMessages = new Dictionary<string, MethodInfo>();
         private static bool sDirty;
 
@@ -155,7 +154,7 @@ namespace UnityEngine
         #endregion
 
         #region Frame
-        /// <summary>One frame: Start for new behaviours, Update, coroutines, then delayed destroys.</summary>
+        /// <summary>One frame: Start for new behaviours, Update, then coroutines.</summary>
         internal static void RunFrame()
         {
             Compact();
@@ -210,16 +209,6 @@ namespace UnityEngine
                 }
             }
             sCoroutines.RemoveAll(c => c.mDone);
-            for (int i = 0; i < sDestroyLater.Count; i++)
-            {
-                if (sDestroyLater[i].Value <= Time.time)
-                {
-                    Object o = sDestroyLater[i].Key;
-                    sDestroyLater.RemoveAt(i);
-                    i--;
-                    Destroy(o);
-                }
-            }
         }
         #endregion
 

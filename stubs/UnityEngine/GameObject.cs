@@ -13,10 +13,6 @@ namespace UnityEngine
         /// <summary>Live objects are in the scene: found by Find, awoken and updated. Templates are not.</summary>
         internal bool mLive;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -99,19 +95,6 @@ namespace UnityEngine
                     AttachTransform(rt);
                 }
                 return mTransform;
-            }
-            object[] required = componentType.GetCustomAttributes(typeof(RequireComponent), true);
-            for (int i = 0; i < required.Length; i++)
-            {
-                RequireComponent rc = (RequireComponent)required[i];
-                Type[] types = new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 };
-                for (int j = 0; j < types.Length; j++)
-                {
-                    if (types[j] != null && GetComponent(types[j]) == null)
-                    {
-                        AddComponent(types[j]);
-                    }
-                }
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.mGameObject = this;

@@ -18,12 +18,7 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public Vector2 size { get { return new Vector2(width, height); } set { width = value.x; height = value.y; } }
-
-        public override string ToString()
-        {
-            return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
-        }
+        public Vector2 size { get { return new Vector2(width, height); } }
     }
 
     public struct Bounds
@@ -39,11 +34,6 @@ namespace UnityEngine
 
         public Vector3 min { get { return mCenter - mExtents; } }
         public Vector3 max { get { return mCenter + mExtents; } }
-
-        public override string ToString()
-        {
-            return string.Format("Center: {0}, Extents: {1}", mCenter, mExtents);
-        }
     }
 
     public struct Ray
@@ -57,17 +47,12 @@ namespace UnityEngine
             mDirection = direction.normalized;
         }
 
-        public Vector3 origin { get { return mOrigin; } set { mOrigin = value; } }
-        public Vector3 direction { get { return mDirection; } set { mDirection = value.normalized; } }
+        public Vector3 origin { get { return mOrigin; } }
+        public Vector3 direction { get { return mDirection; } }
 
         public Vector3 GetPoint(float distance)
         {
             return mOrigin + mDirection * distance;
-        }
-
-        public override string ToString()
-        {
-            return string.Format("Origin: {0}, Dir: {1}", mOrigin, mDirection);
         }
     }
 

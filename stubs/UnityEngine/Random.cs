@@ -9,7 +9,6 @@ namespace UnityEngine
         private static uint sY;
         private static uint sZ;
         private static uint sW;
-        private static int sSeed;
 
         static Random()
         {
@@ -19,13 +18,11 @@ namespace UnityEngine
         /// <summary>Re-seeds the generator; the same seed gives the same sequence.</summary>
         public static int seed
         {
-            get { return sSeed; }
             set { InitState(value); }
         }
 
         public static void InitState(int seed)
         {
-            sSeed = seed;
             sX = (uint)seed;
             sY = sX * 1812433253u + 1u;
             sZ = sY * 1812433253u + 1u;

@@ -35,8 +35,8 @@ namespace UnityEngine
             mSizeDelta = src.mSizeDelta;
         }
 
-        public Vector2 anchorMin { get { return mAnchorMin; } set { SetAnchors(value, mAnchorMax); } }
-        public Vector2 anchorMax { get { return mAnchorMax; } set { SetAnchors(mAnchorMin, value); } }
+        public Vector2 anchorMin { set { SetAnchors(value, mAnchorMax); } }
+        public Vector2 anchorMax { set { SetAnchors(mAnchorMin, value); } }
 
         public Vector2 sizeDelta
         {

@@ -8,7 +8,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
 
@@ -29,7 +28,6 @@ namespace UnityEngine
             unscaledDeltaTime = dt;
             deltaTime = dt * sTimeScale;
             time += deltaTime;
-            unscaledTime += dt;
             realtimeSinceStartup += dt;
             Engine.RunFrame();
         }

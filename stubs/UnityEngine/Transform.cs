@@ -6,12 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World = 0,
-        Self = 1
-    }
-
     public class Transform : Component, IEnumerable
     {
         [NonSerialized]
@@ -80,7 +74,6 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         /// <summary>Scale through the parents, ignoring their rotation, as Unity approximates it.</summary>
@@ -117,27 +110,15 @@ namespace UnityEngine
         #endregion
 
         #region Movement
+        /// <summary>Turns about the local axes.</summary>
         public void Rotate(Vector3 eulers)
         {
-            Rotate(eulers, Space.Self);
-        }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self)
-            {
-                mLocalRotation = mLocalRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
+            mLocalRotation = mLocalRotation * Quaternion.Euler(eulers);
         }
 
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
+            Rotate(new Vector3(xAngle, yAngle, zAngle));
         }
         #endregion
 
@@ -145,7 +126,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return mParent; }
-            set { SetParent(value, true); }
         }
 
         public int childCount { get { return mChildren.Count; } }

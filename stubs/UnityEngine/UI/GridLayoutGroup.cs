@@ -2,7 +2,7 @@
 // the upper left corner.
 namespace UnityEngine.UI
 {
-    public class GridLayoutGroup : LayoutGroup
+    public abstract class GridLayoutGroup : LayoutGroup
     {
         public enum Constraint
         {
@@ -37,44 +37,16 @@ namespace UnityEngine.UI
 
         public Constraint constraint
         {
-            get { return m_Constraint; }
             set { m_Constraint = value; }
         }
 
         public int constraintCount
         {
-            get { return m_ConstraintCount; }
             set { m_ConstraintCount = Mathf.Max(1, value); }
         }
         #endregion
 
         #region Layout
-        public override void CalculateLayoutInputHorizontal()
-        {
-            base.CalculateLayoutInputHorizontal();
-
-            int minColumns = 0;
-            int preferredColumns = 0;
-            if (m_Constraint == Constraint.FixedColumnCount)
-            {
-                minColumns = preferredColumns = m_ConstraintCount;
-            }
-            else if (m_Constraint == Constraint.FixedRowCount)
-            {
-                minColumns = preferredColumns = Mathf.CeilToInt(rectChildren.Count / (float)m_ConstraintCount - 0.001f);
-            }
-            else
-            {
-                minColumns = 1;
-                preferredColumns = Mathf.CeilToInt(Mathf.Sqrt(rectChildren.Count));
-            }
-
-            SetLayoutInputForAxis(
-                padding.horizontal + (cellSize.x + spacing.x) * minColumns - spacing.x,
-                padding.horizontal + (cellSize.x + spacing.x) * preferredColumns - spacing.x,
-                -1, 0);
-        }
-
         public override void CalculateLayoutInputVertical()
         {
             int minRows = 0;

@@ -61,25 +61,7 @@ namespace UnityEngine.UI
         #endregion
 
         #region Layout
-        /// <summary>
-        /// Collects the active children that do not ignore layout.
-        /// </summary>
-        public virtual void CalculateLayoutInputHorizontal()
-        {
-            m_RectChildren.Clear();
-            for (int i = 0; i < rectTransform.childCount; ++i)
-            {
-                RectTransform child = rectTransform.GetChild(i) as RectTransform;
-                if (child == null || !child.gameObject.activeInHierarchy)
-                    continue;
-
-                ILayoutIgnorer ignorer = child.GetComponent(typeof(ILayoutIgnorer)) as ILayoutIgnorer;
-                if (ignorer == null || !ignorer.ignoreLayout)
-                    m_RectChildren.Add(child);
-            }
-            m_Tracker.Clear();
-        }
-
+        public abstract void CalculateLayoutInputHorizontal();
         public abstract void CalculateLayoutInputVertical();
         public abstract void SetLayoutHorizontal();
         public abstract void SetLayoutVertical();
