@@ -6,8 +6,6 @@ namespace Services
 {
     public class AdNetwork
     {
-        public const string AD_CLOSED = "AdClosed";
-
         private static AdNetwork mInstance = null;
 
         public static AdNetwork instance
@@ -29,7 +27,7 @@ namespace Services
         {
             if (callBack != null)
             {
-                callBack(AD_CLOSED);
+                callBack("AdClosed");
             }
         }
 
