@@ -75,8 +75,6 @@ public class CharacterBase
     /// </summary>
     public const float RELIVE_INVINCIBLE_TIME = 3f;
 
-    public const float HURT_BLINK_TIME = 0.1f;
-
     /// <summary>
     /// Touching enemy bodies hurts the craft at most once per this many seconds.
     /// </summary>
@@ -144,10 +142,7 @@ public class CharacterBase
     public float pSkillAngryTime { get { return mSkillAngryTime; } set { mSkillAngryTime = value; } }
 
     /// <summary>
-    /// Time left of the shield.
-    /// </summary>
-    /// <summary>
-    /// Setting it to 0 ends the shield and its effect at once.
+    /// Time left of the shield; setting it to 0 ends the shield and its effect at once.
     /// </summary>
     public float pSkillDefenseTime
     {
@@ -288,7 +283,7 @@ public class CharacterBase
         }
 
         mHP -= hurt;
-        mHurtBlinkTime = HURT_BLINK_TIME;
+        mHurtBlinkTime = EnemyBase.HURT_BLINK_TIME;
 
         LogicGame.instance.pBattlePage.NewPlayerDropHPTxtUI(mGOInfo.mTrans, "-" + hurt.ToString("F0"), 40);
         LogicGame.instance.pBattlePage.RefreshHPUI(mMaxHP, mHP);

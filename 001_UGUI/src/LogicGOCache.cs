@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -57,21 +55,14 @@ public class LogicGOCache
     #region 生命周期
 
     /// <summary>
-    /// Reads the id-to-path table. Each line is "id, path"; '#' lines are comments.
+    /// Reads the id-to-path table.
     /// </summary>
     public void DoInit()
     {
         mResPathDict.Clear();
-        string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Data", "GOResources.txt");
-        foreach (string line in File.ReadAllLines(file))
+        foreach (Dictionary<string, string> row in ItemSystem.ReadTable("GOResources.txt"))
         {
-            string l = line.Trim();
-            if (l.Length == 0 || l.StartsWith("#"))
-            {
-                continue;
-            }
-            string[] cols = l.Split(',');
-            mResPathDict[int.Parse(cols[0].Trim())] = cols[1].Trim();
+            mResPathDict[int.Parse(row["Id"])] = row["Path"];
         }
     }
 

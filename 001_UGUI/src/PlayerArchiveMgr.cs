@@ -369,7 +369,7 @@ public class PlayerArchiveMgr
         lines.Add("# Player save, read at start. Edit a value and start again.");
         lines.Add("# item=<id> count= level= gun1= gun2= gun3=  (level: character or pet; gun1 damage, gun2 interval, gun3 fire level)");
         lines.Add("# mission=<id> lock= stars=   skill=<id> lvl=   task=<id> progress= done=   achievement=<id> progress= done=");
-        lines.Add("# Item ids: 10007 shields, 10008 ultimates, 10009 endless tickets, 2000x characters, 300xx guns, 4000x pets (Resources/Data/Item.txt).");
+        lines.Add("# Item ids: 10007 shields, 10008 ultimates, 10009 endless tickets; 2000x characters, 300xx guns, 4000x pets (Resources/Data/Item.txt).");
 
         foreach (PropertyInfo prop in typeof(PlayerArchiveInfo).GetProperties())
         {

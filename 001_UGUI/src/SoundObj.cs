@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// One sound: a GameObject with an AudioSource set up from a SoundParam. Nothing is heard here;
-/// the source only keeps its state. A play that does not loop ends after its clip's length
-/// (no clip is loaded here, so at the next update).
+/// the source only keeps its state. No clip is loaded, so a play that does not loop ends at the
+/// next update.
 /// </summary>
 public class SoundObj
 {
@@ -12,11 +12,6 @@ public class SoundObj
     private SoundParam mParam;
     private GameObject mGO;
     private AudioSource mAudioSource;
-
-    /// <summary>
-    /// Seconds since the last Play.
-    /// </summary>
-    private float mPlayTime;
 
     private bool mIsDestroyed;
 
@@ -66,7 +61,6 @@ public class SoundObj
 
     public void Play()
     {
-        mPlayTime = 0f;
         mAudioSource.Play();
     }
 
@@ -90,17 +84,11 @@ public class SoundObj
     }
 
     /// <summary>
-    /// Ends a play that does not loop once its clip has run (length over pitch).
+    /// Ends a play that does not loop.
     /// </summary>
     public void DoUpdate(float deltaTime)
     {
-        if (!mAudioSource.isPlaying || mAudioSource.loop)
-        {
-            return;
-        }
-        mPlayTime += deltaTime;
-        float length = mAudioSource.clip != null ? mAudioSource.clip.length / mAudioSource.pitch : 0f;
-        if (mPlayTime >= length)
+        if (mAudioSource.isPlaying && !mAudioSource.loop)
         {
             mAudioSource.Stop();
         }

@@ -1,11 +1,6 @@
-// Stand-in for the Unity engine: AudioSource and AudioClip keep their state; nothing is heard.
+// Stand-in for the Unity engine: AudioSource keeps its state; no clip is loaded and nothing is heard.
 namespace UnityEngine
 {
-    public sealed class AudioClip : Object
-    {
-        public float length { get; private set; }
-    }
-
     public sealed class AudioSource : Behaviour
     {
         [SerializeField]
@@ -20,11 +15,9 @@ namespace UnityEngine
         private bool mPlayOnAwake = true;
         private bool mPlaying;
 
-        /// <summary>Nothing sets a clip here, so there is none.</summary>
-        public AudioClip clip { get { return null; } }
         public bool loop { get { return mLoop; } set { mLoop = value; } }
         public float volume { set { mVolume = Mathf.Clamp01(value); } }
-        public float pitch { get { return mPitch; } set { mPitch = value; } }
+        public float pitch { set { mPitch = value; } }
         public bool mute { set { mMute = value; } }
         public bool playOnAwake { set { mPlayOnAwake = value; } }
         public bool isPlaying { get { return mPlaying; } }
