@@ -181,6 +181,13 @@ public class TorlaBexTests
         string q = ConvertHelper.QuaternionToString(new Quaternion(0, 0.5f, 0, 1));
         Assert.Equal("0,0.5,0,1", q);
         Assert.Equal(0.5f, ConvertHelper.StringToQuaternion(q, Quaternion.identity).y);
+
+        // A culture that writes 1.5 as "1,5" gets the same strings, and reads them back.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Assert.Equal(v, ConvertHelper.Vector3ToString(new Vector3(1, -2.5f, 0)));
+        Assert.Equal(-2.5f, ConvertHelper.StringToVector3(v, Vector3.zero).y);
+        Assert.Equal(q, ConvertHelper.QuaternionToString(new Quaternion(0, 0.5f, 0, 1)));
+        Assert.Equal(0.5f, ConvertHelper.StringToQuaternion(q, Quaternion.identity).y);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 namespace TorlaBex
 {
@@ -350,8 +351,9 @@ namespace TorlaBex
         }
 
         /// <summary>
-        /// Needs exactly three comma-separated numbers, e.g. "1,2.5,3". A wrong count returns
-        /// defaultValue without logging. A bad number logs and returns defaultValue.
+        /// Needs exactly three comma-separated numbers with '.' decimal points, e.g. "1,2.5,3", in
+        /// any culture. A wrong count returns defaultValue without logging. A bad number logs and
+        /// returns defaultValue.
         /// </summary>
         public static Vector3 StringToVector3(string tempString,Vector3 defaultValue)
         {
@@ -371,9 +373,9 @@ namespace TorlaBex
                     return defaultValue;
                 }
 
-                vec.x = System.Convert.ToSingle(strArray[0]);
-                vec.y = System.Convert.ToSingle(strArray[1]);
-                vec.z = System.Convert.ToSingle(strArray[2]);
+                vec.x = System.Convert.ToSingle(strArray[0], CultureInfo.InvariantCulture);
+                vec.y = System.Convert.ToSingle(strArray[1], CultureInfo.InvariantCulture);
+                vec.z = System.Convert.ToSingle(strArray[2], CultureInfo.InvariantCulture);
             }
             catch(Exception e)
             {
@@ -385,7 +387,8 @@ namespace TorlaBex
         }
 
         /// <summary>
-        /// Four components in x,y,z,w order. They are stored as given, without normalizing.
+        /// Four components in x,y,z,w order, read like StringToVector3's. They are stored as given,
+        /// without normalizing.
         /// </summary>
         public static Quaternion StringToQuaternion(string tempString,Quaternion defaultValue)
         {
@@ -405,10 +408,10 @@ namespace TorlaBex
                     return defaultValue;
                 }
 
-                quar.x = System.Convert.ToSingle(strArray[0]);
-                quar.y = System.Convert.ToSingle(strArray[1]);
-                quar.z = System.Convert.ToSingle(strArray[2]);
-                quar.w = System.Convert.ToSingle(strArray[3]);
+                quar.x = System.Convert.ToSingle(strArray[0], CultureInfo.InvariantCulture);
+                quar.y = System.Convert.ToSingle(strArray[1], CultureInfo.InvariantCulture);
+                quar.z = System.Convert.ToSingle(strArray[2], CultureInfo.InvariantCulture);
+                quar.w = System.Convert.ToSingle(strArray[3], CultureInfo.InvariantCulture);
             }
             catch(Exception e)
             {
@@ -698,9 +701,7 @@ namespace TorlaBex
         }
 
         /// <summary>
-        /// Convert.ToString uses the current culture. When that culture writes 1.5 as "1,5", the
-        /// vector and quaternion strings below gain extra comma-separated parts and no longer parse
-        /// back.
+        /// Convert.ToString uses the current culture, which may write 1.5 as "1,5".
         /// </summary>
         public static string FloatToString(float val,string defVal)
         {
@@ -727,26 +728,26 @@ namespace TorlaBex
         }
 
         /// <summary>
-        /// Produces "x,y,z", the layout StringToVector3 reads.
+        /// Produces "x,y,z" with '.' decimal points in any culture, the layout StringToVector3 reads.
         /// </summary>
         public static string Vector3ToString(Vector3 val)
         {
-            string x = FloatToString(val.x);
-            string y = FloatToString(val.y);
-            string z = FloatToString(val.z);
+            string x = System.Convert.ToString(val.x, CultureInfo.InvariantCulture);
+            string y = System.Convert.ToString(val.y, CultureInfo.InvariantCulture);
+            string z = System.Convert.ToString(val.z, CultureInfo.InvariantCulture);
             string ret = x + SEP_STR + y + SEP_STR + z;
             return ret;
         }
 
         /// <summary>
-        /// Produces "x,y,z,w", the layout StringToQuaternion reads.
+        /// Produces "x,y,z,w" like Vector3ToString, the layout StringToQuaternion reads.
         /// </summary>
         public static string QuaternionToString(Quaternion val)
         {
-            string x = FloatToString(val.x);
-            string y = FloatToString(val.y);
-            string z = FloatToString(val.z);
-            string w = FloatToString(val.w);
+            string x = System.Convert.ToString(val.x, CultureInfo.InvariantCulture);
+            string y = System.Convert.ToString(val.y, CultureInfo.InvariantCulture);
+            string z = System.Convert.ToString(val.z, CultureInfo.InvariantCulture);
+            string w = System.Convert.ToString(val.w, CultureInfo.InvariantCulture);
             string ret = x + SEP_STR + y + SEP_STR + z + SEP_STR + w;
             return ret;
         }
