@@ -85,6 +85,59 @@ public class EnemyTests
     }
 
     [Fact]
+    public void AnM9FiresOnceItsTimerHasRunDownAtFrameTime()
+    {
+        Start(12, "M9", 1e6f, -1, 3);
+        EnemyBase e = null;
+        Assert.True(BattleHost.Run(10f, () => (e = Game.mEnemyActiveList.FirstOrDefault()) != null));
+        e.pBltGenTi = 10f;
+
+        BattleHost.Run(1f);
+
+        Assert.Equal(9f, e.pBltGenTi, 1);
+    }
+
+    /// <summary>
+    /// An enemy put in play the way LogicGame brings in a queued one.
+    /// </summary>
+    static EnemyBase Spawn(EnemyBase e)
+    {
+        Game.mEnemyActiveList.Add(e);
+        e.DoInit();
+        return e;
+    }
+
+    [Fact]
+    public void TheNearestEnemyIsTheNearestThatCanBeHurt()
+    {
+        Start(12, "L1", 1e6f, start: 1000f);
+        EnemyBase born = Spawn(new EnemyM13(1, 1e6f)), far = Spawn(new EnemyL1(1, 1e6f));
+        Vector3 craft = Game.pCharacter.pGOInfo.mTrans.position;
+        born.pGOInfo.mTrans.position = new Vector3(craft.x, craft.y, Game.pBottomPos.z + 15f);
+        far.pGOInfo.mTrans.position = new Vector3(craft.x + 3f, craft.y, Game.pBottomPos.z + 20f);
+
+        // An M13 can't be hurt until its born animation is over.
+        Assert.False(born.IfCanHurt());
+        Assert.Same(far, Game.GetNearestEnemy());
+    }
+
+    [Fact]
+    public void AnM13DropsACoinOnceItsHpIsHalvedAndTheLastAtItsDeath()
+    {
+        Start(12, "L1", 1e6f, start: 1000f);
+        EnemyBase e = Spawn(new EnemyM13(1, 100f));
+        BulletUnit hit = new BulletUnit();
+        hit.mGOInfo = e.pGOInfo;
+        hit.mDamage = e.pMaxHP * 0.6f / (1f + Game.pTechnoDamageMul);
+
+        e.OnHurt(hit, 1);
+        Assert.Equal(1, Game.mWutiList.Count(w => w is WutiCoin));
+        e.OnHurt(hit, 1);
+        Assert.True(e.pIsDead);
+        Assert.True(Game.mWutiList.Count(w => w is WutiCoin) >= 2);
+    }
+
+    [Fact]
     public void AnEnemyLeavingTheScreenIsRemovedWithoutAKill()
     {
         Start(12, "L1", 1e6f);

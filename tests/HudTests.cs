@@ -273,8 +273,13 @@ public class HudTests
     {
         BattleHost.NewScene();
         Fight();
-        // The endless score and wave marker are for endless mode only.
+        // The endless score and wave marker are for endless mode only, and come back with it.
         Assert.False(On("ImgEndlessScore") || On("MEndlessFlag"));
+        Game.DoDestroy(false);
+        BattleHost.StartEndless(1);
+        Assert.True(On("ImgEndlessScore") && On("MEndlessFlag"));
+        Game.DoDestroy(false);
+        Fight();
         Assert.Equal("DwzUI/Page/UIPBattleMenu/kszd", Hud.GetChildCtrl<UIImage>("TxtTip").pSprite.name);
         Assert.True(BattleHost.Run(60f, () => Game.pScore > 0 && Game.pCoin > 0, BattleHost.SweepingFinger()));
         Assert.Equal("x " + Game.pScore, Text("ImgKill/Txt"));
@@ -314,6 +319,11 @@ public class HudTests
         Hud.ShowPowerUpMaxTxtTip();
         Assert.True(Played("ImgPowerMaxTip", "Show") && Played("ImgPowerUpTip", "Hide"));
         Assert.True(BattleHost.Run(1.6f, () => Played("ImgPowerMaxTip", "Hide")));
+        // The yuanbao tip takes the slot from a power-max tip still up.
+        BattleHost.Run(0.1f);
+        Hud.ShowPowerUpMaxTxtTip();
+        Hud.ShowYuanbaoTxtTip();
+        Assert.True(Played("ImgPowerMaxTip", "Hide"));
 
         Assert.True(On("BtnGift"));
         Assert.Equal(ItemSystem.instance.GetItemInfo((uint)EGiftID.Invincible).pRealName, Text("BtnGift/Text"));

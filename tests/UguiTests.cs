@@ -135,12 +135,17 @@ public class UguiTests
         return ((Dictionary<string, T>)values)[name];
     }
 
-    [Fact]
-    public void ParticleScale_HandsChildMaterialsCentreScaleAndCamera()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ParticleScale_HandsChildMaterialsCentreScaleAndCamera(bool uiCamera)
     {
         GameObject cameraGo = new GameObject("FxCamera");
         Camera camera = cameraGo.AddComponent<Camera>();
-        cameraGo.AddComponent<UICamera>();
+        if (uiCamera)
+        {
+            cameraGo.AddComponent<UICamera>();
+        }
         cameraGo.transform.position = new Vector3(0, 0, -10);
         Transform fx = new GameObject("Fx").transform;
         fx.SetParent(cameraGo.transform, false);
@@ -156,9 +161,12 @@ public class UguiTests
         Assert.NotNull(fx.GetComponent<MeshRenderer>());
         Assert.Equal((Vector4)new Vector3(1, 2, -7), Property<Vector4>(material, "mVectors", "_Center"));
         Assert.Equal((Vector4)new Vector3(2, 2, 2), Property<Vector4>(material, "mVectors", "_Scaling"));
-        Matrix4x4 view = camera.worldToCameraMatrix;
-        Assert.Equal(view, Property<Matrix4x4>(material, "mMatrices", "_Camera"));
-        Assert.Equal(view.inverse, Property<Matrix4x4>(material, "mMatrices", "_CameraInv"));
+        if (uiCamera)
+        {
+            Matrix4x4 view = camera.worldToCameraMatrix;
+            Assert.Equal(view, Property<Matrix4x4>(material, "mMatrices", "_Camera"));
+            Assert.Equal(view.inverse, Property<Matrix4x4>(material, "mMatrices", "_CameraInv"));
+        }
     }
 
     [Fact]

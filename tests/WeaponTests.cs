@@ -41,8 +41,9 @@ public class WeaponTests
     }
 
     /// <summary>
-    /// Holds a finger down and keeps the first enemy the mission sends 9 units ahead of the
-    /// shooter (dx to its right) until a hit takes HP from it; returns the HP lost to that hit.
+    /// Holds a finger down right of the middle, so shots leave from off the screen's centre line,
+    /// and keeps the first enemy the mission sends 9 units ahead of the shooter (dx to its right)
+    /// until a hit takes HP from it; returns the HP lost to that hit.
     /// </summary>
     static float HurtEnemyAhead(Transform shooter, float dx = 0f)
     {
@@ -51,7 +52,7 @@ public class WeaponTests
         float before = 0f;
         bool hurt = BattleHost.Run(15f, () => enemy != null && enemy.pHP < before, delegate
         {
-            BattleHost.Touch(new Vector2(Screen.width * 0.5f, Screen.height * 0.25f), !down);
+            BattleHost.Touch(new Vector2(Screen.width * 0.75f, Screen.height * 0.25f), !down);
             down = true;
             if (enemy == null || enemy.pGOInfo == null)
             {
@@ -81,7 +82,7 @@ public class WeaponTests
     [InlineData(30010u, "BulletBlast2", 1.7f)]
     [InlineData(30011u, "BulletBigShot", 0f)]
     [InlineData(30012u, "BulletSwing", 0f)]
-    [InlineData(30013u, "BulletSideShot", 1.8f)]
+    [InlineData(30013u, "BulletSideShot", 0f)]
     [InlineData(30014u, "BulletSmallSwing", 0f)]
     public void EachGunsEmittersFireAndHurtAnEnemyInTheirPath(uint gunId, string emitters, float dx)
     {
@@ -89,6 +90,35 @@ public class WeaponTests
 
         Assert.Equal(emitters, string.Join(",", LogicGame.instance.mBulletList.Select(b => b.GetType().Name)));
         Assert.True(HurtEnemyAhead(LogicGame.instance.pCharacter.pGOInfo.mTrans, dx) > 0f);
+    }
+
+    [Fact]
+    public void TheBlastHurtsEnemiesNearItsHitWithTheReducedSplash()
+    {
+        Battle(30009, 0, 2, true);
+        LogicGame game = LogicGame.instance;
+        game.pCharacterCriticalChange = 0f;
+        EnemyBase hit = new EnemyL1(1, 1e4f), near = new EnemyL1(1, 1e4f);
+        foreach (EnemyBase e in new[] { hit, near })
+        {
+            game.mEnemyActiveList.Add(e);
+            e.DoInit();
+        }
+        float hp = hit.pHP;
+        bool down = false;
+        // The shots leave 1.7 to either side; the near enemy stands 5 beyond the right one's path.
+        Assert.True(BattleHost.Run(5f, () => hit.pHP < hp, delegate
+        {
+            BattleHost.Touch(new Vector2(Screen.width * 0.5f, Screen.height * 0.25f), !down);
+            down = true;
+            hit.pGOInfo.mTrans.position = CraftPos + new Vector3(1.7f, 0f, 9f);
+            near.pGOInfo.mTrans.position = CraftPos + new Vector3(6.7f, 0f, 9f);
+        }));
+
+        // Fire level 2 adds 5 to the shot's 3 x base damage; the splash adds half of it.
+        float mul = 1f + game.pTechnoDamageMul;
+        Assert.Equal((game.pBaseDamage * 3 + 5f) * mul, hp - hit.pHP, 1);
+        Assert.Equal((uint)(game.pBaseDamage * 3 + 2.5f) * mul, hp - near.pHP, 1);
     }
 
     static void RemoveGuns()

@@ -220,6 +220,7 @@ public class BulletBlast : BulletBase
                     damageReduce = 0.5f;
                 }
                 uint damageVal = (uint)Math.Abs(LogicGame.instance.pBaseDamage * 3 + bulletParam.fireDamage[LogicGame.instance.pCurCraftFireLv - 1] * damageReduce);
+                bulletUnit.mDamage = damageVal;
                 enemy.OnHurt(bulletUnit,0);
 
                 isSucceed = true;

@@ -44,13 +44,13 @@ public class BulletBlast2 : BulletBase
             BulletUnit bulletUnit = null;
             // 查看缓存有没有可用的
             bool isHadCache = false;
-            // Only main-shot units (flag 0) are taken from the pool here; sub-shot units are
-            // reused only by BulletBlast_2.
+            // Only main-shot units (flag 0) made with the current level's prefab are taken from the
+            // pool here; sub-shot units are reused only by BulletBlast_2.
             if (mBulletUnitCacheList.Count > 0)
             {
                 for (int idx = 0; idx < mBulletUnitCacheList.Count; idx++)
                 {
-                    if (mBulletUnitCacheList[idx].flag == 0)
+                    if (mBulletUnitCacheList[idx].flag == 0 && bulletParam.prefabId[LogicGame.instance.pCurCraftFireLv - 1] == mBulletUnitCacheList[idx].mGOInfo.mGOResId)
                     {
                         bulletUnit = mBulletUnitCacheList[idx];
                         mBulletUnitCacheList.RemoveAt(idx);

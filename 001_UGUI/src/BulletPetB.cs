@@ -50,6 +50,7 @@ public class BulletPetB : BulletBase
             l_tmpUnit.mGOInfo.mTrans.forward = pOwnerTrans.forward;
             // The argument 0 is passed the same way as an enemy instance id passed elsewhere. A
             // null or dead result leaves the shot flying straight.
+            l_tmpUnit.mEnemy = null;
             var l_tmpEnemy = LogicGame.instance.GetRandomEnemy(0);
             if (l_tmpEnemy != null && !l_tmpEnemy.pIsDead)
             {

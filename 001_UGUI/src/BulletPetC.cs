@@ -55,16 +55,13 @@ public class BulletPetC : BulletBase
                 if (i==0)
                 {
                     l_tmpUnit.mGOInfo.mTrans.position = pOwnerTrans.position + UnityEngine.Vector3.forward*.87f;
-                    // Each later assignment overwrites the one before it, so only the left/right
-                    // offset takes effect and the forward .87 has no effect on where the shot
-                    // starts.
-                    l_tmpUnit.mGOInfo.mTrans.position = pOwnerTrans.position + UnityEngine.Vector3.left*.5f;
+                    l_tmpUnit.mGOInfo.mTrans.position += UnityEngine.Vector3.left*.5f;
                     l_tmpUnit.mGOInfo.mTrans.Rotate(0,60,0);
                 }
                 else if (i==1)
                 {
                     l_tmpUnit.mGOInfo.mTrans.position = pOwnerTrans.position + UnityEngine.Vector3.forward*.87f;
-                    l_tmpUnit.mGOInfo.mTrans.position = pOwnerTrans.position + UnityEngine.Vector3.right*.5f;
+                    l_tmpUnit.mGOInfo.mTrans.position += UnityEngine.Vector3.right*.5f;
                     l_tmpUnit.mGOInfo.mTrans.Rotate(0,120,0);
                 }
                 else if (i==2)
@@ -75,13 +72,13 @@ public class BulletPetC : BulletBase
                 else if (i==3)
                 {
                     l_tmpUnit.mGOInfo.mTrans.position = pOwnerTrans.position + UnityEngine.Vector3.back*.87f;
-                    l_tmpUnit.mGOInfo.mTrans.position = pOwnerTrans.position + UnityEngine.Vector3.right*.5f;
+                    l_tmpUnit.mGOInfo.mTrans.position += UnityEngine.Vector3.right*.5f;
                     l_tmpUnit.mGOInfo.mTrans.Rotate(0,240,0);
                 }
                 else if (i==4)
                 {
                     l_tmpUnit.mGOInfo.mTrans.position = pOwnerTrans.position + UnityEngine.Vector3.back*.87f;
-                    l_tmpUnit.mGOInfo.mTrans.position = pOwnerTrans.position + UnityEngine.Vector3.left*.5f;
+                    l_tmpUnit.mGOInfo.mTrans.position += UnityEngine.Vector3.left*.5f;
                     l_tmpUnit.mGOInfo.mTrans.Rotate(0,300,0);
                 }
                 else if (i==5)

@@ -95,8 +95,8 @@ public class BulletRefraction : BulletBase
                 
                 bullet.mGOInfo.mTrans.forward = pOwnerTrans.forward;
                 bullet.flag = 0;
-                // mEnemy is not reset before this query, so a reused unit keeps its previous
-                // target when no new one is found.
+                // With no target found, the shot flies straight.
+                bullet.mEnemy = null;
                 var queryEnemy = LogicGame.instance.GetRandomEnemy(0);
                 if (queryEnemy != null && !queryEnemy.pIsDead)
                 {
@@ -187,7 +187,7 @@ public class BulletRefraction : BulletBase
                 {
                     bullet.mLiveTime = 0;
                 }
-                if (queryEnemy != null && !queryEnemy.pIsDead)
+                if (queryEnemy != null && !queryEnemy.pIsDead && !bullet.mHitEnemyIdList.Contains(queryEnemy.pInsId))
                 {
                     bullet.mEnemy = queryEnemy;
                     

@@ -102,6 +102,7 @@ public class BulletSideShot : BulletBase
                 tbullet.mDamage = LogicGame.instance.pBaseDamage*0.6f + bulletParam.fireDamage[LogicGame.instance.pCurCraftFireLv-1];
 
                 //初始位置
+                tbullet.mGOInfo.mTrans.position = this.pOwnerTrans.position;
                 tbullet.mGOInfo.mTrans.forward = this.pOwnerTrans.forward;
 
                 //子弹旋转、偏移角度

@@ -196,7 +196,6 @@ public class EnemyL8 : EnemyBase {
 			pGOInfo.mTrans.position += mMoveForward * deltaTime * mHSpeed;
 			mMoveForward = Quaternion.AngleAxis (deltaTime * 80f, Vector3.up) * mMoveForward;
 			
-			pBltGenTi -= deltaTime;
 			// Forward points away from the player, so bullets fired along -forward head at it;
 			// facing freezes once the player is dead.
 			if(!LogicGame.instance.pCharacter.pIsDead)

@@ -194,8 +194,7 @@ public class EnemyM12 : EnemyBase
 
         pSkillStateTimeElapse += deltaTime;
 
-        // The bullet timer ticks in every state, and in state 2 a second time below, so volleys
-        // come at about half the set interval.
+        // The bullet timer ticks in every state.
         pBltGenTi -= deltaTime;
 
         if (pSkillState == 0)
@@ -242,8 +241,6 @@ public class EnemyM12 : EnemyBase
         }
         else if (pSkillState == 2)
         {
-            pBltGenTi -= deltaTime;
-
             if (LogicGame.instance.pCharacter.pIsDead == false)
             {
                 pGOInfo.mTrans.forward = (pGOInfo.mTrans.position - LogicGame.instance.pCharacter.pGOInfo.mTrans.position).normalized;

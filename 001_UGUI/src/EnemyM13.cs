@@ -307,11 +307,12 @@ public class EnemyM13 : EnemyBase
             // 掉的
             if (pHP != 0)
             {
-                // pMaxHP / pHP grows as HP falls. Coins only drop once this ratio is below
-                // pCanGiveCoinCnt; for example, with a cap of 2, HP must stay above half.
+                // pMaxHP / pHP grows as HP falls. Coins only drop while this ratio is at most
+                // pCanGiveCoinCnt, so the last coin waits for death; for example, with a cap of 2,
+                // one coin comes once HP is down to half.
                 int oneGiveHP = (int)(pMaxHP / pHP);
                 int oneGiveHPByCoin = (int)(pMaxHP / pCanGiveCoinCnt);
-                if (oneGiveHP < pCanGiveCoinCnt)
+                if (oneGiveHP <= pCanGiveCoinCnt)
                 {
                     hurt += 2;
                     // One coin is paid per oneGiveHPByCoin HP lost, minus the coins already paid.

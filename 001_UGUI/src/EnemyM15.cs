@@ -234,6 +234,7 @@ public class EnemyM15 : EnemyBase
             }
             else
             {
+                pSkillStateTimeElapse = 0;
                 pSkillState = 2;
             }
         }

@@ -287,10 +287,6 @@ public class EnemyM9 : EnemyBase
             pGOInfo.mTrans.position += Vector3.left * deltaTime * 2.5f * pMoveSpeedMul;
         }
 
-        // The fire timer is also reduced again before the shot check, so it runs down at twice the
-        // frame time.
-        pBltGenTi -= deltaTime;
-
         // State 0 waits 2.6 seconds, then state 1 dashes vertically at 10 units per second for 1.2
         // seconds, and the cycle repeats.
         if (pSkillState == 0)

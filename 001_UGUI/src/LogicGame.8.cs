@@ -819,10 +819,7 @@ public partial class LogicGame : ISysMsgDlg
     { 
         if(mEnemyActiveList != null && mEnemyActiveList.Count > 0 && mEnemyActiveList[0] != null)
         {
-            // Seeding with entry 0 is safe even if it is dead or unhittable: the dead check
-            // replaces it. An unhittable live seed can still be returned when no closer hittable
-            // enemy exists.
-            EnemyBase nearstEnemy = mEnemyActiveList[0];
+            EnemyBase nearstEnemy = null;
             for (int i = 0; i < mEnemyActiveList.Count; i++)
             { 
                 if (mEnemyActiveList[i].pIsDead || !mEnemyActiveList[i].IfCanHurt())

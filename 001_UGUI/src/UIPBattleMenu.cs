@@ -732,10 +732,18 @@ public class UIPBattleMenu : UIPageCore
         PlayTween yuanbaoTween = PlayTween.GetPlayTween(mImgYuanbaoTip.pRectTransform, "Show");
         yuanbaoTween.Play();
 
+        if (mCorYuanbao != null)
+        {
+            StopCoroutine(mCorYuanbao);
+            mCorYuanbao = null;
+        }
+
         if (mCorPowerMax != null)
         {
             StopCoroutine(mCorPowerMax);
             mCorPowerMax = null;
+            PlayTween powerMaxTween = PlayTween.GetPlayTween(mImgPowerMaxTip.pRectTransform, "Hide");
+            powerMaxTween.Play();
         }
 
         if (mCorPowerUp != null)

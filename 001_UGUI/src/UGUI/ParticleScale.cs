@@ -69,8 +69,11 @@ namespace UGUI
             {
                 material.SetVector("_Center", pTransform.position);
                 material.SetVector("_Scaling", pTransform.lossyScale);
-                material.SetMatrix("_Camera", mUICamera.pCamera.worldToCameraMatrix);
-                material.SetMatrix("_CameraInv", mUICamera.pCamera.worldToCameraMatrix.inverse);
+                if (null != mUICamera)
+                {
+                    material.SetMatrix("_Camera", mUICamera.pCamera.worldToCameraMatrix);
+                    material.SetMatrix("_CameraInv", mUICamera.pCamera.worldToCameraMatrix.inverse);
+                }
             }
         }
     }
