@@ -237,6 +237,9 @@ public class WeaponTests
         Assert.Equal(12f * 1.4641f, LogicGame.instance.pBaseDamage, 3);
         Assert.Equal("BulletRefraction,BulletA", string.Join(",", LogicGame.instance.mBulletList.Select(b => b.GetType().Name)));
         Assert.True(HurtEnemyAhead(LogicGame.instance.pCharacter.pGOInfo.mTrans) > 0f);
+        // A save made during the trial battle (a purchase, or the program ending) keeps the own gun.
+        PlayerArchiveMgr.instance.Save();
+        Assert.Contains("CurGunId=30001", System.IO.File.ReadAllLines(System.Environment.GetEnvironmentVariable("BATTLE_SAVE")));
 
         if (leave)
         {

@@ -112,7 +112,7 @@ public class PlayerArchiveMgr
         if (!mIsSaveOnQuit)
         {
             mIsSaveOnQuit = true;
-            AppDomain.CurrentDomain.ProcessExit += delegate { Save(); };
+            AppDomain.CurrentDomain.ProcessExit += OnProcessExit;
         }
 
         foreach (ItemInfo mission in ItemSystem.instance.pMissionCfgMgr.pDataList)
@@ -265,10 +265,7 @@ public class PlayerArchiveMgr
             info = NewItem(mPlayerArchiveInfo, itemId);
         }
         info.pCount = Add(info.pCount, delta);
-        if (save)
-        {
-            Save();
-        }
+        Save(save);
     }
 
     public void UpdateHudun(int delta, bool save)
@@ -375,7 +372,13 @@ public class PlayerArchiveMgr
         {
             if (IsSimple(prop.PropertyType))
             {
-                lines.Add(prop.Name.Substring(1) + "=" + ToText(prop.GetValue(mPlayerArchiveInfo)));
+                object value = prop.GetValue(mPlayerArchiveInfo);
+                // The trial gun is lent for its battle only; the save keeps the player's own gun.
+                if (prop.Name == "pCurGunId" && LogicGame.instance.pIfProbationGun)
+                {
+                    value = LogicGame.instance.pTrueGunId;
+                }
+                lines.Add(prop.Name.Substring(1) + "=" + ToText(value));
             }
         }
 
@@ -414,6 +417,11 @@ public class PlayerArchiveMgr
         {
             Save();
         }
+    }
+
+    private void OnProcessExit(object sender, EventArgs e)
+    {
+        Save();
     }
 
     private static PlayerArchiveInfo NewPlayer()
