@@ -104,6 +104,16 @@ public static class BattleHost
         return until == null;
     }
 
+    /// <summary>
+    /// An enemy put in play the way LogicGame brings in a queued one.
+    /// </summary>
+    public static EnemyBase Spawn(EnemyBase e)
+    {
+        LogicGame.instance.mEnemyActiveList.Add(e);
+        e.DoInit();
+        return e;
+    }
+
     public static T Page<T>() where T : UGUI.UIPageCore
     {
         return UI.UIPageSystem.instance.GetUIPage<T>();

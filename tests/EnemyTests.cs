@@ -97,21 +97,11 @@ public class EnemyTests
         Assert.Equal(9f, e.pBltGenTi, 1);
     }
 
-    /// <summary>
-    /// An enemy put in play the way LogicGame brings in a queued one.
-    /// </summary>
-    static EnemyBase Spawn(EnemyBase e)
-    {
-        Game.mEnemyActiveList.Add(e);
-        e.DoInit();
-        return e;
-    }
-
     [Fact]
     public void TheNearestEnemyIsTheNearestThatCanBeHurt()
     {
         Start(12, "L1", 1e6f, start: 1000f);
-        EnemyBase born = Spawn(new EnemyM13(1, 1e6f)), far = Spawn(new EnemyL1(1, 1e6f));
+        EnemyBase born = BattleHost.Spawn(new EnemyM13(1, 1e6f)), far = BattleHost.Spawn(new EnemyL1(1, 1e6f));
         Vector3 craft = Game.pCharacter.pGOInfo.mTrans.position;
         born.pGOInfo.mTrans.position = new Vector3(craft.x, craft.y, Game.pBottomPos.z + 15f);
         far.pGOInfo.mTrans.position = new Vector3(craft.x + 3f, craft.y, Game.pBottomPos.z + 20f);
@@ -125,7 +115,7 @@ public class EnemyTests
     public void AnM13DropsACoinOnceItsHpIsHalvedAndTheLastAtItsDeath()
     {
         Start(12, "L1", 1e6f, start: 1000f);
-        EnemyBase e = Spawn(new EnemyM13(1, 100f));
+        EnemyBase e = BattleHost.Spawn(new EnemyM13(1, 100f));
         BulletUnit hit = new BulletUnit();
         hit.mGOInfo = e.pGOInfo;
         hit.mDamage = e.pMaxHP * 0.6f / (1f + Game.pTechnoDamageMul);

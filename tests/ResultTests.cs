@@ -13,14 +13,6 @@ public class ResultTests
     static PlayerArchiveInfo Finish(uint missionId, bool win, Action<PlayerArchiveInfo> setup = null, float hpLost = 0f, float killed = 10f)
     {
         BattleHost.NewScene(setup);
-        // The player reads any notice a former test left to its end, once pages take input again.
-        BattleHost.Run(10f, () => !BattleHost.Visible<UIPGetNewFunction>(), delegate
-        {
-            if (BattleHost.Visible<UIPGetNewFunction>())
-            {
-                BattleHost.Click<UIPGetNewFunction>("BtnOK");
-            }
-        });
         BattleHost.StartMission(missionId);
         LogicGame game = LogicGame.instance;
         game.pCharacter.pHP -= hpLost;

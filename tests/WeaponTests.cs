@@ -98,12 +98,7 @@ public class WeaponTests
         Battle(30009, 0, 2, true);
         LogicGame game = LogicGame.instance;
         game.pCharacterCriticalChange = 0f;
-        EnemyBase hit = new EnemyL1(1, 1e4f), near = new EnemyL1(1, 1e4f);
-        foreach (EnemyBase e in new[] { hit, near })
-        {
-            game.mEnemyActiveList.Add(e);
-            e.DoInit();
-        }
+        EnemyBase hit = BattleHost.Spawn(new EnemyL1(1, 1e4f)), near = BattleHost.Spawn(new EnemyL1(1, 1e4f));
         float hp = hit.pHP;
         bool down = false;
         // The shots leave 1.7 to either side; the near enemy stands 5 beyond the right one's path.

@@ -423,8 +423,8 @@ namespace TorlaBex
         }
 
         /// <summary>
-        /// Needs exactly two comma-separated numbers. Otherwise the behaviour matches
-        /// StringToVector3.
+        /// Needs exactly two comma-separated numbers, read in the current culture. A wrong count or a
+        /// bad number gives defaultValue, as in StringToVector3.
         /// </summary>
         public static Vector2 StringToVector2(string tempString,Vector2 defaultValue)
         {
