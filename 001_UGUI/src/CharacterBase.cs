@@ -397,9 +397,6 @@ public class CharacterBase
                 {
                     sideSpeed = gap.normalized.x * step / deltaTime;
                 }
-
-                LogicGame.instance.pDisToPointer = dis - step;
-                LogicGame.instance.pMoveTowars = gap.normalized;
             }
         }
 

@@ -119,7 +119,6 @@ public class EnemyBossCactus : EnemyBase
             if (pGOInfo.mTrans.position.z <= LogicGame.instance.GetPostionByScreenXY(0, 1).z)
             {
                 pSkillState = 1;
-                pSkillStateTimeElapse = 0f;
                 pBltGenTi = 0f;
             }
             return;
@@ -136,7 +135,6 @@ public class EnemyBossCactus : EnemyBase
             mIfLeftMove = true;
         }
 
-        pSkillStateTimeElapse += deltaTime;
         pBltGenTi -= deltaTime;
         if (pBltGenTi < 0f)
         {

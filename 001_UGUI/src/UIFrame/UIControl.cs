@@ -66,13 +66,12 @@ namespace UGUI
         }
 
         /// <summary>
-        /// Finds the descendant at path ('/'-separated names under this object, matched against the
-        /// current names, so clones parented at run time are found by their new name) and returns
-        /// its T, adding one when the object has none. Null when no object is at the path.
+        /// Finds the descendant at path ('/'-separated names under this object) and returns its T,
+        /// adding one when the object has none. Null when no object is at the path.
         /// </summary>
         public T GetChildCtrl<T>(string path) where T : UIControl
         {
-            Transform child = FindChild(transform, path);
+            Transform child = transform.Find(path);
             if (child == null)
             {
                 return null;
@@ -83,27 +82,6 @@ namespace UGUI
                 ctrl = child.gameObject.AddComponent<T>();
             }
             return ctrl;
-        }
-
-        private static Transform FindChild(Transform root, string path)
-        {
-            Transform cur = root;
-            string[] names = path.Split('/');
-            for (int i = 0; i < names.Length && cur != null; i++)
-            {
-                Transform next = null;
-                for (int c = 0; c < cur.childCount; c++)
-                {
-                    Transform t = cur.GetChild(c);
-                    if (t.name == names[i])
-                    {
-                        next = t;
-                        break;
-                    }
-                }
-                cur = next;
-            }
-            return cur;
         }
     }
 }
