@@ -22,83 +22,81 @@ public class CharacterBase
 
     #region 常量
 
-    public const int CRAFT_GO_ID = 20;
+    private const int CRAFT_GO_ID = 20;
 
     /// <summary>
     /// Shield effect, on the craft while the shield lasts.
     /// </summary>
-    public const int SHIELD_GO_ID = 39;
+    private const int SHIELD_GO_ID = 39;
 
     /// <summary>
     /// Energy effect, on the craft while the special attack lasts.
     /// </summary>
-    public const int JUNENG_GO_ID = 43;
+    private const int JUNENG_GO_ID = 43;
 
     /// <summary>
     /// Falling fireball of the special attack (WutiBisha).
     /// </summary>
-    public const int BISHA_GO_ID = 38;
+    private const int BISHA_GO_ID = 38;
 
     /// <summary>
     /// Piercing shot of the special attack (WutiXNBlt).
     /// </summary>
-    public const int XN_BLT_GO_ID = 109;
+    private const int XN_BLT_GO_ID = 109;
 
     /// <summary>
     /// Big blast, played where the craft dies.
     /// </summary>
-    public const int DEAD_EFFECT_GO_ID = 50;
+    private const int DEAD_EFFECT_GO_ID = 50;
 
-    public const float BASE_MAX_HP = 100f;
+    private const float BASE_MAX_HP = 100f;
 
     /// <summary>
     /// Height of the take-off start; the dive ends at 38.
     /// </summary>
-    public const float TAKE_OFF_HEIGHT = 53f;
+    private const float TAKE_OFF_HEIGHT = 53f;
 
-    public const float SKILL_DEFENSE_TIME = 5f;
+    private const float SKILL_DEFENSE_TIME = 5f;
 
-    public const float SKILL_ANGRY_TIME = 3f;
+    private const float SKILL_ANGRY_TIME = 3f;
 
     /// <summary>
     /// Seconds between two volleys of the special attack.
     /// </summary>
-    public const float SKILL_ANGRY_WAVE_TIME = 0.5f;
+    private const float SKILL_ANGRY_WAVE_TIME = 0.5f;
 
     /// <summary>
     /// Fireballs start this high above the play plane.
     /// </summary>
-    public const float BISHA_HEIGHT = 30f;
+    private const float BISHA_HEIGHT = 30f;
 
     /// <summary>
     /// Invincible seconds after a revive.
     /// </summary>
-    public const float RELIVE_INVINCIBLE_TIME = 3f;
+    private const float RELIVE_INVINCIBLE_TIME = 3f;
 
     /// <summary>
     /// Touching enemy bodies hurts the craft at most once per this many seconds.
     /// </summary>
-    public const float BODY_HURT_INTERVAL = 0.5f;
+    private const float BODY_HURT_INTERVAL = 0.5f;
 
     /// <summary>
     /// The craft closes this share of the gap to the pointer per second, at least MIN_MOVE_SPEED.
     /// </summary>
-    public const float FOLLOW_RATE = 12f;
+    private const float FOLLOW_RATE = 12f;
 
-    public const float MIN_MOVE_SPEED = 6f;
+    private const float MIN_MOVE_SPEED = 6f;
 
     /// <summary>
     /// Degrees of roll per unit of sideways speed, up to MAX_ROLL.
     /// </summary>
-    public const float ROLL_PER_SPEED = 1.2f;
+    private const float ROLL_PER_SPEED = 1.2f;
 
-    public const float MAX_ROLL = 25f;
+    private const float MAX_ROLL = 25f;
 
     #endregion
 
     #region 私有数据
-
-    private static Shader sHurtBlinkShader;
 
     private GOInfo mGOInfo;
     private bool mIsDead;
@@ -185,13 +183,13 @@ public class CharacterBase
 
         mGOInfo = LogicGOCache.instance.GetGOInfoIns(CRAFT_GO_ID);
 
+        // The camera looks straight down, so the start lies above the landing point.
         Vector3 landPos = LogicGame.instance.GetPostionByScreenXY(3, 7);
-        Vector3 camForward = CameraMgr.instance.pMainCameraTrans.forward;
-        mCraftPos = landPos - camForward * ((TAKE_OFF_HEIGHT - landPos.y) / -camForward.y);
+        mCraftPos = new Vector3(landPos.x, TAKE_OFF_HEIGHT, landPos.z);
         mGOInfo.mTrans.position = mCraftPos;
         mGOInfo.mTrans.rotation = Quaternion.identity;
 
-        LoadRenderers();
+        EnemyBase.LoadRenderers(mGOInfo.mTrans, mRenderers, mRenderersOldShader);
 
         LogicGame.instance.pBattlePage.RefreshHPUI(mMaxHP, mHP);
     }
@@ -221,7 +219,7 @@ public class CharacterBase
             mInvincibleTime -= deltaTime;
         }
 
-        UpdateHurtBlink(deltaTime);
+        mHurtBlinkTime = EnemyBase.UpdateHurtBlink(mHurtBlinkTime, deltaTime, mRenderers, mRenderersOldShader);
     }
 
     /// <summary>
@@ -235,7 +233,7 @@ public class CharacterBase
         if (mGOInfo != null)
         {
             mHurtBlinkTime = 0f;
-            RestoreShaders();
+            EnemyBase.RestoreShaders(mRenderers, mRenderersOldShader);
             mRenderers.Clear();
             mRenderersOldShader.Clear();
 
@@ -352,19 +350,6 @@ public class CharacterBase
         {
             LogicGOCache.instance.DelGOIns(mJuNengGOInfo);
             mJuNengGOInfo = null;
-        }
-    }
-
-    public void LoadRenderers()
-    {
-        mRenderers.Clear();
-        mRenderersOldShader.Clear();
-
-        Renderer[] renderers = mGOInfo.mTrans.GetComponentsInChildren<Renderer>();
-        for (int i = 0; i < renderers.Length; i++)
-        {
-            mRenderers.Add(renderers[i]);
-            mRenderersOldShader.Add(renderers[i].material.shader);
         }
     }
 
@@ -504,7 +489,7 @@ public class CharacterBase
         CameraMgr.instance.ShakeCamera(0.28f, 0.2f);
 
         mHurtBlinkTime = 0f;
-        RestoreShaders();
+        EnemyBase.RestoreShaders(mRenderers, mRenderersOldShader);
         mGOInfo.mGO.SetActive(false);
 
         LogicGame.instance.ShowReLive();
@@ -516,38 +501,6 @@ public class CharacterBase
         {
             LogicGOCache.instance.DelGOIns(mDefenseGOInfo);
             mDefenseGOInfo = null;
-        }
-    }
-
-    private void UpdateHurtBlink(float deltaTime)
-    {
-        if (mHurtBlinkTime > 0f)
-        {
-            mHurtBlinkTime -= deltaTime;
-            if (mHurtBlinkTime > 0f)
-            {
-                if (sHurtBlinkShader == null)
-                {
-                    sHurtBlinkShader = Shader.Find(EnemyBase.HURT_BLINK_SHADER);
-                }
-                for (int i = 0; i < mRenderers.Count; i++)
-                {
-                    mRenderers[i].material.shader = sHurtBlinkShader;
-                }
-            }
-            else
-            {
-                mHurtBlinkTime = 0f;
-                RestoreShaders();
-            }
-        }
-    }
-
-    private void RestoreShaders()
-    {
-        for (int i = 0; i < mRenderers.Count; i++)
-        {
-            mRenderers[i].material.shader = mRenderersOldShader[i];
         }
     }
 

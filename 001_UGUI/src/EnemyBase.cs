@@ -28,7 +28,7 @@ public class EnemyBase
     /// <summary>
     /// Shader swapped in while a hurt blink lasts.
     /// </summary>
-    public const string HURT_BLINK_SHADER = "BearFly/HurtBlink";
+    private const string HURT_BLINK_SHADER = "BearFly/HurtBlink";
 
     /// <summary>
     /// Seconds a hit keeps the hurt blink on.
@@ -38,12 +38,12 @@ public class EnemyBase
     /// <summary>
     /// Below this share of the max HP the enemy turns low-HP once.
     /// </summary>
-    public const float LOW_HP_RATIO = 0.15f;
+    private const float LOW_HP_RATIO = 0.15f;
 
     /// <summary>
     /// Hit spark, its ParticleSystem on child 0.
     /// </summary>
-    public const int HURT_EFFECT_GO_ID = 10;
+    private const int HURT_EFFECT_GO_ID = 10;
 
     #endregion
 
@@ -167,26 +167,7 @@ public class EnemyBase
         mGOInfo.mTrans.position += Vector3.forward * deltaTime * 3f;
         mLiveTime += deltaTime;
 
-        if (mHurtBlinkTime > 0f)
-        {
-            mHurtBlinkTime -= deltaTime;
-            if (mHurtBlinkTime > 0f)
-            {
-                if (sHurtBlinkShader == null)
-                {
-                    sHurtBlinkShader = Shader.Find(HURT_BLINK_SHADER);
-                }
-                for (int i = 0; i < mRenderers.Count; i++)
-                {
-                    mRenderers[i].material.shader = sHurtBlinkShader;
-                }
-            }
-            else
-            {
-                mHurtBlinkTime = 0f;
-                RestoreShaders();
-            }
-        }
+        mHurtBlinkTime = UpdateHurtBlink(mHurtBlinkTime, deltaTime, mRenderers, mRenderersOldShader);
     }
 
     /// <summary>
@@ -197,7 +178,7 @@ public class EnemyBase
         if (mGOInfo != null)
         {
             mHurtBlinkTime = 0f;
-            RestoreShaders();
+            RestoreShaders(mRenderers, mRenderersOldShader);
             mRenderers.Clear();
             mRenderersOldShader.Clear();
 
@@ -305,26 +286,59 @@ public class EnemyBase
     /// </summary>
     public void LoadRenderers()
     {
-        mRenderers.Clear();
-        mRenderersOldShader.Clear();
+        LoadRenderers(mGOInfo.mTrans, mRenderers, mRenderersOldShader);
+    }
 
-        Renderer[] renderers = mGOInfo.mTrans.GetComponentsInChildren<Renderer>();
-        for (int i = 0; i < renderers.Length; i++)
+    /// <summary>
+    /// Collects the renderers under root and their shaders, for enemies and the craft alike.
+    /// </summary>
+    public static void LoadRenderers(Transform root, List<Renderer> renderers, List<Shader> oldShaders)
+    {
+        renderers.Clear();
+        oldShaders.Clear();
+
+        Renderer[] found = root.GetComponentsInChildren<Renderer>();
+        for (int i = 0; i < found.Length; i++)
         {
-            mRenderers.Add(renderers[i]);
-            mRenderersOldShader.Add(renderers[i].material.shader);
+            renderers.Add(found[i]);
+            oldShaders.Add(found[i].material.shader);
         }
     }
 
-    #endregion
-
-    #region 私有方法
-
-    private void RestoreShaders()
+    /// <summary>
+    /// Counts a hurt blink down: the blink shader while time is left, then the models' own
+    /// shaders. Returns the time left.
+    /// </summary>
+    public static float UpdateHurtBlink(float blinkTime, float deltaTime, List<Renderer> renderers, List<Shader> oldShaders)
     {
-        for (int i = 0; i < mRenderers.Count; i++)
+        if (blinkTime > 0f)
         {
-            mRenderers[i].material.shader = mRenderersOldShader[i];
+            blinkTime -= deltaTime;
+            if (blinkTime > 0f)
+            {
+                if (sHurtBlinkShader == null)
+                {
+                    sHurtBlinkShader = Shader.Find(HURT_BLINK_SHADER);
+                }
+                for (int i = 0; i < renderers.Count; i++)
+                {
+                    renderers[i].material.shader = sHurtBlinkShader;
+                }
+            }
+            else
+            {
+                blinkTime = 0f;
+                RestoreShaders(renderers, oldShaders);
+            }
+        }
+        return blinkTime;
+    }
+
+    public static void RestoreShaders(List<Renderer> renderers, List<Shader> oldShaders)
+    {
+        for (int i = 0; i < renderers.Count; i++)
+        {
+            renderers[i].material.shader = oldShaders[i];
         }
     }
 
