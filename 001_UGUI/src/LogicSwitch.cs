@@ -69,16 +69,16 @@ public class LogicSwitch
     private byte mAdType2B3 = 0;
     private byte mAdType3B3 = 0;
 
-    public bool pShowPet { get { return mShowPet; } set { mShowPet = value; } }
-    public bool pEndlessBtnShow { get { return mEndlessBtnShow; } set { mEndlessBtnShow = value; } }
-    public bool pShowLuckyChest { get { return mShowLuckyChest; } set { mShowLuckyChest = value; } }
+    public bool pShowPet { get { return mShowPet; } }
+    public bool pEndlessBtnShow { get { return mEndlessBtnShow; } }
+    public bool pShowLuckyChest { get { return mShowLuckyChest; } }
 
-    public byte pAdType1B2 { get { return mAdType1B2; } set { mAdType1B2 = value; } }
-    public byte pAdType2B2 { get { return mAdType2B2; } set { mAdType2B2 = value; } }
-    public byte pAdType3B2 { get { return mAdType3B2; } set { mAdType3B2 = value; } }
-    public byte pAdType1B3 { get { return mAdType1B3; } set { mAdType1B3 = value; } }
-    public byte pAdType2B3 { get { return mAdType2B3; } set { mAdType2B3 = value; } }
-    public byte pAdType3B3 { get { return mAdType3B3; } set { mAdType3B3 = value; } }
+    public byte pAdType1B2 { get { return mAdType1B2; } }
+    public byte pAdType2B2 { get { return mAdType2B2; } }
+    public byte pAdType3B2 { get { return mAdType3B2; } }
+    public byte pAdType1B3 { get { return mAdType1B3; } }
+    public byte pAdType2B3 { get { return mAdType2B3; } }
+    public byte pAdType3B3 { get { return mAdType3B3; } }
 
     #endregion
 

@@ -12,8 +12,8 @@ namespace UGUI
         public static float GetMinSize(RectTransform rect, int axis)
         {
             if (axis == 0)
-                return GetLayoutProperty(rect, e => e.minWidth, 0);
-            return GetLayoutProperty(rect, e => e.minHeight, 0);
+                return GetLayoutProperty(rect, e => e.minWidth);
+            return GetLayoutProperty(rect, e => e.minHeight);
         }
 
         /// <summary>
@@ -22,15 +22,15 @@ namespace UGUI
         public static float GetPreferredSize(RectTransform rect, int axis)
         {
             if (axis == 0)
-                return Mathf.Max(GetLayoutProperty(rect, e => e.minWidth, 0), GetLayoutProperty(rect, e => e.preferredWidth, 0));
-            return Mathf.Max(GetLayoutProperty(rect, e => e.minHeight, 0), GetLayoutProperty(rect, e => e.preferredHeight, 0));
+                return Mathf.Max(GetLayoutProperty(rect, e => e.minWidth), GetLayoutProperty(rect, e => e.preferredWidth));
+            return Mathf.Max(GetLayoutProperty(rect, e => e.minHeight), GetLayoutProperty(rect, e => e.preferredHeight));
         }
 
         public static float GetFlexibleSize(RectTransform rect, int axis)
         {
             if (axis == 0)
-                return GetLayoutProperty(rect, e => e.flexibleWidth, 0);
-            return GetLayoutProperty(rect, e => e.flexibleHeight, 0);
+                return GetLayoutProperty(rect, e => e.flexibleWidth);
+            return GetLayoutProperty(rect, e => e.flexibleHeight);
         }
 
         /// <summary>
@@ -38,12 +38,12 @@ namespace UGUI
         /// equals). Negative values mean "not set" and are skipped. Disabled elements are skipped, but
         /// elements on inactive objects count.
         /// </summary>
-        private static float GetLayoutProperty(RectTransform rect, Func<ILayoutElement, float> property, float defaultValue)
+        private static float GetLayoutProperty(RectTransform rect, Func<ILayoutElement, float> property)
         {
             if (rect == null)
                 return 0;
 
-            float result = defaultValue;
+            float result = 0;
             int maxPriority = int.MinValue;
             Component[] components = rect.GetComponents(typeof(ILayoutElement));
             for (int i = 0; i < components.Length; i++)
