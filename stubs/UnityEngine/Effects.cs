@@ -21,29 +21,22 @@ namespace UnityEngine
             Play(true);
         }
 
+        /// <summary>Plays this system and those below it (every caller passes withChildren true).</summary>
         public void Play(bool withChildren)
         {
-            foreach (ParticleSystem ps in Systems(withChildren))
+            foreach (ParticleSystem ps in gameObject.GetComponentsInChildren<ParticleSystem>(true))
             {
                 ps.mPlaying = true;
             }
         }
 
+        /// <summary>Stops this system and those below it (every caller passes withChildren true).</summary>
         public void Stop(bool withChildren)
         {
-            foreach (ParticleSystem ps in Systems(withChildren))
+            foreach (ParticleSystem ps in gameObject.GetComponentsInChildren<ParticleSystem>(true))
             {
                 ps.mPlaying = false;
             }
-        }
-
-        private IEnumerable<ParticleSystem> Systems(bool withChildren)
-        {
-            if (!withChildren)
-            {
-                return new ParticleSystem[] { this };
-            }
-            return gameObject.GetComponentsInChildren<ParticleSystem>(true);
         }
     }
 
@@ -55,7 +48,7 @@ namespace UnityEngine
         private float mTimeAtMark;
         private float mMark;
 
-        internal AnimationState(string name, float length)
+        internal AnimationState(float length)
         {
             mLength = length;
         }
@@ -122,7 +115,7 @@ namespace UnityEngine
                 mStates = new Dictionary<string, AnimationState>();
                 for (int i = 0; i < mClipNames.Count; i++)
                 {
-                    mStates[mClipNames[i]] = new AnimationState(mClipNames[i], mClipLengths[i]);
+                    mStates[mClipNames[i]] = new AnimationState(mClipLengths[i]);
                 }
             }
             return mStates;

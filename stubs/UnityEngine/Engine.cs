@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the engine's inner workings (not public API). Keeps the live scene
-// registry, sends the engine messages (Awake, OnEnable, Start, Update, OnDisable, OnDestroy), runs
-// coroutines, clones objects for Instantiate and destroys them.
+// registry, sends the engine messages (Awake, Start, Update), runs coroutines, clones objects for
+// Instantiate and destroys them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -82,25 +82,19 @@ namespace UnityEngine
             {
                 return;
             }
-            object result = null;
             try
             {
-                result = mi.Invoke(mb, null);
+                mi.Invoke(mb, null);
             }
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
             }
-            IEnumerator routine = result as IEnumerator;
-            if (routine != null)
-            {
-                mb.StartCoroutine(routine);
-            }
         }
 
         /// <summary>
         /// Brings the behaviours of a live object (and, unless one component is named, its children) in
-        /// line with its active state: Awake once when first active, OnEnable/OnDisable on changes.
+        /// line with its active state: Awake once when first active, coroutines stopped when inactive.
         /// </summary>
         internal static void RefreshActivation(GameObject go, Component only = null)
         {
@@ -122,24 +116,9 @@ namespace UnityEngine
                     mb.mAwoken = true;
                     Send(mb, "Awake");
                 }
-                if (mb.mDestroyed)
-                {
-                    continue;
-                }
-                bool want = active && mb.enabled;
-                if (want && !mb.mEnableCalled)
-                {
-                    mb.mEnableCalled = true;
-                    Send(mb, "OnEnable");
-                }
-                else if (!want && mb.mEnableCalled)
-                {
-                    mb.mEnableCalled = false;
-                    Send(mb, "OnDisable");
-                }
                 if (!active)
                 {
-                    StopCoroutines(mb, null);
+                    StopCoroutines(mb);
                 }
             }
             if (only == null)
@@ -231,12 +210,12 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             for (int i = 0; i < sCoroutines.Count; i++)
             {
                 Coroutine c = sCoroutines[i];
-                if (ReferenceEquals(c.mOwner, owner) && (routine == null || c.mRoutine == routine))
+                if (ReferenceEquals(c.mOwner, owner))
                 {
                     c.Stop();
                 }
@@ -245,101 +224,60 @@ namespace UnityEngine
         #endregion
 
         #region Destroy
-        internal static void Destroy(Object obj)
+        internal static void Destroy(GameObject go)
         {
-            if (obj == null)
+            if (go == null)
             {
                 return;
             }
-            GameObject go = obj as GameObject;
-            if (go != null)
+            if (!go.mLive)
             {
-                if (!go.mLive)
-                {
-                    Debug.LogError("Destroying assets is not permitted to avoid data loss.");
-                    return;
-                }
-                Transform parent = go.mTransform.mParent;
-                if (parent != null)
-                {
-                    parent.mChildren.Remove(go.mTransform);
-                }
-                DestroyTree(go);
-                go.mTransform.mParent = null;
+                Debug.LogError("Destroying assets is not permitted to avoid data loss.");
                 return;
             }
-            Component c = obj as Component;
-            if (c != null)
+            Transform parent = go.mTransform.mParent;
+            if (parent != null)
             {
-                if (c is Transform)
-                {
-                    Debug.LogError("Destroying the transform component is not allowed.");
-                    return;
-                }
-                DestroyComponent(c);
-                c.mGameObject.mComponents.Remove(c);
-                return;
+                parent.mChildren.Remove(go.mTransform);
             }
-            obj.mDestroyed = true;
+            DestroyTree(go);
+            go.mTransform.mParent = null;
         }
 
         private static void DestroyTree(GameObject go)
         {
-            Component[] comps = go.mComponents.ToArray();
-            for (int i = 0; i < comps.Length; i++)
+            for (int i = 0; i < go.mComponents.Count; i++)
             {
-                DestroyComponent(comps[i]);
+                Component c = go.mComponents[i];
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb != null)
+                {
+                    StopCoroutines(mb);
+                }
+                c.mDestroyed = true;
             }
             go.mDestroyed = true;
             sDirty = true;
-            Transform[] children = go.mTransform.mChildren.ToArray();
-            for (int i = 0; i < children.Length; i++)
+            List<Transform> children = go.mTransform.mChildren;
+            for (int i = 0; i < children.Count; i++)
             {
                 DestroyTree(children[i].gameObject);
             }
-        }
-
-        private static void DestroyComponent(Component c)
-        {
-            MonoBehaviour mb = c as MonoBehaviour;
-            if (mb != null && !mb.mDestroyed)
-            {
-                if (mb.mEnableCalled)
-                {
-                    mb.mEnableCalled = false;
-                    Send(mb, "OnDisable");
-                }
-                if (mb.mAwoken)
-                {
-                    Send(mb, "OnDestroy");
-                }
-                StopCoroutines(mb, null);
-                sDirty = true;
-            }
-            c.mDestroyed = true;
         }
         #endregion
 
         #region Instantiate
         /// <summary>
-        /// Deep clone of a GameObject hierarchy (or of the one holding a component) into live objects. The
+        /// Deep clone of a GameObject hierarchy into live objects, a root at the original's world pose. The
         /// clone's components get the serialized fields of the originals (public or [SerializeField]),
-        /// with references into the cloned hierarchy pointed at the clones.
+        /// with references into the cloned hierarchy pointed at the clones. Materials stay shared: each
+        /// Renderer copies its own on first use of Renderer.material.
         /// </summary>
-        internal static Object Instantiate(Object original, Transform parent, bool worldStays, bool hasPose, Vector3 pos, Quaternion rot)
+        internal static GameObject Instantiate(GameObject srcRoot)
         {
-            if (original == null)
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            GameObject srcRoot = original as GameObject;
-            if (srcRoot == null && original is Component)
-            {
-                srcRoot = ((Component)original).gameObject;
-            }
             if (srcRoot == null)
             {
-                return original.CloneAsset();
+                throw new ArgumentException("The Object you want to instantiate is null.");
             }
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             List<Component> sources = new List<Component>();
@@ -349,26 +287,11 @@ namespace UnityEngine
             {
                 CopyComponent(sources[i], (Component)map[sources[i]], map);
             }
-            Transform srcT = srcRoot.mTransform;
-            Transform t = dstRoot.mTransform;
-            if (parent != null)
-            {
-                t.mParent = parent;
-                parent.mChildren.Add(t);
-            }
-            if (hasPose)
-            {
-                t.position = pos;
-                t.rotation = rot;
-            }
-            else if (worldStays || parent == null)
-            {
-                t.position = srcT.position;
-                t.rotation = srcT.rotation;
-            }
+            dstRoot.mTransform.position = srcRoot.mTransform.position;
+            dstRoot.mTransform.rotation = srcRoot.mTransform.rotation;
             RegisterTree(dstRoot);
             RefreshActivation(dstRoot);
-            return map[original];
+            return dstRoot;
         }
 
         private static void RegisterTree(GameObject go)
@@ -386,7 +309,8 @@ namespace UnityEngine
 
         private static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, List<Component> sources)
         {
-            GameObject dst = new GameObject(src.name, true);
+            GameObject dst = new GameObject();
+            dst.name = src.name;
             dst.mActiveSelf = src.mActiveSelf;
             map[src] = dst;
             for (int i = 0; i < src.mComponents.Count; i++)

@@ -2,28 +2,13 @@
 // interfaces a host calls to send a touch to a GameObject as Unity's event system would.
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler
-    {
-    }
-
     public class EventSystem : UIBehaviour
     {
     }
 
-    public abstract class AbstractEventData
+    public class PointerEventData
     {
-    }
-
-    public class BaseEventData : AbstractEventData
-    {
-        public BaseEventData(EventSystem eventSystem)
-        {
-        }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        public PointerEventData(EventSystem eventSystem)
         {
         }
 
@@ -31,8 +16,8 @@ namespace UnityEngine.EventSystems
         public Vector2 position { get; set; }
     }
 
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
 }

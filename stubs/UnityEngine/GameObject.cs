@@ -32,11 +32,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Bare object for cloning: no transform yet, not registered.</summary>
-        internal GameObject(string name, bool live)
+        /// <summary>Bare live object for cloning: no transform yet, not registered.</summary>
+        internal GameObject()
         {
-            this.name = name;
-            mLive = live;
+            mLive = true;
         }
 
         internal void AttachTransform(Transform t)

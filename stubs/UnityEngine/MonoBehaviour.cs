@@ -2,7 +2,6 @@
 // ScriptableObject, coroutines and their yield instructions.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -13,13 +12,11 @@ namespace UnityEngine
         [NonSerialized]
         internal bool mStarted;
         [NonSerialized]
-        internal bool mEnableCalled;
-        [NonSerialized]
         internal Action mUpdate;
         [NonSerialized]
         internal bool mUpdateLooked;
 
-        /// <summary>Runs the routine at once up to its first yield, then once a frame in Time.Step.</summary>
+        /// <summary>Runs the routine at once up to its first yield, then on in Time.Step as each wait ends.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!gameObject.activeInHierarchy)
@@ -29,7 +26,7 @@ namespace UnityEngine
             }
             Coroutine c = new Coroutine(this, routine);
             Engine.AddCoroutine(c);
-            c.Advance();
+            Engine.AdvanceCoroutine(c);
             return c;
         }
 
@@ -60,84 +57,38 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// A running routine: a stack of enumerators (a yielded IEnumerator runs as a sub-routine) and what
-    /// it waits for.
-    /// </summary>
+    /// <summary>A running routine (it yields only WaitForSeconds) and the time its current wait ends.</summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour mOwner;
-        internal readonly IEnumerator mRoutine;
-        private readonly Stack<IEnumerator> mStack = new Stack<IEnumerator>();
-        private int mYieldFrame;
-        private float mWaitUntil = float.NegativeInfinity;
-        private Coroutine mWaitFor;
+        private readonly IEnumerator mRoutine;
+        private float mWaitUntil;
         internal bool mDone;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             mOwner = owner;
             mRoutine = routine;
-            mStack.Push(routine);
         }
 
         internal void Stop()
         {
             mDone = true;
-            mStack.Clear();
         }
 
         internal bool Ready()
         {
-            if (mDone || Time.frameCount <= mYieldFrame)
-            {
-                return false;
-            }
-            if (mWaitFor != null && !mWaitFor.mDone)
-            {
-                return false;
-            }
-            return Time.time >= mWaitUntil;
+            return !mDone && Time.time >= mWaitUntil;
         }
 
         internal void Advance()
         {
-            mWaitFor = null;
-            mWaitUntil = float.NegativeInfinity;
-            while (!mDone && mStack.Count > 0)
+            if (!mRoutine.MoveNext())
             {
-                IEnumerator top = mStack.Peek();
-                bool more = top.MoveNext();
-                if (mDone)
-                {
-                    return;
-                }
-                if (!more)
-                {
-                    mStack.Pop();
-                    continue;
-                }
-                object current = top.Current;
-                IEnumerator sub = current as IEnumerator;
-                if (sub != null)
-                {
-                    mStack.Push(sub);
-                    continue;
-                }
-                WaitForSeconds wait = current as WaitForSeconds;
-                if (wait != null)
-                {
-                    mWaitUntil = Time.time + wait.mSeconds;
-                }
-                Coroutine other = current as Coroutine;
-                if (other != null && other != this)
-                {
-                    mWaitFor = other;
-                }
-                mYieldFrame = Time.frameCount;
+                mDone = true;
                 return;
             }
-            mDone = true;
+            mWaitUntil = Time.time + ((WaitForSeconds)mRoutine.Current).mSeconds;
         }
     }
 }

@@ -7,7 +7,7 @@ namespace UnityEngine
         private static int sNextInstanceId = 1;
 
         private string mName = "";
-        private int mInstanceId = sNextInstanceId++;
+        private readonly int mInstanceId = sNextInstanceId++;
         internal bool mDestroyed;
 
         public string name
@@ -69,22 +69,12 @@ namespace UnityEngine
         #region Instantiate
         public static Object Instantiate(Object original)
         {
-            return Engine.Instantiate(original, null, true, false, Vector3.zero, Quaternion.identity);
+            return Engine.Instantiate((GameObject)original);
         }
 
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Instantiate((Object)original);
-        }
-
-        /// <summary>Copy of a plain asset (material and the like); game objects are cloned by Engine.</summary>
-        internal virtual Object CloneAsset()
-        {
-            Object copy = (Object)MemberwiseClone();
-            copy.mInstanceId = sNextInstanceId++;
-            copy.mDestroyed = false;
-            copy.mName = mName + "(Clone)";
-            return copy;
         }
         #endregion
 
@@ -92,7 +82,7 @@ namespace UnityEngine
         /// <summary>Destroys at once: afterwards the object compares equal to null.</summary>
         public static void Destroy(Object obj)
         {
-            Engine.Destroy(obj);
+            Engine.Destroy((GameObject)obj);
         }
         #endregion
     }

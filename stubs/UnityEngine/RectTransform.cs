@@ -41,12 +41,7 @@ namespace UnityEngine
         public Vector2 sizeDelta
         {
             get { return mSizeDelta; }
-            set
-            {
-                Vector2 keep = anchoredPosition;
-                mSizeDelta = value;
-                anchoredPosition = keep;
-            }
+            set { mSizeDelta = value; }
         }
 
         private void SetAnchors(Vector2 min, Vector2 max)

@@ -32,11 +32,6 @@ namespace UnityEngine
                 }
                 return mInstance;
             }
-            set
-            {
-                mSharedMaterial = value;
-                mInstance = value;
-            }
         }
 
         /// <summary>World box: a unit cube at the transform's position, scaled by its lossy scale.</summary>
@@ -102,13 +97,6 @@ namespace UnityEngine
         {
             get { return GetColor("_Color"); }
             set { SetColor("_Color", value); }
-        }
-
-        internal override Object CloneAsset()
-        {
-            Material m = new Material(this);
-            m.name = name + "(Clone)";
-            return m;
         }
 
         public void SetColor(string propertyName, Color value) { mColors[propertyName] = value; }

@@ -3,8 +3,9 @@
 //     /  RectTransform                        (the root, first)
 //     Model  ParticleSystem                   (child "Model" of the root)
 //     Model/Body  MeshRenderer Animation(born=1.2,move)
-// Each line is a path, then component type names. Parents come before children; child order is line
-// order; '#' lines and blank lines are skipped. The result is a template: not live, cloned by Instantiate.
+// Each line is a path, then component type names, split on white space (none inside a name). Parents come
+// before children; child order is line order; '#' lines and blank lines are skipped. The result is a
+// template: not live, cloned by Instantiate.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -55,7 +56,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                List<string> tokens = Tokenize(line);
+                string[] tokens = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
                 string path = tokens[0];
                 GameObject go;
                 if (path == "/")
@@ -71,45 +72,12 @@ namespace UnityEngine
                     go.transform.SetParent(byPath[parentPath].transform, false);
                 }
                 byPath[path] = go;
-                for (int t = 1; t < tokens.Count; t++)
+                for (int t = 1; t < tokens.Length; t++)
                 {
                     AddFromSpec(go, tokens[t]);
                 }
             }
             return root;
-        }
-
-        /// <summary>Splits on white space, keeping "Name(a, b)" together.</summary>
-        private static List<string> Tokenize(string line)
-        {
-            List<string> tokens = new List<string>();
-            int depth = 0;
-            int start = -1;
-            for (int i = 0; i <= line.Length; i++)
-            {
-                char c = i < line.Length ? line[i] : ' ';
-                if (c == '(')
-                {
-                    depth++;
-                }
-                else if (c == ')')
-                {
-                    depth--;
-                }
-                if (char.IsWhiteSpace(c) && depth == 0)
-                {
-                    if (start >= 0)
-                    {
-                        tokens.Add(line.Substring(start, i - start));
-                        start = -1;
-                    }
-                }
-                else if (start < 0)
-                {
-                    start = i;
-                }
-            }
-            return tokens;
         }
 
         private static void AddFromSpec(GameObject go, string spec)
@@ -140,7 +108,7 @@ namespace UnityEngine
                 string[] clips = args.Split(',');
                 for (int i = 0; i < clips.Length; i++)
                 {
-                    string clip = clips[i].Trim();
+                    string clip = clips[i];
                     if (clip.Length == 0)
                     {
                         continue;
@@ -152,13 +120,13 @@ namespace UnityEngine
                     }
                     else
                     {
-                        anim.AddClip(clip.Substring(0, eq).Trim(), float.Parse(clip.Substring(eq + 1), System.Globalization.CultureInfo.InvariantCulture));
+                        anim.AddClip(clip.Substring(0, eq), float.Parse(clip.Substring(eq + 1), System.Globalization.CultureInfo.InvariantCulture));
                     }
                 }
             }
         }
 
-        /// <summary>UnityEngine.X, UnityEngine.UI.X, then a simple or full name in any loaded assembly.</summary>
+        /// <summary>UnityEngine.X, then a simple or full name in any loaded assembly.</summary>
         private static Type FindType(string name)
         {
             Type type;
@@ -167,7 +135,7 @@ namespace UnityEngine
                 return type;
             }
             Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
-            string[] candidates = new string[] { "UnityEngine." + name, "UnityEngine.UI." + name, name };
+            string[] candidates = new string[] { "UnityEngine." + name, name };
             for (int c = 0; c < candidates.Length && type == null; c++)
             {
                 for (int a = 0; a < assemblies.Length && type == null; a++)

@@ -84,11 +84,17 @@ namespace UnityEngine.UI
         {
             int count = rectChildren.Count;
             if (m_Constraint == Constraint.FixedColumnCount)
+            {
                 return m_ConstraintCount;
+            }
             if (m_Constraint == Constraint.FixedRowCount)
+            {
                 return Mathf.Max(1, Mathf.CeilToInt(count / (float)m_ConstraintCount - 0.001f));
+            }
             if (cellSize.x + spacing.x <= 0)
+            {
                 return int.MaxValue;
+            }
             float width = rectTransform.rect.size.x;
             return Mathf.Max(1, Mathf.FloorToInt((width - padding.horizontal + spacing.x + 0.001f) / (cellSize.x + spacing.x)));
         }

@@ -27,8 +27,8 @@ namespace UnityEngine
             m_Bottom = bottom;
         }
 
-        public int left { get { return m_Left; } set { m_Left = value; } }
-        public int top { get { return m_Top; } set { m_Top = value; } }
+        public int left { get { return m_Left; } }
+        public int top { get { return m_Top; } }
 
         public int horizontal { get { return m_Left + m_Right; } }
         public int vertical { get { return m_Top + m_Bottom; } }
