@@ -34,12 +34,12 @@ namespace TorlaBex
 
             try
             {
-                int seed = 10;
+                int fromBase = 10;
                 if(tempString.TrimStart().StartsWith("0x"))
                 {
-                    seed = 16;
+                    fromBase = 16;
                 }
-                ret = System.Convert.ToInt32(tempString, seed);
+                ret = System.Convert.ToInt32(tempString, fromBase);
             }
             catch(Exception e)
             {
@@ -91,12 +91,12 @@ namespace TorlaBex
 
             try
             {
-                int seed = 10;
+                int fromBase = 10;
                 if(tempString.TrimStart().StartsWith("0x"))
                 {
-                    seed = 16;
+                    fromBase = 16;
                 }
-                ret = System.Convert.ToUInt32(tempString, seed);
+                ret = System.Convert.ToUInt32(tempString, fromBase);
             }
             catch(Exception e)
             {
@@ -145,12 +145,12 @@ namespace TorlaBex
 
             try
             {
-                int seed = 10;
+                int fromBase = 10;
                 if(tempString.TrimStart().StartsWith("0x"))
                 {
-                    seed = 16;
+                    fromBase = 16;
                 }
-                ret = System.Convert.ToInt64(tempString, seed);
+                ret = System.Convert.ToInt64(tempString, fromBase);
             }
             catch(Exception e)
             {
@@ -571,7 +571,7 @@ namespace TorlaBex
 
                 string strTep;
                 int pos;
-                int _pos;
+                int nextPos;
                 byte val = 0;
 
                 for (int i = 0; i < 3; i++)
@@ -579,15 +579,15 @@ namespace TorlaBex
                     strTep = string.Empty;
                     // pos steps 1, 3, 5, giving the r, g, b digit pairs after '#'.
                     pos = 2 * i + 1;
-                    _pos = pos + 1;
+                    nextPos = pos + 1;
 
                     if (pos >= tempString.Length)
                         break;
 
                     strTep += tempString[pos];
 
-                    if (_pos < tempString.Length)
-                        strTep += tempString[_pos];
+                    if (nextPos < tempString.Length)
+                        strTep += tempString[nextPos];
 
                     val = System.Convert.ToByte(strTep, 16);
 
