@@ -220,7 +220,7 @@ public class TorlaBexTests
         gen.Reset();
         Assert.Equal(1u, gen.New());
         // Counting up to uint.MaxValue takes too long: start just below it.
-        typeof(UIntIDGenerator).GetField("mIDSuite", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+        typeof(UIntIDGenerator).GetField("mIDSeed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
             .SetValue(gen, uint.MaxValue - 1);
         Assert.Equal(uint.MaxValue, gen.New());
         Assert.Equal(1u, gen.New());

@@ -4,11 +4,11 @@ namespace TorlaBex
 {
 	public class UIntIDGenerator
 	{
-        private uint mIDSuite;
+        private uint mIDSeed;
 
         public UIntIDGenerator()
         {
-            mIDSuite = 0;
+            mIDSeed = 0;
         }
 
         /// <summary>
@@ -16,19 +16,19 @@ namespace TorlaBex
         /// </summary>
         public uint New()
         {
-            if (mIDSuite == uint.MaxValue)
+            if (mIDSeed == uint.MaxValue)
             {
-                mIDSuite = 0;
+                mIDSeed = 0;
             }
 
-            mIDSuite++;
+            mIDSeed++;
 
-            return mIDSuite;
+            return mIDSeed;
         }
 
         public void Reset()
         {
-            mIDSuite = 0;
+            mIDSeed = 0;
         }
 	}
 }
