@@ -32,8 +32,8 @@ namespace TorlaBex
         /// </summary>
         public static void Log(object message,Object context)
         {
-            string time = GetNowTimeString() + message.ToString();
-            Debug.Log(time, context);
+            string text = GetNowTimeString() + message.ToString();
+            Debug.Log(text, context);
         }
 
         public static void Error(object message)
@@ -49,8 +49,8 @@ namespace TorlaBex
 
         public static void Error(object message,Object context)
         {
-            string time = GetNowTimeString() + message.ToString();
-            Debug.LogError(time, context);
+            string text = GetNowTimeString() + message.ToString();
+            Debug.LogError(text, context);
         }
     }
 }

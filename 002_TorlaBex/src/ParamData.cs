@@ -388,8 +388,7 @@ namespace TorlaBex
         /// </summary>
         public T GetObject<T>(string key) where T : class
         {
-            T temp = GetObject(key) as T;
-            return temp;
+            return GetObject(key) as T;
         }
 
         /// <summary>
