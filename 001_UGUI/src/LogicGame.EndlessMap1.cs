@@ -29,24 +29,24 @@ public partial class LogicGame:ISysMsgDlg
             nWaveForBossCnt = 40;
         }
        
-        float m_AttackSpeed = 1 ;
+        float enemyTimeBuff = 1 ;
 
         // This grows by 0.5 per wave. For example, wave 1 gives 15.5 and wave 25 gives 27.5.
         pCharacterHurtParam = 15 + LogicEndless.instance.pCurMonsterWave * 0.5f;
 
         // This is the common health multiplier. It grows faster than linearly and is not capped.
         // For example, wave 10 gives 10^1.4 ≈ 25.1 and wave 25 gives 25^1.4 ≈ 90.6.
-        float Mul_HaempangE_Boss = (float)Math.Pow(LogicEndless.instance.pCurMonsterWave, 1.4f);
+        float enemyHpBuff = (float)Math.Pow(LogicEndless.instance.pCurMonsterWave, 1.4f);
 
         // This is integer division, so waves 1–10 give 0, waves 11–20 give 1, and so on. Wave 10
         // still gives 0, so a boss wave is always scaled by the decade it closes.
-        int nBossType = (LogicEndless.instance.pCurMonsterWave - 1) / 10;
+        int curLoop = (LogicEndless.instance.pCurMonsterWave - 1) / 10;
 
         // The speed factor gains 0.01 per wave but loses 0.05 at the start of each new decade, so
         // it dips slightly at waves 11, 21, and so on. For example, wave 10 gives 1.10, wave 11
         // gives 1.06 and wave 25 gives 1.15. It stays above 1 for positive waves, so dividing
         // intervals by it is always defined.
-        m_AttackSpeed = 1 + LogicEndless.instance.pCurMonsterWave * 0.01f - nBossType * 0.05f;
+        enemyTimeBuff = 1 + LogicEndless.instance.pCurMonsterWave * 0.01f - curLoop * 0.05f;
 
         int nEnemyCnt = 0;
 
@@ -63,24 +63,24 @@ public partial class LogicGame:ISysMsgDlg
                 // unset for this rule.
                 if (LogicEndless.instance.pRandomEnemy_1_Code == 1)
                 {
-                    enemyReady.mEnemy = new EnemyL1(1, 23f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady.mEnemy = new EnemyL1(1, 23f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 2)
                 {
-                    enemyReady.mEnemy = new EnemyL2(1, 17f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady.mEnemy = new EnemyL2(1, 17f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 3)
                 {
-                    enemyReady.mEnemy = new EnemyL4(1, 23f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady.mEnemy = new EnemyL4(1, 23f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 4)
                 {
-                    enemyReady.mEnemy = new EnemyL5(1, 23f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady.mEnemy = new EnemyL5(1, 23f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
 
                 // Dividing by the speed factor shortens the spawn gap as waves rise. For example,
                 // at wave 25 the gap is 0.5 / 1.15 ≈ 0.43 s.
-                enemyReady.mIntervalTime = 0.5f / m_AttackSpeed;
+                enemyReady.mIntervalTime = 0.5f / enemyTimeBuff;
                 enemyReady.mMaxCnt = 60;
                 enemyReady.mWaitTime = 0;
                 mEnemyReadyRuleList.Add(enemyReady);
@@ -88,31 +88,31 @@ public partial class LogicGame:ISysMsgDlg
 
                 EnemyReadyRule enemyReady1 = new EnemyReadyRule();
 
-                enemyReady1.mEnemy = new EnemyM6(1, -1, 3, 0, 110 * Mul_HaempangE_Boss, 1.3f, 1f * m_AttackSpeed, 1f, false);
+                enemyReady1.mEnemy = new EnemyM6(1, -1, 3, 0, 110 * enemyHpBuff, 1.3f, 1f * enemyTimeBuff, 1f, false);
                 enemyReady1.mMaxCnt = 60;
                 // This rule is listed in the stop list of the opening group rather than in its
                 // pre-clear list, so its spawning is tied to that group while it runs.
                 enemyReady1.mPreClearRuleToStopList.Add(enemyReady);
-                enemyReady1.mIntervalTime = 1.2f / m_AttackSpeed;
+                enemyReady1.mIntervalTime = 1.2f / enemyTimeBuff;
                 mEnemyReadyRuleList.Add(enemyReady1);
 
 
                 EnemyReadyRule enemyReady2 = new EnemyReadyRule();
 
-                enemyReady2.mEnemy = new EnemyG3(70f * Mul_HaempangE_Boss);
+                enemyReady2.mEnemy = new EnemyG3(70f * enemyHpBuff);
                 enemyReady2.mMaxCnt = 50;
                 // The stop list ties this rule to both earlier streams. The 2 s wait below offsets
                 // its first spawn.
                 enemyReady2.mPreClearRuleToStopList.Add(enemyReady);
                 enemyReady2.mPreClearRuleToStopList.Add(enemyReady1);
                 enemyReady2.mWaitTime = 2f;
-                enemyReady2.mIntervalTime = 2.5f / m_AttackSpeed;
+                enemyReady2.mIntervalTime = 2.5f / enemyTimeBuff;
                 mEnemyReadyRuleList.Add(enemyReady2);
 
 
                 /// 광석
                 EnemyReadyRule enemyReadyMineral = new EnemyReadyRule();
-                enemyReadyMineral.mEnemy = new EnemyG1(70f * Mul_HaempangE_Boss);
+                enemyReadyMineral.mEnemy = new EnemyG1(70f * enemyHpBuff);
                 enemyReadyMineral.mMaxCnt = 1;
                 enemyReadyMineral.mIntervalTime = 0;
                 // This single ore drop is gated on the two opening streams.
@@ -127,9 +127,9 @@ public partial class LogicGame:ISysMsgDlg
 
                 int dir = 0;
 
-                int mLastDirIndex = 0;
-                int mLastDirIndex2 = 0;
-                int mLastDirIndex3 = 0;
+                int curIndex = 0;
+                int curIndex2 = 0;
+                int curIndex3 = 0;
 
                 // This is the first of three tiers of lane swarms: 10 rules of 3 enemies each,
                 // with start waits staggered by 1 s.
@@ -137,12 +137,12 @@ public partial class LogicGame:ISysMsgDlg
                 {
                     // After the loop this holds 9, the index of the last rule in the tier. The
                     // next tier gates on that rule only.
-                    mLastDirIndex = i;
+                    curIndex = i;
                     enemyReadyM1_2Lane[i] = new EnemyReadyRule();
                     // Random.Range with int arguments excludes the upper bound, so the direction
                     // is 1–4.
                     dir = UnityEngine.Random.Range(1, 5);
-                    enemyReadyM1_2Lane[i].mEnemy = new EnemyL7(1, dir, 10f * Mul_HaempangE_Boss, 0.9f * m_AttackSpeed);
+                    enemyReadyM1_2Lane[i].mEnemy = new EnemyL7(1, dir, 10f * enemyHpBuff, 0.9f * enemyTimeBuff);
                     enemyReadyM1_2Lane[i].mIntervalTime = 0.15f;
                     enemyReadyM1_2Lane[i].mMaxCnt = 3;
                     enemyReadyM1_2Lane[i].mWaitTime = i;
@@ -155,14 +155,14 @@ public partial class LogicGame:ISysMsgDlg
                 // last rule of the first tier, not on the whole tier.
                 for (int i = 0; i < 8; i++)
                 {
-                    mLastDirIndex2 = i;
+                    curIndex2 = i;
                     enemyReadyM1_5Lane[i] = new EnemyReadyRule();
                     dir = UnityEngine.Random.Range(1, 5);
-                    enemyReadyM1_5Lane[i].mEnemy = new EnemyL7(1, dir, 12f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReadyM1_5Lane[i].mEnemy = new EnemyL7(1, dir, 12f * enemyHpBuff, 1f * enemyTimeBuff);
                     enemyReadyM1_5Lane[i].mIntervalTime = 0.15f;
                     enemyReadyM1_5Lane[i].mMaxCnt = 5;
                     enemyReadyM1_5Lane[i].mWaitTime = i;
-                    enemyReadyM1_5Lane[i].mPreClearRuleList.Add(enemyReadyM1_2Lane[mLastDirIndex]);
+                    enemyReadyM1_5Lane[i].mPreClearRuleList.Add(enemyReadyM1_2Lane[curIndex]);
                     mEnemyReadyRuleList.Add(enemyReadyM1_5Lane[i]);
                 }
 
@@ -170,14 +170,14 @@ public partial class LogicGame:ISysMsgDlg
                 // rule gates on the last rule of the second tier.
                 for (int i = 0; i < 6; i++)
                 {
-                    mLastDirIndex3 = i;
+                    curIndex3 = i;
                     enemyReadyM1_6Lane[i] = new EnemyReadyRule();
                     dir = UnityEngine.Random.Range(1, 5);
-                    enemyReadyM1_6Lane[i].mEnemy = new EnemyL7(1, dir, 15f * Mul_HaempangE_Boss, 1.1f * m_AttackSpeed);
+                    enemyReadyM1_6Lane[i].mEnemy = new EnemyL7(1, dir, 15f * enemyHpBuff, 1.1f * enemyTimeBuff);
                     enemyReadyM1_6Lane[i].mIntervalTime = 0.15f;
                     enemyReadyM1_6Lane[i].mMaxCnt = 7;
                     enemyReadyM1_6Lane[i].mWaitTime = i * 1.2f;
-                    enemyReadyM1_6Lane[i].mPreClearRuleList.Add(enemyReadyM1_5Lane[mLastDirIndex2]);
+                    enemyReadyM1_6Lane[i].mPreClearRuleList.Add(enemyReadyM1_5Lane[curIndex2]);
                     mEnemyReadyRuleList.Add(enemyReadyM1_6Lane[i]);
                 }
 
@@ -188,18 +188,18 @@ public partial class LogicGame:ISysMsgDlg
                 // This rule and the next differ only in their second and third constructor
                 // arguments and use the same health. Both gate on the last third-tier rule, so
                 // they appear together.
-                enemyReady8.mEnemy = new EnemyL8(1, -1, 1, 0f, 700f * Mul_HaempangE_Boss, 1f, 1f, 1f / m_AttackSpeed, false);
+                enemyReady8.mEnemy = new EnemyL8(1, -1, 1, 0f, 700f * enemyHpBuff, 1f, 1f, 1f / enemyTimeBuff, false);
                 enemyReady8.mIntervalTime = 0f;
                 enemyReady8.mMaxCnt = 1;
-                enemyReady8.mPreClearRuleList.Add(enemyReadyM1_6Lane[mLastDirIndex3]);
+                enemyReady8.mPreClearRuleList.Add(enemyReadyM1_6Lane[curIndex3]);
                 mEnemyReadyRuleList.Add(enemyReady8);
 
 
                 EnemyReadyRule enemyReady9 = new EnemyReadyRule();
-                enemyReady9.mEnemy = new EnemyL8(1, 7, 4, 0f, 700f * Mul_HaempangE_Boss, 1f, 1f, 1f / m_AttackSpeed, false);
+                enemyReady9.mEnemy = new EnemyL8(1, 7, 4, 0f, 700f * enemyHpBuff, 1f, 1f, 1f / enemyTimeBuff, false);
                 enemyReady9.mIntervalTime = 0f;
                 enemyReady9.mMaxCnt = 1;
-                enemyReady9.mPreClearRuleList.Add(enemyReadyM1_6Lane[mLastDirIndex3]);
+                enemyReady9.mPreClearRuleList.Add(enemyReadyM1_6Lane[curIndex3]);
                 mEnemyReadyRuleList.Add(enemyReady9);
 
                 #endregion LTRT
@@ -210,8 +210,8 @@ public partial class LogicGame:ISysMsgDlg
                 EnemyReadyRule enemyReady11 = new EnemyReadyRule();
                 // This pair of rules mirrors the previous pair, using -1 with -90° and 7 with 90°.
                 // Each spawns once, after both previous rules clear.
-                enemyReady10.mEnemy = new EnemyM11(1, -1, 2, -90f, 950f * Mul_HaempangE_Boss, 1f, 1f, 1f, false);
-                enemyReady11.mEnemy = new EnemyM11(1, 7, 2, 90f, 950f * Mul_HaempangE_Boss, 1f, 1f, 1f, false);
+                enemyReady10.mEnemy = new EnemyM11(1, -1, 2, -90f, 950f * enemyHpBuff, 1f, 1f, 1f, false);
+                enemyReady11.mEnemy = new EnemyM11(1, 7, 2, 90f, 950f * enemyHpBuff, 1f, 1f, 1f, false);
                 enemyReady10.mIntervalTime = 1f;
                 enemyReady10.mMaxCnt = 1;
                 enemyReady10.mPreClearRuleList.Add(enemyReady8);
@@ -242,7 +242,7 @@ public partial class LogicGame:ISysMsgDlg
                 // The mini-boss health scales with the decade, not with the wave. For example,
                 // wave 5 gives 30000, wave 15 gives 30000 · 2^1.7 ≈ 97,500 and wave 25 gives ≈
                 // 193,000.
-                enemyReady13.mEnemy = new EnemyLittleBoss(1, 0, 0, 0, 30000 * (float)Math.Pow(nBossType + 1 , 1.7f), 1.5f, 1f, 1 / m_AttackSpeed, true);
+                enemyReady13.mEnemy = new EnemyLittleBoss(1, 0, 0, 0, 30000 * (float)Math.Pow(curLoop + 1 , 1.7f), 1.5f, 1f, 1 / enemyTimeBuff, true);
 
                 nEnemyCnt = 1;
                 // mIsBoss marks this rule as the boss of the wave.
@@ -257,13 +257,13 @@ public partial class LogicGame:ISysMsgDlg
 
 
                 EnemyReadyRule enemyReady14 = new EnemyReadyRule();
-                enemyReady14.mEnemy = new EnemyM6(1, -1, 1, 0, 500 * Mul_HaempangE_Boss, 1f, 1.1f, 1f, false);
+                enemyReady14.mEnemy = new EnemyM6(1, -1, 1, 0, 500 * enemyHpBuff, 1f, 1.1f, 1f, false);
                 enemyReady14.mMaxCnt = 100;
                 // Escorts spawn slowly alongside the mini-boss, starting 7 s after the pair
                 // clears. The mini-boss is listed in their stop list, and the count of 100 is a
                 // cap rather than a target.
                 enemyReady14.mPreClearRuleToStopList.Add(enemyReady13);
-                enemyReady14.mIntervalTime = 3.5f / m_AttackSpeed;
+                enemyReady14.mIntervalTime = 3.5f / enemyTimeBuff;
                 enemyReady14.mWaitTime = 7f;
 
                 enemyReady14.mPreClearRuleList.Add(enemyReady10);
@@ -278,22 +278,22 @@ public partial class LogicGame:ISysMsgDlg
 
                 if (LogicEndless.instance.pRandomEnemy_1_Code == 1)
                 {
-                    enemyReady.mEnemy = new EnemyL1(1, 50f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady.mEnemy = new EnemyL1(1, 50f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 2)
                 {
-                    enemyReady.mEnemy = new EnemyL2(1, 50f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady.mEnemy = new EnemyL2(1, 50f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 3)
                 {
-                    enemyReady.mEnemy = new EnemyL4(1, 50f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady.mEnemy = new EnemyL4(1, 50f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 4)
                 {
-                    enemyReady.mEnemy = new EnemyL5(1, 50f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady.mEnemy = new EnemyL5(1, 50f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
 
-                enemyReady.mIntervalTime = 0.9f / m_AttackSpeed;
+                enemyReady.mIntervalTime = 0.9f / enemyTimeBuff;
                 // The count grows by one every second wave up to the cap, using integer division.
                 // For example, wave 25 gives 8 + 12 = 20, and any wave above 40 gives 28.
                 enemyReady.mMaxCnt = 8 + nWaveForBossCnt / 2;
@@ -308,8 +308,8 @@ public partial class LogicGame:ISysMsgDlg
                 // leaves nEnemyCnt at 0.
                 if (LogicEndless.instance.pRandomEnemy_1_Code == 1 || LogicEndless.instance.pRandomEnemy_1_Code == 2)
                 {
-                    enemyReady1.mEnemy = new EnemyPinenut(0, 20f * Mul_HaempangE_Boss, 1f, 1f * m_AttackSpeed);
-                    enemyReady2.mEnemy = new EnemyPinenut(1, 20f * Mul_HaempangE_Boss, 1f, 1f * m_AttackSpeed);
+                    enemyReady1.mEnemy = new EnemyPinenut(0, 20f * enemyHpBuff, 1f, 1f * enemyTimeBuff);
+                    enemyReady2.mEnemy = new EnemyPinenut(1, 20f * enemyHpBuff, 1f, 1f * enemyTimeBuff);
                     // For example, wave 25 gives 3 + 25 / 15 = 4 per stream.
                     nEnemyCnt = 3 + nWaveForBossCnt / 15;
                     enemyReady1.mIntervalTime = 0.5f;
@@ -317,9 +317,9 @@ public partial class LogicGame:ISysMsgDlg
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 3 || LogicEndless.instance.pRandomEnemy_1_Code == 4)
                 {
-                    enemyReady1.mEnemy = new EnemyM9(1, -1, 3, 0f, 200f * Mul_HaempangE_Boss, 1f, 1f * m_AttackSpeed, 1f / m_AttackSpeed, false);
+                    enemyReady1.mEnemy = new EnemyM9(1, -1, 3, 0f, 200f * enemyHpBuff, 1f, 1f * enemyTimeBuff, 1f / enemyTimeBuff, false);
                     enemyReady1.mIntervalTime = 2.8f;
-                    enemyReady2.mEnemy = new EnemyM9(1, -1, 3, 0f, 200f * Mul_HaempangE_Boss, 1f, 1f * m_AttackSpeed, 1f / m_AttackSpeed, false);
+                    enemyReady2.mEnemy = new EnemyM9(1, -1, 3, 0f, 200f * enemyHpBuff, 1f, 1f * enemyTimeBuff, 1f / enemyTimeBuff, false);
                     enemyReady2.mIntervalTime = 2.8f;
                     enemyReady2.mWaitTime = 1.4f;
                     // For example, wave 25 gives 6 + 25 / 4 = 12 per stream.
@@ -337,7 +337,7 @@ public partial class LogicGame:ISysMsgDlg
 
                 /// 광석
                 EnemyReadyRule enemyReadyMineral = new EnemyReadyRule();
-                enemyReadyMineral.mEnemy = new EnemyG1(100f * Mul_HaempangE_Boss);
+                enemyReadyMineral.mEnemy = new EnemyG1(100f * enemyHpBuff);
                 enemyReadyMineral.mMaxCnt = 1;
                 enemyReadyMineral.mIntervalTime = 0;
                 enemyReadyMineral.mPreClearRuleList.Add(enemyReady);
@@ -350,27 +350,27 @@ public partial class LogicGame:ISysMsgDlg
                 // for both the single elite here and the flanking pair later.
                 if (LogicEndless.instance.pRandomEnemy_2_Code == 1)
                 {
-                    enemyReady3.mEnemy = new EnemyM1(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM1(1, 3, -1, 0f, 1000f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, false);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 2)
                 {
-                    enemyReady3.mEnemy = new EnemyM4(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1.3f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM4(1, 3, -1, 0f, 1000f * enemyHpBuff, 1.3f, 1f, 1f / enemyTimeBuff, false);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 3)
                 {
-                    enemyReady3.mEnemy = new EnemyM7(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM7(1, 3, -1, 0f, 1000f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, false);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 4)
                 {
-                    enemyReady3.mEnemy = new EnemyM8(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1.5f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM8(1, 3, -1, 0f, 1000f * enemyHpBuff, 1.5f, 1f, 1f / enemyTimeBuff, false);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 5)
                 {
-                    enemyReady3.mEnemy = new EnemyM5(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM5(1, 3, -1, 0f, 1000f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, false);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 6)
                 {
-                    enemyReady3.mEnemy = new EnemyM3(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM3(1, 3, -1, 0f, 1000f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, false);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 7)
                 {
@@ -379,20 +379,20 @@ public partial class LogicGame:ISysMsgDlg
                     int dirSide = UnityEngine.Random.Range(1, 3);
                     if (UnityEngine.Random.Range(1, 3) == 1)
                     {
-                        enemyReady3.mEnemy = new EnemyM2(1, -1, 1, -10f, 1000f * Mul_HaempangE_Boss, 1.2f, 1f, 1f / m_AttackSpeed, false);
+                        enemyReady3.mEnemy = new EnemyM2(1, -1, 1, -10f, 1000f * enemyHpBuff, 1.2f, 1f, 1f / enemyTimeBuff, false);
                     }
                     else
                     {
-                        enemyReady3.mEnemy = new EnemyM2(1, 7, 1, 10f, 1000f * Mul_HaempangE_Boss, 1.2f, 1f, 1f / m_AttackSpeed, false);
+                        enemyReady3.mEnemy = new EnemyM2(1, 7, 1, 10f, 1000f * enemyHpBuff, 1.2f, 1f, 1f / enemyTimeBuff, false);
                     }
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 8)
                 {
-                    enemyReady3.mEnemy = new EnemyM15(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM15(1, 3, -1, 0f, 1000f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, false);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 9)
                 {
-                    enemyReady3.mEnemy = new EnemyM16(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM16(1, 3, -1, 0f, 1000f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, false);
                 }
 
                 // One elite spawns. It waits until both second-group streams clear.
@@ -408,22 +408,22 @@ public partial class LogicGame:ISysMsgDlg
 
                 if (LogicEndless.instance.pRandomEnemy_1_Code == 1)
                 {
-                    enemyReady4.mEnemy = new EnemyL1(1, 30f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady4.mEnemy = new EnemyL1(1, 30f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 2)
                 {
-                    enemyReady4.mEnemy = new EnemyL2(1, 30f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady4.mEnemy = new EnemyL2(1, 30f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 3)
                 {
-                    enemyReady4.mEnemy = new EnemyL4(1, 30f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady4.mEnemy = new EnemyL4(1, 30f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 4)
                 {
-                    enemyReady4.mEnemy = new EnemyL5(1, 30f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady4.mEnemy = new EnemyL5(1, 30f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
 
-                enemyReady4.mIntervalTime = 0.8f / m_AttackSpeed;
+                enemyReady4.mIntervalTime = 0.8f / enemyTimeBuff;
                 // For example, wave 25 gives 12 + 12 = 24.
                 enemyReady4.mMaxCnt = 12 + nWaveForBossCnt / 2;
                 enemyReady4.mPreClearRuleList.Add(enemyReady3);
@@ -436,21 +436,21 @@ public partial class LogicGame:ISysMsgDlg
 
                 if (nPattern == 1)
                 {
-                    enemyReady5.mEnemy = new EnemyM6(1, -1, 3, 0f, 300f * Mul_HaempangE_Boss, 1.3f, 1f * m_AttackSpeed, 1f, false);
+                    enemyReady5.mEnemy = new EnemyM6(1, -1, 3, 0f, 300f * enemyHpBuff, 1.3f, 1f * enemyTimeBuff, 1f, false);
                     enemyReady5.mMaxCnt = 30 + nWaveForBossCnt / 2;
-                    enemyReady5.mIntervalTime = 2.3f / m_AttackSpeed;
+                    enemyReady5.mIntervalTime = 2.3f / enemyTimeBuff;
                 }
                 else if (nPattern == 2)
                 {
-                    enemyReady5.mEnemy = new EnemyM13(1, 240f * Mul_HaempangE_Boss, 1f, 2);
+                    enemyReady5.mEnemy = new EnemyM13(1, 240f * enemyHpBuff, 1f, 2);
                     enemyReady5.mMaxCnt = 30 + nWaveForBossCnt / 2;
-                    enemyReady5.mIntervalTime = 2.3f / m_AttackSpeed;
+                    enemyReady5.mIntervalTime = 2.3f / enemyTimeBuff;
                 }
                 else if (nPattern == 3)
                 {
-                    enemyReady5.mEnemy = new EnemyM14(1, 380f * Mul_HaempangE_Boss, 1.2f, 1f);
+                    enemyReady5.mEnemy = new EnemyM14(1, 380f * enemyHpBuff, 1.2f, 1f);
                     enemyReady5.mMaxCnt = 25 + nWaveForBossCnt / 2;
-                    enemyReady5.mIntervalTime = 2.9f / m_AttackSpeed;
+                    enemyReady5.mIntervalTime = 2.9f / enemyTimeBuff;
                 }
 
                 // This rule is listed in the stop list of the preceding rule, so it runs alongside
@@ -476,9 +476,9 @@ public partial class LogicGame:ISysMsgDlg
                     for (int i = 1; i < 5; i++)
                     {
                         enemyReadyWave1 = new EnemyReadyRule();
-                        enemyReadyWave1.mEnemy = new EnemyL6(1, i, 100f * Mul_HaempangE_Boss, 1f);
+                        enemyReadyWave1.mEnemy = new EnemyL6(1, i, 100f * enemyHpBuff, 1f);
                         enemyReadyWave1.mMaxCnt = 3;
-                        enemyReadyWave1.mIntervalTime = 1.6f / m_AttackSpeed;
+                        enemyReadyWave1.mIntervalTime = 1.6f / enemyTimeBuff;
                         enemyReadyWave1.mPreClearRuleList.Add(enemyReady4);
                         enemyReadyWave1.mPreClearRuleList.Add(enemyReady5);
                         enemyReadyWave1.mWaitTime = 0f;
@@ -488,9 +488,9 @@ public partial class LogicGame:ISysMsgDlg
                     for (int i = 1; i < 5; i++)
                     {
                         enemyReadyWave2 = new EnemyReadyRule();
-                        enemyReadyWave2.mEnemy = new EnemyL6(1, i, 100f * Mul_HaempangE_Boss, 1f);
+                        enemyReadyWave2.mEnemy = new EnemyL6(1, i, 100f * enemyHpBuff, 1f);
                         enemyReadyWave2.mMaxCnt = 3;
-                        enemyReadyWave2.mIntervalTime = 1.6f / m_AttackSpeed;
+                        enemyReadyWave2.mIntervalTime = 1.6f / enemyTimeBuff;
                         enemyReadyWave2.mPreClearRuleList.Add(enemyReadyWave1);
                         enemyReadyWave2.mWaitTime = 1f;
                         mEnemyReadyRuleList.Add(enemyReadyWave2);
@@ -499,9 +499,9 @@ public partial class LogicGame:ISysMsgDlg
                     for (int i = 1; i < 5; i++)
                     {
                         enemyReadyWave3 = new EnemyReadyRule();
-                        enemyReadyWave3.mEnemy = new EnemyL6(1, i, 100f * Mul_HaempangE_Boss, 1f);
+                        enemyReadyWave3.mEnemy = new EnemyL6(1, i, 100f * enemyHpBuff, 1f);
                         enemyReadyWave3.mMaxCnt = 4;
-                        enemyReadyWave3.mIntervalTime = 1.6f / m_AttackSpeed;
+                        enemyReadyWave3.mIntervalTime = 1.6f / enemyTimeBuff;
                         enemyReadyWave3.mPreClearRuleList.Add(enemyReadyWave2);
                         enemyReadyWave3.mWaitTime = 1f;
                         mEnemyReadyRuleList.Add(enemyReadyWave3);
@@ -510,7 +510,7 @@ public partial class LogicGame:ISysMsgDlg
                 else if (nPattern == 2)
                 {
                     enemyReadyWave1 = new EnemyReadyRule();
-                    enemyReadyWave1.mEnemy = new EnemyL5(1, 90f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReadyWave1.mEnemy = new EnemyL5(1, 90f * enemyHpBuff, 1f * enemyTimeBuff);
                     enemyReadyWave1.mMaxCnt = 7;
                     enemyReadyWave1.mIntervalTime = 0.6f;
                     enemyReadyWave1.mPreClearRuleList.Add(enemyReady4);
@@ -519,7 +519,7 @@ public partial class LogicGame:ISysMsgDlg
                     mEnemyReadyRuleList.Add(enemyReadyWave1);
 
                     enemyReadyWave2 = new EnemyReadyRule();
-                    enemyReadyWave2.mEnemy = new EnemyL5(1, 90f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReadyWave2.mEnemy = new EnemyL5(1, 90f * enemyHpBuff, 1f * enemyTimeBuff);
                     enemyReadyWave2.mMaxCnt = 7;
                     enemyReadyWave2.mIntervalTime = 0.5f;
                     enemyReadyWave2.mPreClearRuleList.Add(enemyReadyWave1);
@@ -527,7 +527,7 @@ public partial class LogicGame:ISysMsgDlg
                     mEnemyReadyRuleList.Add(enemyReadyWave2);
 
                     enemyReadyWave3 = new EnemyReadyRule();
-                    enemyReadyWave3.mEnemy = new EnemyL5(1, 120f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReadyWave3.mEnemy = new EnemyL5(1, 120f * enemyHpBuff, 1f * enemyTimeBuff);
                     enemyReadyWave3.mMaxCnt = 7;
                     enemyReadyWave3.mIntervalTime = 0.4f;
                     enemyReadyWave3.mPreClearRuleList.Add(enemyReadyWave2);
@@ -537,7 +537,7 @@ public partial class LogicGame:ISysMsgDlg
                 else if (nPattern == 3)
                 {
                     enemyReadyWave1 = new EnemyReadyRule();
-                    enemyReadyWave1.mEnemy = new EnemyM9(1, -1, 3, 0f, 250f * Mul_HaempangE_Boss, 1f, 1f * m_AttackSpeed, 1f / m_AttackSpeed, false);
+                    enemyReadyWave1.mEnemy = new EnemyM9(1, -1, 3, 0f, 250f * enemyHpBuff, 1f, 1f * enemyTimeBuff, 1f / enemyTimeBuff, false);
                     // For example, wave 25 gives 4 + 6 = 10 per step, and the last step gives 12.
                     enemyReadyWave1.mMaxCnt = 4 + nWaveForBossCnt / 4;
                     enemyReadyWave1.mIntervalTime = 1f;
@@ -547,7 +547,7 @@ public partial class LogicGame:ISysMsgDlg
                     mEnemyReadyRuleList.Add(enemyReadyWave1);
 
                     enemyReadyWave2 = new EnemyReadyRule();
-                    enemyReadyWave2.mEnemy = new EnemyM9(1, -1, 3, 0f, 300f * Mul_HaempangE_Boss, 1f, 1f * m_AttackSpeed, 1f / m_AttackSpeed, false);
+                    enemyReadyWave2.mEnemy = new EnemyM9(1, -1, 3, 0f, 300f * enemyHpBuff, 1f, 1f * enemyTimeBuff, 1f / enemyTimeBuff, false);
                     enemyReadyWave2.mMaxCnt = 4 + nWaveForBossCnt / 4;
                     enemyReadyWave2.mIntervalTime = 1f;
                     enemyReadyWave2.mPreClearRuleList.Add(enemyReadyWave1);
@@ -555,7 +555,7 @@ public partial class LogicGame:ISysMsgDlg
                     mEnemyReadyRuleList.Add(enemyReadyWave2);
 
                     enemyReadyWave3 = new EnemyReadyRule();
-                    enemyReadyWave3.mEnemy = new EnemyM9(1, -1, 3, 0f, 300f * Mul_HaempangE_Boss, 1f, 1f * m_AttackSpeed, 1f / m_AttackSpeed, false);
+                    enemyReadyWave3.mEnemy = new EnemyM9(1, -1, 3, 0f, 300f * enemyHpBuff, 1f, 1f * enemyTimeBuff, 1f / enemyTimeBuff, false);
                     enemyReadyWave3.mMaxCnt = 6 + nWaveForBossCnt / 4;
                     enemyReadyWave3.mIntervalTime = 1f;
                     enemyReadyWave3.mPreClearRuleList.Add(enemyReadyWave2);
@@ -567,21 +567,21 @@ public partial class LogicGame:ISysMsgDlg
                 EnemyReadyRule enemyReady6 = new EnemyReadyRule();
                 // Three heavy units gate on the last rule of the three-step follow-up. The unit
                 // with 1900 health differs in its first three arguments.
-                enemyReady6.mEnemy = new EnemyM12(3, -1, 1, 0f, 1000f * Mul_HaempangE_Boss, 1f, 1f, 1f, false);
+                enemyReady6.mEnemy = new EnemyM12(3, -1, 1, 0f, 1000f * enemyHpBuff, 1f, 1f, 1f, false);
                 enemyReady6.mIntervalTime = 0f;
                 enemyReady6.mMaxCnt = 1;
                 enemyReady6.mPreClearRuleList.Add(enemyReadyWave3);
                 mEnemyReadyRuleList.Add(enemyReady6);
 
                 EnemyReadyRule enemyReady7 = new EnemyReadyRule();
-                enemyReady7.mEnemy = new EnemyM12(2, 7, 4, 0f, 1000f * Mul_HaempangE_Boss, 1f, 1f, 1f, false);
+                enemyReady7.mEnemy = new EnemyM12(2, 7, 4, 0f, 1000f * enemyHpBuff, 1f, 1f, 1f, false);
                 enemyReady7.mIntervalTime = 0f;
                 enemyReady7.mMaxCnt = 1;
                 enemyReady7.mPreClearRuleList.Add(enemyReadyWave3);
                 mEnemyReadyRuleList.Add(enemyReady7);
 
                 EnemyReadyRule enemyReady8 = new EnemyReadyRule();
-                enemyReady8.mEnemy = new EnemyM12(1, 3, -1, 0f, 1900f * Mul_HaempangE_Boss, 1f, 1f, 1f, false);
+                enemyReady8.mEnemy = new EnemyM12(1, 3, -1, 0f, 1900f * enemyHpBuff, 1f, 1f, 1f, false);
                 enemyReady8.mIntervalTime = 0f;
                 enemyReady8.mMaxCnt = 1;
                 enemyReady8.mPreClearRuleList.Add(enemyReadyWave3);
@@ -595,50 +595,50 @@ public partial class LogicGame:ISysMsgDlg
                 // each other in their spawn arguments and angle signs.
                 if (LogicEndless.instance.pRandomEnemy_2_Code == 1)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM1(1, 0, -1, -12f, 2500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM1(1, 6, -1, 12f, 2500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM1(1, 0, -1, -12f, 2500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM1(1, 6, -1, 12f, 2500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 2)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM4(1, 1, -1, -8f, 2500f * Mul_HaempangE_Boss, 1.3f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM4(1, 5, -1, 8f, 2500f * Mul_HaempangE_Boss, 1.3f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM4(1, 1, -1, -8f, 2500f * enemyHpBuff, 1.3f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM4(1, 5, -1, 8f, 2500f * enemyHpBuff, 1.3f, 1f, 1f / enemyTimeBuff, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 3)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM7(1, 0, -1, -12f, 2500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM7(1, 6, -1, 12f, 2500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM7(1, 0, -1, -12f, 2500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM7(1, 6, -1, 12f, 2500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 4)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM8(1, 0, -1, -12f, 2500f * Mul_HaempangE_Boss, 1.5f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM8(1, 6, -1, 12f, 2500f * Mul_HaempangE_Boss, 1.5f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM8(1, 0, -1, -12f, 2500f * enemyHpBuff, 1.5f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM8(1, 6, -1, 12f, 2500f * enemyHpBuff, 1.5f, 1f, 1f / enemyTimeBuff, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 5)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM5(1, 0, -1, -12f, 2500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM5(1, 6, -1, 12f, 2500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM5(1, 0, -1, -12f, 2500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM5(1, 6, -1, 12f, 2500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 6)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM3(1, 1, -1, -8f, 2500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM3(1, 5, -1, 8f, 2500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM3(1, 1, -1, -8f, 2500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM3(1, 5, -1, 8f, 2500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 7)
                 {
                     // The values 7 and 0.8 are fixed here, unlike the other codes, which divide 1
                     // by the speed factor.
-                    enemyReadyLeft.mEnemy = new EnemyM2(1, -1, 1, -10f, 2500f * Mul_HaempangE_Boss, 1.2f, 1f, 0.8f, true);
-                    enemyReadyRight.mEnemy = new EnemyM2(1, 7, 1, 10f, 2500f * Mul_HaempangE_Boss, 1.2f, 1f, 0.8f, true);
+                    enemyReadyLeft.mEnemy = new EnemyM2(1, -1, 1, -10f, 2500f * enemyHpBuff, 1.2f, 1f, 0.8f, true);
+                    enemyReadyRight.mEnemy = new EnemyM2(1, 7, 1, 10f, 2500f * enemyHpBuff, 1.2f, 1f, 0.8f, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 8)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM15(1, 2, -1, -10f, 2500f * Mul_HaempangE_Boss, 1f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM15(1, 4, -1, 10f, 2500f * Mul_HaempangE_Boss, 1f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM15(1, 2, -1, -10f, 2500f * enemyHpBuff, 1f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM15(1, 4, -1, 10f, 2500f * enemyHpBuff, 1f, 1f, 1f / enemyTimeBuff, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 9)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM16(1, 2, -1, -10f, 2500f * Mul_HaempangE_Boss, 1f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM16(1, 4, -1, 10f, 2500f * Mul_HaempangE_Boss, 1f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM16(1, 2, -1, -10f, 2500f * enemyHpBuff, 1f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM16(1, 4, -1, 10f, 2500f * enemyHpBuff, 1f, 1f, 1f / enemyTimeBuff, true);
                 }
 
                 // Each flank spawns once, 1 s after all three heavy units clear.
@@ -665,22 +665,22 @@ public partial class LogicGame:ISysMsgDlg
 
                 if (LogicEndless.instance.pRandomEnemy_1_Code == 1)
                 {
-                    enemyReady.mEnemy = new EnemyL1(1, 50f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady.mEnemy = new EnemyL1(1, 50f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 2)
                 {
-                    enemyReady.mEnemy = new EnemyL2(1, 50f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady.mEnemy = new EnemyL2(1, 50f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 3)
                 {
-                    enemyReady.mEnemy = new EnemyL4(1, 50f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady.mEnemy = new EnemyL4(1, 50f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 4)
                 {
-                    enemyReady.mEnemy = new EnemyL5(1, 50f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady.mEnemy = new EnemyL5(1, 50f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
 
-                enemyReady.mIntervalTime = 0.9f / m_AttackSpeed;
+                enemyReady.mIntervalTime = 0.9f / enemyTimeBuff;
                 enemyReady.mMaxCnt = 8 + nWaveForBossCnt / 2;
                 mEnemyReadyRuleList.Add(enemyReady);
 
@@ -690,17 +690,17 @@ public partial class LogicGame:ISysMsgDlg
 
                 if (LogicEndless.instance.pRandomEnemy_1_Code == 1 || LogicEndless.instance.pRandomEnemy_1_Code == 2)
                 {
-                    enemyReady1.mEnemy = new EnemyPinenut(0, 20f * Mul_HaempangE_Boss, 1f, 1f * m_AttackSpeed);
-                    enemyReady2.mEnemy = new EnemyPinenut(1, 20f * Mul_HaempangE_Boss, 1f, 1f * m_AttackSpeed);
+                    enemyReady1.mEnemy = new EnemyPinenut(0, 20f * enemyHpBuff, 1f, 1f * enemyTimeBuff);
+                    enemyReady2.mEnemy = new EnemyPinenut(1, 20f * enemyHpBuff, 1f, 1f * enemyTimeBuff);
                     nEnemyCnt = 3 + nWaveForBossCnt / 15;
                     enemyReady1.mIntervalTime = 0.5f;
                     enemyReady2.mIntervalTime = 0.5f;
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 3 || LogicEndless.instance.pRandomEnemy_1_Code == 4)
                 {
-                    enemyReady1.mEnemy = new EnemyM9(1, -1, 3, 0f, 200f * Mul_HaempangE_Boss, 1f, 1f * m_AttackSpeed, 1f / m_AttackSpeed, false);
+                    enemyReady1.mEnemy = new EnemyM9(1, -1, 3, 0f, 200f * enemyHpBuff, 1f, 1f * enemyTimeBuff, 1f / enemyTimeBuff, false);
                     enemyReady1.mIntervalTime = 2.8f;
-                    enemyReady2.mEnemy = new EnemyM9(1, -1, 3, 0f, 200f * Mul_HaempangE_Boss, 1f, 1f * m_AttackSpeed, 1f / m_AttackSpeed, false);
+                    enemyReady2.mEnemy = new EnemyM9(1, -1, 3, 0f, 200f * enemyHpBuff, 1f, 1f * enemyTimeBuff, 1f / enemyTimeBuff, false);
                     enemyReady2.mIntervalTime = 2.8f;
                     enemyReady2.mWaitTime = 1.4f;
                     nEnemyCnt = 6 + nWaveForBossCnt / 4;
@@ -717,7 +717,7 @@ public partial class LogicGame:ISysMsgDlg
 
                 /// 광석
                 EnemyReadyRule enemyReadyMineral = new EnemyReadyRule();
-                enemyReadyMineral.mEnemy = new EnemyG1(100f * Mul_HaempangE_Boss);
+                enemyReadyMineral.mEnemy = new EnemyG1(100f * enemyHpBuff);
                 enemyReadyMineral.mMaxCnt = 1;
                 enemyReadyMineral.mIntervalTime = 0;
                 enemyReadyMineral.mPreClearRuleList.Add(enemyReady);
@@ -728,47 +728,47 @@ public partial class LogicGame:ISysMsgDlg
 
                 if (LogicEndless.instance.pRandomEnemy_2_Code == 1)
                 {
-                    enemyReady3.mEnemy = new EnemyM1(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM1(1, 3, -1, 0f, 1000f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, false);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 2)
                 {
-                    enemyReady3.mEnemy = new EnemyM4(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1.3f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM4(1, 3, -1, 0f, 1000f * enemyHpBuff, 1.3f, 1f, 1f / enemyTimeBuff, false);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 3)
                 {
-                    enemyReady3.mEnemy = new EnemyM7(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM7(1, 3, -1, 0f, 1000f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, false);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 4)
                 {
-                    enemyReady3.mEnemy = new EnemyM8(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1.5f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM8(1, 3, -1, 0f, 1000f * enemyHpBuff, 1.5f, 1f, 1f / enemyTimeBuff, false);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 5)
                 {
-                    enemyReady3.mEnemy = new EnemyM5(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM5(1, 3, -1, 0f, 1000f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, false);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 6)
                 {
-                    enemyReady3.mEnemy = new EnemyM3(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM3(1, 3, -1, 0f, 1000f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, false);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 7)
                 {
                     int dirSide = UnityEngine.Random.Range(1, 3);
                     if (UnityEngine.Random.Range(1, 3) == 1)
                     {
-                        enemyReady3.mEnemy = new EnemyM2(1, -1, 1, -10f, 1000f * Mul_HaempangE_Boss, 1.2f, 1f, 1f / m_AttackSpeed, false);
+                        enemyReady3.mEnemy = new EnemyM2(1, -1, 1, -10f, 1000f * enemyHpBuff, 1.2f, 1f, 1f / enemyTimeBuff, false);
                     }
                     else
                     {
-                        enemyReady3.mEnemy = new EnemyM2(1, 7, 1, 10f, 1000f * Mul_HaempangE_Boss, 1.2f, 1f, 1f / m_AttackSpeed, false);
+                        enemyReady3.mEnemy = new EnemyM2(1, 7, 1, 10f, 1000f * enemyHpBuff, 1.2f, 1f, 1f / enemyTimeBuff, false);
                     }
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 8)
                 {
-                    enemyReady3.mEnemy = new EnemyM15(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM15(1, 3, -1, 0f, 1000f * enemyHpBuff, 1f, 1f, 1f / enemyTimeBuff, false);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 9)
                 {
-                    enemyReady3.mEnemy = new EnemyM16(1, 3, -1, 0f, 1000f * Mul_HaempangE_Boss, 1f, 1f, 1f / m_AttackSpeed, false);
+                    enemyReady3.mEnemy = new EnemyM16(1, 3, -1, 0f, 1000f * enemyHpBuff, 1f, 1f, 1f / enemyTimeBuff, false);
                 }
 
                 nEnemyCnt = 1;
@@ -783,22 +783,22 @@ public partial class LogicGame:ISysMsgDlg
 
                 if (LogicEndless.instance.pRandomEnemy_1_Code == 1)
                 {
-                    enemyReady4.mEnemy = new EnemyL1(1, 30f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady4.mEnemy = new EnemyL1(1, 30f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 2)
                 {
-                    enemyReady4.mEnemy = new EnemyL2(1, 30f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady4.mEnemy = new EnemyL2(1, 30f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 3)
                 {
-                    enemyReady4.mEnemy = new EnemyL4(1, 30f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady4.mEnemy = new EnemyL4(1, 30f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_1_Code == 4)
                 {
-                    enemyReady4.mEnemy = new EnemyL5(1, 30f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReady4.mEnemy = new EnemyL5(1, 30f * enemyHpBuff, 1f * enemyTimeBuff);
                 }
 
-                enemyReady4.mIntervalTime = 0.8f / m_AttackSpeed;
+                enemyReady4.mIntervalTime = 0.8f / enemyTimeBuff;
                 enemyReady4.mMaxCnt = 12 + nWaveForBossCnt / 2;
                 enemyReady4.mPreClearRuleList.Add(enemyReady3);
                 mEnemyReadyRuleList.Add(enemyReady4);
@@ -809,23 +809,23 @@ public partial class LogicGame:ISysMsgDlg
 
                 if (nPattern == 1)
                 {
-                    enemyReady5.mEnemy = new EnemyM6(1, -1, 3, 0f, 300f * Mul_HaempangE_Boss, 1.3f, 1f * m_AttackSpeed, 1f, false);
+                    enemyReady5.mEnemy = new EnemyM6(1, -1, 3, 0f, 300f * enemyHpBuff, 1.3f, 1f * enemyTimeBuff, 1f, false);
                     enemyReady5.mMaxCnt = 30 + nWaveForBossCnt / 2;
-                    enemyReady5.mIntervalTime = 2.3f / m_AttackSpeed;
+                    enemyReady5.mIntervalTime = 2.3f / enemyTimeBuff;
                 }
                 else if (nPattern == 2)
                 {
-                    enemyReady5.mEnemy = new EnemyM13(1, 240f * Mul_HaempangE_Boss, 1f, 2);
+                    enemyReady5.mEnemy = new EnemyM13(1, 240f * enemyHpBuff, 1f, 2);
                     // For boss waves, pattern 2 allows 5 more enemies and a slightly longer gap
                     // than on ordinary waves.
                     enemyReady5.mMaxCnt = 35 + nWaveForBossCnt / 2;
-                    enemyReady5.mIntervalTime = 2.5f / m_AttackSpeed;
+                    enemyReady5.mIntervalTime = 2.5f / enemyTimeBuff;
                 }
                 else if (nPattern == 3)
                 {
-                    enemyReady5.mEnemy = new EnemyM14(1, 380f * Mul_HaempangE_Boss, 1.2f, 1f);
+                    enemyReady5.mEnemy = new EnemyM14(1, 380f * enemyHpBuff, 1.2f, 1f);
                     enemyReady5.mMaxCnt = 25 + nWaveForBossCnt / 2;
-                    enemyReady5.mIntervalTime = 2.9f / m_AttackSpeed;
+                    enemyReady5.mIntervalTime = 2.9f / enemyTimeBuff;
                 }
 
                 enemyReady5.mPreClearRuleToStopList.Add(enemyReady4);
@@ -844,9 +844,9 @@ public partial class LogicGame:ISysMsgDlg
                     for (int i = 1; i < 5; i++)
                     {
                         enemyReadyWave1 = new EnemyReadyRule();
-                        enemyReadyWave1.mEnemy = new EnemyL6(1, i, 100f * Mul_HaempangE_Boss, 1f);
+                        enemyReadyWave1.mEnemy = new EnemyL6(1, i, 100f * enemyHpBuff, 1f);
                         enemyReadyWave1.mMaxCnt = 3;
-                        enemyReadyWave1.mIntervalTime = 1.6f / m_AttackSpeed;
+                        enemyReadyWave1.mIntervalTime = 1.6f / enemyTimeBuff;
                         enemyReadyWave1.mPreClearRuleList.Add(enemyReady4);
                         enemyReadyWave1.mPreClearRuleList.Add(enemyReady5);
                         enemyReadyWave1.mWaitTime = 0f;
@@ -856,9 +856,9 @@ public partial class LogicGame:ISysMsgDlg
                     for (int i = 1; i < 5; i++)
                     {
                         enemyReadyWave2 = new EnemyReadyRule();
-                        enemyReadyWave2.mEnemy = new EnemyL6(1, i, 100f * Mul_HaempangE_Boss, 1f);
+                        enemyReadyWave2.mEnemy = new EnemyL6(1, i, 100f * enemyHpBuff, 1f);
                         enemyReadyWave2.mMaxCnt = 3;
-                        enemyReadyWave2.mIntervalTime = 1.6f / m_AttackSpeed;
+                        enemyReadyWave2.mIntervalTime = 1.6f / enemyTimeBuff;
                         enemyReadyWave2.mPreClearRuleList.Add(enemyReadyWave1);
                         enemyReadyWave2.mWaitTime = 1f;
                         mEnemyReadyRuleList.Add(enemyReadyWave2);
@@ -867,9 +867,9 @@ public partial class LogicGame:ISysMsgDlg
                     for (int i = 1; i < 5; i++)
                     {
                         enemyReadyWave3 = new EnemyReadyRule();
-                        enemyReadyWave3.mEnemy = new EnemyL6(1, i, 100f * Mul_HaempangE_Boss, 1f);
+                        enemyReadyWave3.mEnemy = new EnemyL6(1, i, 100f * enemyHpBuff, 1f);
                         enemyReadyWave3.mMaxCnt = 4;
-                        enemyReadyWave3.mIntervalTime = 1.6f / m_AttackSpeed;
+                        enemyReadyWave3.mIntervalTime = 1.6f / enemyTimeBuff;
                         enemyReadyWave3.mPreClearRuleList.Add(enemyReadyWave2);
                         enemyReadyWave3.mWaitTime = 1f;
                         mEnemyReadyRuleList.Add(enemyReadyWave3);
@@ -878,7 +878,7 @@ public partial class LogicGame:ISysMsgDlg
                 else if (nPattern == 2)
                 {
                     enemyReadyWave1 = new EnemyReadyRule();
-                    enemyReadyWave1.mEnemy = new EnemyL5(1, 90f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReadyWave1.mEnemy = new EnemyL5(1, 90f * enemyHpBuff, 1f * enemyTimeBuff);
                     enemyReadyWave1.mMaxCnt = 7;
                     enemyReadyWave1.mIntervalTime = 0.6f;
                     enemyReadyWave1.mPreClearRuleList.Add(enemyReady4);
@@ -887,7 +887,7 @@ public partial class LogicGame:ISysMsgDlg
                     mEnemyReadyRuleList.Add(enemyReadyWave1);
 
                     enemyReadyWave2 = new EnemyReadyRule();
-                    enemyReadyWave2.mEnemy = new EnemyL5(1, 90f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReadyWave2.mEnemy = new EnemyL5(1, 90f * enemyHpBuff, 1f * enemyTimeBuff);
                     enemyReadyWave2.mMaxCnt = 7;
                     enemyReadyWave2.mIntervalTime = 0.5f;
                     enemyReadyWave2.mPreClearRuleList.Add(enemyReadyWave1);
@@ -895,7 +895,7 @@ public partial class LogicGame:ISysMsgDlg
                     mEnemyReadyRuleList.Add(enemyReadyWave2);
 
                     enemyReadyWave3 = new EnemyReadyRule();
-                    enemyReadyWave3.mEnemy = new EnemyL5(1, 120f * Mul_HaempangE_Boss, 1f * m_AttackSpeed);
+                    enemyReadyWave3.mEnemy = new EnemyL5(1, 120f * enemyHpBuff, 1f * enemyTimeBuff);
                     enemyReadyWave3.mMaxCnt = 7;
                     enemyReadyWave3.mIntervalTime = 0.4f;
                     enemyReadyWave3.mPreClearRuleList.Add(enemyReadyWave2);
@@ -905,7 +905,7 @@ public partial class LogicGame:ISysMsgDlg
                 else if (nPattern == 3)
                 {
                     enemyReadyWave1 = new EnemyReadyRule();
-                    enemyReadyWave1.mEnemy = new EnemyM9(1, -1, 3, 0f, 250f * Mul_HaempangE_Boss, 1f, 1f * m_AttackSpeed, 1f / m_AttackSpeed, false);
+                    enemyReadyWave1.mEnemy = new EnemyM9(1, -1, 3, 0f, 250f * enemyHpBuff, 1f, 1f * enemyTimeBuff, 1f / enemyTimeBuff, false);
                     enemyReadyWave1.mMaxCnt = 4 + nWaveForBossCnt / 4;
                     enemyReadyWave1.mIntervalTime = 1f;
                     enemyReadyWave1.mPreClearRuleList.Add(enemyReady4);
@@ -914,7 +914,7 @@ public partial class LogicGame:ISysMsgDlg
                     mEnemyReadyRuleList.Add(enemyReadyWave1);
 
                     enemyReadyWave2 = new EnemyReadyRule();
-                    enemyReadyWave2.mEnemy = new EnemyM9(1, -1, 3, 0f, 300f * Mul_HaempangE_Boss, 1f, 1f * m_AttackSpeed, 1f / m_AttackSpeed, false);
+                    enemyReadyWave2.mEnemy = new EnemyM9(1, -1, 3, 0f, 300f * enemyHpBuff, 1f, 1f * enemyTimeBuff, 1f / enemyTimeBuff, false);
                     enemyReadyWave2.mMaxCnt = 4 + nWaveForBossCnt / 4;
                     enemyReadyWave2.mIntervalTime = 1f;
                     enemyReadyWave2.mPreClearRuleList.Add(enemyReadyWave1);
@@ -922,7 +922,7 @@ public partial class LogicGame:ISysMsgDlg
                     mEnemyReadyRuleList.Add(enemyReadyWave2);
 
                     enemyReadyWave3 = new EnemyReadyRule();
-                    enemyReadyWave3.mEnemy = new EnemyM9(1, -1, 3, 0f, 300f * Mul_HaempangE_Boss, 1f, 1f * m_AttackSpeed, 1f / m_AttackSpeed, false);
+                    enemyReadyWave3.mEnemy = new EnemyM9(1, -1, 3, 0f, 300f * enemyHpBuff, 1f, 1f * enemyTimeBuff, 1f / enemyTimeBuff, false);
                     enemyReadyWave3.mMaxCnt = 6 + nWaveForBossCnt / 4;
                     enemyReadyWave3.mIntervalTime = 1f;
                     enemyReadyWave3.mPreClearRuleList.Add(enemyReadyWave2);
@@ -938,48 +938,48 @@ public partial class LogicGame:ISysMsgDlg
                 {
                     // Flank health here is 1500 instead of 2500. The flanks gate directly on the
                     // follow-up, and no heavy units come in between.
-                    enemyReadyLeft.mEnemy = new EnemyM1(1, 0, -1, -12f, 1500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM1(1, 6, -1, 12f, 1500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM1(1, 0, -1, -12f, 1500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM1(1, 6, -1, 12f, 1500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 2)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM4(1, 1, -1, -8f, 1500f * Mul_HaempangE_Boss, 1.3f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM4(1, 5, -1, 8f, 1500f * Mul_HaempangE_Boss, 1.3f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM4(1, 1, -1, -8f, 1500f * enemyHpBuff, 1.3f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM4(1, 5, -1, 8f, 1500f * enemyHpBuff, 1.3f, 1f, 1f / enemyTimeBuff, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 3)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM7(1, 0, -1, -12f, 1500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM7(1, 6, -1, 12f, 1500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM7(1, 0, -1, -12f, 1500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM7(1, 6, -1, 12f, 1500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 4)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM8(1, 0, -1, -12f, 1500f * Mul_HaempangE_Boss, 1.5f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM8(1, 6, -1, 12f, 1500f * Mul_HaempangE_Boss, 1.5f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM8(1, 0, -1, -12f, 1500f * enemyHpBuff, 1.5f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM8(1, 6, -1, 12f, 1500f * enemyHpBuff, 1.5f, 1f, 1f / enemyTimeBuff, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 5)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM5(1, 0, -1, -12f, 1500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM5(1, 6, -1, 12f, 1500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM5(1, 0, -1, -12f, 1500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM5(1, 6, -1, 12f, 1500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 6)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM3(1, 1, -1, -8f, 1500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM3(1, 5, -1, 8f, 1500f * Mul_HaempangE_Boss, 1.4f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM3(1, 1, -1, -8f, 1500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM3(1, 5, -1, 8f, 1500f * enemyHpBuff, 1.4f, 1f, 1f / enemyTimeBuff, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 7)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM2(1, -1, 1, -10f, 1500f * Mul_HaempangE_Boss, 1.2f, 1f, 0.8f, true);
-                    enemyReadyRight.mEnemy = new EnemyM2(1, 7, 1, 10f, 1500f * Mul_HaempangE_Boss, 1.2f, 1f, 0.8f, true);
+                    enemyReadyLeft.mEnemy = new EnemyM2(1, -1, 1, -10f, 1500f * enemyHpBuff, 1.2f, 1f, 0.8f, true);
+                    enemyReadyRight.mEnemy = new EnemyM2(1, 7, 1, 10f, 1500f * enemyHpBuff, 1.2f, 1f, 0.8f, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 8)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM15(1, 2, -1, -10f, 1500f * Mul_HaempangE_Boss, 1f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM15(1, 4, -1, 10f, 1500f * Mul_HaempangE_Boss, 1f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM15(1, 2, -1, -10f, 1500f * enemyHpBuff, 1f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM15(1, 4, -1, 10f, 1500f * enemyHpBuff, 1f, 1f, 1f / enemyTimeBuff, true);
                 }
                 else if (LogicEndless.instance.pRandomEnemy_2_Code == 9)
                 {
-                    enemyReadyLeft.mEnemy = new EnemyM16(1, 2, -1, -10f, 1500f * Mul_HaempangE_Boss, 1f, 1f, 1f / m_AttackSpeed, true);
-                    enemyReadyRight.mEnemy = new EnemyM16(1, 4, -1, 10f, 1500f * Mul_HaempangE_Boss, 1f, 1f, 1f / m_AttackSpeed, true);
+                    enemyReadyLeft.mEnemy = new EnemyM16(1, 2, -1, -10f, 1500f * enemyHpBuff, 1f, 1f, 1f / enemyTimeBuff, true);
+                    enemyReadyRight.mEnemy = new EnemyM16(1, 4, -1, 10f, 1500f * enemyHpBuff, 1f, 1f, 1f / enemyTimeBuff, true);
                 }
 
                 nEnemyCnt = 1;
@@ -1004,28 +1004,28 @@ public partial class LogicGame:ISysMsgDlg
 
                 if (nPattern == 1)
                 {
-                    enemyReady6.mEnemy = new EnemyL5(1, 80f * Mul_HaempangE_Boss, 1f);
+                    enemyReady6.mEnemy = new EnemyL5(1, 80f * enemyHpBuff, 1f);
                     nEnemyCnt = UnityEngine.Random.Range(40, 45);
                 }
                 else if (nPattern == 2)
                 {
-                    enemyReady6.mEnemy = new EnemyL2(1, 80f * Mul_HaempangE_Boss, 1f);
+                    enemyReady6.mEnemy = new EnemyL2(1, 80f * enemyHpBuff, 1f);
                     nEnemyCnt = UnityEngine.Random.Range(40, 45);
                     enemyReady6.mIntervalTime = 0.9f;
                 }
                 else if (nPattern == 3)
                 {
-                    enemyReady6.mEnemy = new EnemyL1(1, 80f * Mul_HaempangE_Boss, 1f);
+                    enemyReady6.mEnemy = new EnemyL1(1, 80f * enemyHpBuff, 1f);
                     nEnemyCnt = UnityEngine.Random.Range(40, 45);
                 }
                 else if (nPattern == 4)
                 {
-                    enemyReady6.mEnemy = new EnemyL4(1, 80f * Mul_HaempangE_Boss, 1f);
+                    enemyReady6.mEnemy = new EnemyL4(1, 80f * enemyHpBuff, 1f);
                     nEnemyCnt = UnityEngine.Random.Range(40, 45);
                 }
                 else if (nPattern == 5)
                 {
-                    enemyReady6.mEnemy = new EnemyL9(1, 80f * Mul_HaempangE_Boss, 1f);
+                    enemyReady6.mEnemy = new EnemyL9(1, 80f * enemyHpBuff, 1f);
                     nEnemyCnt = UnityEngine.Random.Range(40, 45);
                 }
 
@@ -1037,7 +1037,7 @@ public partial class LogicGame:ISysMsgDlg
 
 
                 EnemyReadyRule enemyReady7 = new EnemyReadyRule();
-                enemyReady7.mEnemy = new EnemyM6(1, -1, 3, 0f, 150f * Mul_HaempangE_Boss, 1.3f, 1f * m_AttackSpeed, 1f, false);
+                enemyReady7.mEnemy = new EnemyM6(1, -1, 3, 0f, 150f * enemyHpBuff, 1.3f, 1f * enemyTimeBuff, 1f, false);
                 enemyReady7.mMaxCnt = 60;
                 // This rule is listed in the stop list of the mass stream, and the next rule lists
                 // both streams in its stop list.
@@ -1049,7 +1049,7 @@ public partial class LogicGame:ISysMsgDlg
 
 
                 EnemyReadyRule enemyReady8 = new EnemyReadyRule();
-                enemyReady8.mEnemy = new EnemyG3(90f * Mul_HaempangE_Boss);
+                enemyReady8.mEnemy = new EnemyG3(90f * enemyHpBuff);
                 enemyReady8.mMaxCnt = 40;
                 enemyReady8.mPreClearRuleToStopList.Add(enemyReady6);
                 enemyReady8.mPreClearRuleToStopList.Add(enemyReady7);
@@ -1062,7 +1062,7 @@ public partial class LogicGame:ISysMsgDlg
 
                 /// 광석
                 EnemyReadyRule enemyReadyMineral2 = new EnemyReadyRule();
-                enemyReadyMineral2.mEnemy = new EnemyG1(150f * Mul_HaempangE_Boss);
+                enemyReadyMineral2.mEnemy = new EnemyG1(150f * enemyHpBuff);
                 enemyReadyMineral2.mMaxCnt = 1;
                 enemyReadyMineral2.mIntervalTime = 0f;
                 enemyReadyMineral2.mWaitTime = 3f;
@@ -1079,11 +1079,11 @@ public partial class LogicGame:ISysMsgDlg
                 {
                     // Boss health scales with the decade. For example, wave 10 gives 65000, wave
                     // 20 gives 65000 · 2^1.5 ≈ 183,800 and wave 30 gives ≈ 337,700.
-                    enemyReadyBoss.mEnemy = new EnemyBoss1(1, 0, 0, 0f, 65000f * (float)Math.Pow(nBossType + 1, 1.5), 1.3f, 1.2f, 1f / m_AttackSpeed, true);
+                    enemyReadyBoss.mEnemy = new EnemyBoss1(1, 0, 0, 0f, 65000f * (float)Math.Pow(curLoop + 1, 1.5), 1.3f, 1.2f, 1f / enemyTimeBuff, true);
                 }
                 else if (nBossCode == 2)
                 {
-                    enemyReadyBoss.mEnemy = new EnemyBossCactus(1, 0, 0, 0f, 65000f * (float)Math.Pow(nBossType + 1, 1.5), 1.3f, 1.1f, 1f / m_AttackSpeed, true);
+                    enemyReadyBoss.mEnemy = new EnemyBossCactus(1, 0, 0, 0f, 65000f * (float)Math.Pow(curLoop + 1, 1.5), 1.3f, 1.1f, 1f / enemyTimeBuff, true);
                 }
 
                 nEnemyCnt = 1;
@@ -1096,7 +1096,7 @@ public partial class LogicGame:ISysMsgDlg
 
 
                 EnemyReadyRule enemyReady9 = new EnemyReadyRule();
-                enemyReady9.mEnemy = new EnemyL4(1, 90f * Mul_HaempangE_Boss, 1f);
+                enemyReady9.mEnemy = new EnemyL4(1, 90f * enemyHpBuff, 1f);
                 enemyReady9.mMaxCnt = 20;
                 // The support streams list the boss in their stop lists. The first starts 13 s
                 // after the same gate as the boss. The next two chain off it, and the final cap of
@@ -1109,7 +1109,7 @@ public partial class LogicGame:ISysMsgDlg
 
 
                 EnemyReadyRule enemyReady10 = new EnemyReadyRule();
-                enemyReady10.mEnemy = new EnemyL1(1, 90f * Mul_HaempangE_Boss, 1f);
+                enemyReady10.mEnemy = new EnemyL1(1, 90f * enemyHpBuff, 1f);
                 enemyReady10.mMaxCnt = 20;
                 enemyReady10.mPreClearRuleToStopList.Add(enemyReadyBoss);
                 enemyReady10.mIntervalTime = 1.3f;
@@ -1119,7 +1119,7 @@ public partial class LogicGame:ISysMsgDlg
 
                 /// 광석
                 EnemyReadyRule enemyReadyMineral3 = new EnemyReadyRule();
-                enemyReadyMineral3.mEnemy = new EnemyG1(150f * Mul_HaempangE_Boss);
+                enemyReadyMineral3.mEnemy = new EnemyG1(150f * enemyHpBuff);
                 enemyReadyMineral3.mMaxCnt = 1;
                 enemyReadyMineral3.mIntervalTime = 0f;
                 enemyReadyMineral3.mWaitTime = 0f;
@@ -1128,7 +1128,7 @@ public partial class LogicGame:ISysMsgDlg
 
 
                 EnemyReadyRule enemyReady11 = new EnemyReadyRule();
-                enemyReady11.mEnemy = new EnemyL5(1, 90f * Mul_HaempangE_Boss, 1.1f);
+                enemyReady11.mEnemy = new EnemyL5(1, 90f * enemyHpBuff, 1.1f);
                 enemyReady11.mMaxCnt = 150;
                 enemyReady11.mPreClearRuleToStopList.Add(enemyReadyBoss);
                 enemyReady11.mIntervalTime = 1.3f;
