@@ -26,7 +26,7 @@ public partial class LogicGame : ISysMsgDlg
 		//主角的伤害
 		pCharacterHurtParam = 35 + LogicEndless.instance.pCurMonsterWave * 0.5f;
 		//敌人Hp系数 = (wave^2)*系数
-		float enemyHpBuff = (float)Mathf.Pow(LogicEndless.instance.pCurMonsterWave,2f);
+		float enemyHpBuff = Mathf.Pow(LogicEndless.instance.pCurMonsterWave,2f);
 
 		//每10波加速
 		int buffScaleCount = (LogicEndless.instance.pCurMonsterWave-1) / 10;
