@@ -1,5 +1,4 @@
 using UnityEngine;
-using TorlaBex;
 
 public partial class LogicGame : ISysMsgDlg
 {
