@@ -65,14 +65,14 @@ public partial class LogicGame : ISysMsgDlg
                 {
                     mIfFirstPass = true;
 
-                    mBaseCoinCnt = (uint)mCurMissionInfo.pMissionCfg.pFirstPassAwardCoin;
-                    mBaseCrystalCnt = (uint)mCurMissionInfo.pMissionCfg.pFirstPassAwardCrystal;
-                    mBaseFragmentCnt = (uint)mCurMissionInfo.pMissionCfg.pFirstPassAwardFragment;
+                    mBaseCoinCnt = mCurMissionInfo.pMissionCfg.pFirstPassAwardCoin;
+                    mBaseCrystalCnt = mCurMissionInfo.pMissionCfg.pFirstPassAwardCrystal;
+                    mBaseFragmentCnt = mCurMissionInfo.pMissionCfg.pFirstPassAwardFragment;
                 }
                 else
                 {
-                    mBaseCoinCnt = (uint)mCurMissionInfo.pMissionCfg.pCommonAwardCoin;
-                    mBaseCrystalCnt = (uint)mCurMissionInfo.pMissionCfg.pCommonAwardCrystal;
+                    mBaseCoinCnt = mCurMissionInfo.pMissionCfg.pCommonAwardCoin;
+                    mBaseCrystalCnt = mCurMissionInfo.pMissionCfg.pCommonAwardCrystal;
                 }
 
 

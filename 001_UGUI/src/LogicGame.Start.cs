@@ -35,7 +35,7 @@ public partial class LogicGame : ISysMsgDlg
             {
                 // pLevelList is indexed by level minus one, so pCharacterLevel must be at least 1
                 // and no greater than the list length. A level of 0 would index -1 and throw.
-                pCharacterCriticalChange = (float)tmpItem.pCharacterCfg.pLevelList[(int)tmpItemArchive.pCharacterLevel - 1].pSkillTwoValue;
+                pCharacterCriticalChange = tmpItem.pCharacterCfg.pLevelList[(int)tmpItemArchive.pCharacterLevel - 1].pSkillTwoValue;
 
                 // Only one third-skill bonus applies, matched by its exact config name. Other
                 // names leave all three multipliers at their base values.
@@ -447,7 +447,7 @@ public partial class LogicGame : ISysMsgDlg
             ItemInfo tmpItem = ItemSystem.instance.GetItemInfo(PlayerArchiveMgr.instance.pPlayerArchiveInfo.pCurCharacterId);
             if (null != tmpItem)
             {
-                pCharacterCriticalChange = (float)tmpItem.pCharacterCfg.pLevelList[(int)tmpItemArchive.pCharacterLevel - 1].pSkillTwoValue;
+                pCharacterCriticalChange = tmpItem.pCharacterCfg.pLevelList[(int)tmpItemArchive.pCharacterLevel - 1].pSkillTwoValue;
 
                 if (tmpItem.pCharacterCfg.pSkillThreeName == "Character.Skill.ZhanYi")
                 {
