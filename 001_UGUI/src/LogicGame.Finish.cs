@@ -178,7 +178,7 @@ public partial class LogicGame : ISysMsgDlg
 
                     if (nextMisArchive != null && nextMisArchive.pIsLock == 0)
                     {
-                        if (nextMisArchive.pId == 6)
+                        if (nextMisArchive.pId == LogicPet.UNLOCK_MISSION)
                         {
                             if (LogicPet.instance.pIsLockPetSystem)
                             {
@@ -196,7 +196,7 @@ public partial class LogicGame : ISysMsgDlg
                             }
                         }
                         else
-                        if (nextMisArchive.pId == 11)
+                        if (nextMisArchive.pId == LogicSkill.UNLOCK_MISSION)
                         {
                             if (LogicSkill.instance.pIsLockSkillSystem)
                             {

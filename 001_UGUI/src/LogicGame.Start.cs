@@ -243,7 +243,7 @@ public partial class LogicGame : ISysMsgDlg
                     BulletParam tmpBulletParam = new BulletParam();
                     // Four stages are copied per bullet. Every config table must have at least 4
                     // columns, or the indexing throws.
-                    for (int j = 0; j < 4; ++j)
+                    for (int j = 0; j < BulletParam.FIRE_LV_CNT; ++j)
                     {
                         tmpBulletParam.prefabId[j] = ii.pGunCfg.pBulletPrefabId[i, j];
                         tmpBulletParam.bindCnt[j] = ii.pGunCfg.pBindCnt[i, j];
@@ -321,7 +321,7 @@ public partial class LogicGame : ISysMsgDlg
                 for (int i = 0; i < ii.pGunCfg.pBulletTypeArr.Length; ++i)
                 {
                     BulletParam tmpBulletParam = new BulletParam();
-                    for (int j = 0; j < 4; ++j)
+                    for (int j = 0; j < BulletParam.FIRE_LV_CNT; ++j)
                     {
                         tmpBulletParam.prefabId[j] = ii.pGunCfg.pBulletPrefabId[i, j];
                         tmpBulletParam.bindCnt[j] = ii.pGunCfg.pBindCnt[i, j];
@@ -637,7 +637,7 @@ public partial class LogicGame : ISysMsgDlg
                 for (int i = 0; i < ii.pGunCfg.pBulletTypeArr.Length; ++i)
                 {
                     BulletParam tmpBulletParam = new BulletParam();
-                    for(int j=0;j<4;++j)
+                    for(int j=0;j<BulletParam.FIRE_LV_CNT;++j)
                     {
                         tmpBulletParam.prefabId[j] = ii.pGunCfg.pBulletPrefabId[i, j];
                         tmpBulletParam.bindCnt[j] = ii.pGunCfg.pBindCnt[i, j];
@@ -712,7 +712,7 @@ public partial class LogicGame : ISysMsgDlg
                 for (int i = 0; i < ii.pGunCfg.pBulletTypeArr.Length; ++i)
                 {
                     BulletParam tmpBulletParam = new BulletParam();
-                    for (int j = 0; j < 4; ++j)
+                    for (int j = 0; j < BulletParam.FIRE_LV_CNT; ++j)
                     {
                         tmpBulletParam.prefabId[j] = ii.pGunCfg.pBulletPrefabId[i, j];
                         tmpBulletParam.bindCnt[j] = ii.pGunCfg.pBindCnt[i, j];
