@@ -356,8 +356,8 @@ public partial class LogicGame : ISysMsgDlg
         // Delayed pages are staggered: the random reward shows at 4.5 seconds and pushes the
         // rating dialog back 2 seconds, so the two do not open at the same time.
         float curTime = 4.5f;
-        byte byte1 = LogicSwitch.instance.IfShowRandomReward();
-        if (byte1 == 1 && ifWin)
+        byte showRandomReward = LogicSwitch.instance.IfShowRandomReward();
+        if (showRandomReward == 1 && ifWin)
         {
             UIPageSystem.instance.pBlockOP.Begin(curTime, OnBlockOPFinishPopRandomReward);
             curTime += 2f;

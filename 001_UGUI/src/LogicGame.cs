@@ -415,9 +415,8 @@ public partial class LogicGame : ISysMsgDlg
 
         // 找到zloc等于背景的平面一个点就可以求出相似比例
         float tDistance = 37.10f / (ray.origin.y - tPoint.y);
-        Vector3 pPoint = ray.origin + ray.direction * tDistance;
 
-        return pPoint;
+        return ray.origin + ray.direction * tDistance;
     }
 
     #endregion VariableData
