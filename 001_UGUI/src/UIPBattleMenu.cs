@@ -71,7 +71,7 @@ public class UIPBattleMenu : UIPageCore
     private List<UIText> mAddScoreTxtCacheList = new List<UIText>();
     private UIText mTxtAddScore;
     private UIText mTxtCoin;
-    private List<UIImage> mAddCoinTxtCacheList = new List<UIImage>();
+    private List<UIImage> mCoinImgCacheList = new List<UIImage>();
     private UIImage mImgCoinMove;
     /// <summary>
     /// Coin totals waiting to be shown, oldest first. Each flying coin image shows the next total
@@ -535,35 +535,35 @@ public class UIPBattleMenu : UIPageCore
         if (add > 0)
         {
             mCoinNumCacheList.Add(coin);
-            UIImage addTxt = null;
-            if (mAddCoinTxtCacheList.Count > 0)
+            UIImage coinImg = null;
+            if (mCoinImgCacheList.Count > 0)
             {
-                addTxt = mAddCoinTxtCacheList[0];
-                addTxt.Show();
-                mAddCoinTxtCacheList.RemoveAt(0);
+                coinImg = mCoinImgCacheList[0];
+                coinImg.Show();
+                mCoinImgCacheList.RemoveAt(0);
             }
             else
             {
                 GameObject go = GameObject.Instantiate(mImgCoinMove.pGameObject) as GameObject;
                 go.name = go.name + (++mNameIdSeed);
                 go.transform.SetParent(transform);
-                addTxt = GetChildCtrl<UIImage>(go.name);
+                coinImg = GetChildCtrl<UIImage>(go.name);
             }
-            addTxt.pRectTransform.localScale = mTxtCoin.pRectTransform.localScale;
+            coinImg.pRectTransform.localScale = mTxtCoin.pRectTransform.localScale;
             // World to screen through the game camera, then screen to page-local through the UI
             // camera, because the page is drawn by a separate 2D camera.
             Vector2 screenPos = RectTransformUtility.WorldToScreenPoint(CameraMgr.instance.pMainCamera, bornPos);
             Vector2 locationPos;
             RectTransformUtility.ScreenPointToLocalPointInRectangle(pRectTransform, screenPos, UISystem.Get2DCameraPageRoot().pCamera, out locationPos);
-            addTxt.pRectTransform.localPosition = locationPos;
+            coinImg.pRectTransform.localPosition = locationPos;
 
-            UITweenPosition posTween = UITweenerBase.GetTween<UITweenPosition>(addTxt.pRectTransform, "MoveCoin");
+            UITweenPosition posTween = UITweenerBase.GetTween<UITweenPosition>(coinImg.pRectTransform, "MoveCoin");
             // The tween's from and to are set on each use, because pooled images keep their last
             // values.
-            posTween.from = addTxt.pRectTransform.anchoredPosition;
+            posTween.from = coinImg.pRectTransform.anchoredPosition;
             posTween.to = mImgCoinMove.pRectTransform.anchoredPosition;
 
-            PlayTween addTween = addTxt.GetComponent<PlayTween>();
+            PlayTween addTween = coinImg.GetComponent<PlayTween>();
             // The listener is added per flight and removed in CallbackMoveCoin. Without that
             // removal, reused images would fire the callback once per past flight.
             addTween.onFinish.AddListener(CallbackMoveCoin);
@@ -575,8 +575,8 @@ public class UIPBattleMenu : UIPageCore
             // Pickups less than 1 s apart count as a combo and raise the pitch. Pitch is 1 + 0.05
             // × combo, capped at 2.5 from the 30th chained pickup on. Example: the 10th chained
             // coin plays at 1.5.
-            float curt = Time.realtimeSinceStartup;
-            if (curt - mCoinComboLastTime > 1)
+            float curTime = Time.realtimeSinceStartup;
+            if (curTime - mCoinComboLastTime > 1)
             {
                 mCoinComboCnt = 0;
             }
@@ -584,7 +584,7 @@ public class UIPBattleMenu : UIPageCore
             {
                 ++mCoinComboCnt;
             }
-            mCoinComboLastTime = curt;
+            mCoinComboLastTime = curTime;
 
             float pitch = Mathf.Min(1.0f + 0.05f * mCoinComboCnt, 2.5f);
             sp.pPitch = pitch;
@@ -627,7 +627,7 @@ public class UIPBattleMenu : UIPageCore
         playTween.onFinish.RemoveAllListeners();
 
         UIImage img = playTween.gameObject.GetComponent<UIImage>();
-        mAddCoinTxtCacheList.Add(img);
+        mCoinImgCacheList.Add(img);
         img.Hide();
 
         if (mCoinNumCacheList.Count > 0)
@@ -780,8 +780,8 @@ public class UIPBattleMenu : UIPageCore
     private IEnumerator HideImgTipDelay(UIImage img)
     {
         yield return new WaitForSeconds(1.5f);
-        PlayTween powerMaxTween = PlayTween.GetPlayTween(img.pRectTransform, "Hide");
-        powerMaxTween.Play();
+        PlayTween hideTween = PlayTween.GetPlayTween(img.pRectTransform, "Hide");
+        hideTween.Play();
 
         if (img == mImgPowerMaxTip)
         {
