@@ -496,7 +496,7 @@ public class UIPBattleMenu : UIPageCore
             else
             {
                 // The clone is parented beside the template, so it is looked up under "ImgKill/".
-                GameObject go = GameObject.Instantiate(mTxtAddScore.pGameObject) as GameObject;
+                GameObject go = GameObject.Instantiate(mTxtAddScore.pGameObject);
                 go.name = go.name + (++mNameIdSeed);
                 go.transform.SetParent(mTxtAddScore.pParent);
                 addTxt = GetChildCtrl<UIText>("ImgKill/" + go.name);
@@ -544,7 +544,7 @@ public class UIPBattleMenu : UIPageCore
             }
             else
             {
-                GameObject go = GameObject.Instantiate(mImgCoinMove.pGameObject) as GameObject;
+                GameObject go = GameObject.Instantiate(mImgCoinMove.pGameObject);
                 go.name = go.name + (++mNameIdSeed);
                 go.transform.SetParent(transform);
                 coinImg = GetChildCtrl<UIImage>(go.name);
