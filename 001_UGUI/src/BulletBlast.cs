@@ -195,9 +195,9 @@ public class BulletBlast : BulletBase
 
     /// <summary>
     /// Damages every live, hurtable enemy not already in the unit's hit list whose x/z distance
-    /// from the bullet is below blastRound; returns true if any enemy was damaged.
+    /// from the bullet is below blastRadius; returns true if any enemy was damaged.
     /// </summary>
-    public bool BulletBlastEnemy(BulletUnit bulletUnit, float blastRound, float damageReduce)
+    public bool BulletBlastEnemy(BulletUnit bulletUnit, float blastRadius, float damageReduce)
     {
         bool isSucceed = false;
         EnemyBase enemy = null;
@@ -213,7 +213,7 @@ public class BulletBlast : BulletBase
                 continue;
             }
             // Height is ignored: distance is measured in the x/z plane only.
-            if (Vector2.Distance(new Vector2(enemy.pGOInfo.mTrans.position.x, enemy.pGOInfo.mTrans.position.z), new Vector2(bulletUnit.mGOInfo.mTrans.position.x, bulletUnit.mGOInfo.mTrans.position.z)) < blastRound)
+            if (Vector2.Distance(new Vector2(enemy.pGOInfo.mTrans.position.x, enemy.pGOInfo.mTrans.position.z), new Vector2(bulletUnit.mGOInfo.mTrans.position.x, bulletUnit.mGOInfo.mTrans.position.z)) < blastRadius)
             {
                 if (0 >= damageReduce)
                 {

@@ -152,12 +152,12 @@ public class BulletBlast2 : BulletBase
                 
                 // The vector to the target is flattened to the x/z plane, so homing never tilts
                 // the shot up or down.
-                Vector3 _target = new Vector3(bullet.mEnemy.pGOInfo.mTrans.position.x - bullet.mGOInfo.mTrans.position.x,
+                Vector3 _toTarget = new Vector3(bullet.mEnemy.pGOInfo.mTrans.position.x - bullet.mGOInfo.mTrans.position.x,
                     0,
                     bullet.mEnemy.pGOInfo.mTrans.position.z - bullet.mGOInfo.mTrans.position.z);
                 // Turns at most 2π radians per second toward the target (a full circle per
                 // second), so sub-shots curve rather than snap.
-                bullet.mGOInfo.mTrans.forward = Vector3.RotateTowards(bullet.mGOInfo.mTrans.forward, _target, 3.1415926f * deltaTime * 2, 0);
+                bullet.mGOInfo.mTrans.forward = Vector3.RotateTowards(bullet.mGOInfo.mTrans.forward, _toTarget, 3.1415926f * deltaTime * 2, 0);
                 
             }
 
@@ -241,11 +241,11 @@ public class BulletBlast2 : BulletBase
     /// </summary>
     public void BulletBlast_2(BulletUnit bulletUnit, EnemyBase exceptEnemy)
     {
-        EnemyBase _enemyA = LogicGame.instance.GetRandomEnemy(exceptEnemy.pInsId);
+        EnemyBase _targetEnemy = LogicGame.instance.GetRandomEnemy(exceptEnemy.pInsId);
 
         for (int i = 0; i < 3; i++ )
         {
-            BulletUnit _bulletUnitB = null;
+            BulletUnit _subShot = null;
             bool _isHadCache = false;
             if (mBulletUnitCacheList.Count > 0)
             {
@@ -253,7 +253,7 @@ public class BulletBlast2 : BulletBase
                 {
                     if (mBulletUnitCacheList[idx].flag == 1)
                     {
-                        _bulletUnitB = mBulletUnitCacheList[idx];
+                        _subShot = mBulletUnitCacheList[idx];
                         mBulletUnitCacheList.RemoveAt(idx);
                         _isHadCache = true;
                         break;
@@ -264,56 +264,56 @@ public class BulletBlast2 : BulletBase
             if (!_isHadCache)
             {
                 // 缓存没有
-                _bulletUnitB = new BulletUnit();
-                _bulletUnitB.mGOInfo = LogicGOCache.instance.GetGOInfoIns(112);
+                _subShot = new BulletUnit();
+                _subShot.mGOInfo = LogicGOCache.instance.GetGOInfoIns(112);
             }
 
             // Sub-shots deal base damage plus level damage, a third of the main shot's base share.
-            _bulletUnitB.mLiveTime = 2.5f;
-            _bulletUnitB.randomParam = 0;
-            _bulletUnitB.mCollisionSize = 0.3f;
-            _bulletUnitB.mDamage = LogicGame.instance.pBaseDamage + bulletParam.fireDamage[LogicGame.instance.pCurCraftFireLv - 1];
-            _bulletUnitB.mHitEnemyIdList.Clear();
+            _subShot.mLiveTime = 2.5f;
+            _subShot.randomParam = 0;
+            _subShot.mCollisionSize = 0.3f;
+            _subShot.mDamage = LogicGame.instance.pBaseDamage + bulletParam.fireDamage[LogicGame.instance.pCurCraftFireLv - 1];
+            _subShot.mHitEnemyIdList.Clear();
 
-            _bulletUnitB.mGOInfo.mTrans.position = bulletUnit.mGOInfo.mTrans.position;
-            _bulletUnitB.mGOInfo.mTrans.forward = bulletUnit.mGOInfo.mTrans.forward;
+            _subShot.mGOInfo.mTrans.position = bulletUnit.mGOInfo.mTrans.position;
+            _subShot.mGOInfo.mTrans.forward = bulletUnit.mGOInfo.mTrans.forward;
             
 
             if (i == 0)
             {
                 // The facing was copied from the parent, so the yaw offsets here are relative to
                 // the main shot's direction.
-                _bulletUnitB.mGOInfo.mTrans.Rotate(0, 0f, 0f);
+                _subShot.mGOInfo.mTrans.Rotate(0, 0f, 0f);
             } else if(i == 1){
-                _bulletUnitB.mGOInfo.mTrans.Rotate(0, -30f, 0f);
+                _subShot.mGOInfo.mTrans.Rotate(0, -30f, 0f);
             } else if (i == 2)
             {
-                _bulletUnitB.mGOInfo.mTrans.Rotate(0, 30f, 0f);
+                _subShot.mGOInfo.mTrans.Rotate(0, 30f, 0f);
             }
             
 
-            _bulletUnitB.mSpeed = 20;
-            _bulletUnitB.mGOInfo.mTrans.localScale = Vector3.one * 0.8f * bulletParam.bulletScale[LogicGame.instance.pCurCraftFireLv - 1];
-            _bulletUnitB.flag = 1;
+            _subShot.mSpeed = 20;
+            _subShot.mGOInfo.mTrans.localScale = Vector3.one * 0.8f * bulletParam.bulletScale[LogicGame.instance.pCurCraftFireLv - 1];
+            _subShot.flag = 1;
             // The target is cleared first, so a reused unit never keeps a stale enemy.
-            _bulletUnitB.mEnemy = null;
-            if(_enemyA !=null && !_enemyA.pIsDead){
-                _bulletUnitB.mEnemy = _enemyA;
+            _subShot.mEnemy = null;
+            if(_targetEnemy !=null && !_targetEnemy.pIsDead){
+                _subShot.mEnemy = _targetEnemy;
             }
 
-            _bulletUnitB.mBulletTypeId = mBulletTypeId;
+            _subShot.mBulletTypeId = mBulletTypeId;
 
             int _rnd = UnityEngine.Random.Range(0, 2);
             if (_rnd == 0)
             {
-                _bulletUnitB.mRandomRotation = new Vector3(0, -10, 0);
+                _subShot.mRandomRotation = new Vector3(0, -10, 0);
             }
             else
             {
-                _bulletUnitB.mRandomRotation = new Vector3(0, 10, 0);
+                _subShot.mRandomRotation = new Vector3(0, 10, 0);
             }
 
-            mBulletUnitList.Add(_bulletUnitB);
+            mBulletUnitList.Add(_subShot);
         }
 
     }

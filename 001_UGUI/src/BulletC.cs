@@ -20,11 +20,11 @@ public class BulletC : BulletBase
 
         mBulletTypeId = 5;
 
-        SoundParam bulletParam = new SoundParam(new SoundContent("Gun/hurry_gun_more", ESoundType.Game));
-        bulletParam.pAutoDestroy = true;
-        bulletParam.pLoop = true;
+        SoundParam soundParam = new SoundParam(new SoundContent("Gun/hurry_gun_more", ESoundType.Game));
+        soundParam.pAutoDestroy = true;
+        soundParam.pLoop = true;
         // The gun sound is created looping at init rather than per shot.
-        mGunSound = AudioSystem.instance.pSound.CreateSound(bulletParam);
+        mGunSound = AudioSystem.instance.pSound.CreateSound(soundParam);
 
     }
 

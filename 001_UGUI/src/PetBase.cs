@@ -135,33 +135,33 @@ public class PetBase
         {
             return null;
         }
-        PetBase bulletBase = null;
+        PetBase pet = null;
         switch (itemInfo.pItemId)
         {
             case 40001:
-                bulletBase = new PetA();
+                pet = new PetA();
                 break;
             case 40002:
-                bulletBase = new PetA();
+                pet = new PetA();
                 break;
             case 40003:
-                bulletBase = new PetA();
+                pet = new PetA();
                 break;
             case 40004:
-                bulletBase = new PetA();
+                pet = new PetA();
                 break;
             case 40005:
-                bulletBase = new PetA();
+                pet = new PetA();
                 break;
             case 40006:
-                bulletBase = new PetA();
+                pet = new PetA();
                 break;
 
             default:
                 break;
         }
 
-        return bulletBase;
+        return pet;
     }
 
     #endregion
