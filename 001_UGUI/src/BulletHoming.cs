@@ -64,7 +64,7 @@ public class BulletHoming : BulletBase
                     }
                 }
 
-                if (bCache == false)
+                if (!bCache)
                 {
                     bu = new BulletUnit();
                     bu.mGOInfo = LogicGOCache.instance.GetGOInfoIns(bulletParam.prefabId[LogicGame.instance.pCurCraftFireLv - 1]);
@@ -218,7 +218,7 @@ public class BulletHoming : BulletBase
                 // May stay null when there is no live enemy; the shot then flies straight until
                 // retargeting is allowed.
                 EnemyBase eb = LogicGame.instance.GetRandomEnemy(0);
-                if (null != eb && false == eb.pIsDead)
+                if (null != eb && !eb.pIsDead)
                 {
                     bu.mEnemy = eb;
                 }
@@ -252,7 +252,7 @@ public class BulletHoming : BulletBase
         for (int i = mBulletUnitList.Count - 1; i >= 0; --i)
         {
             BulletUnit bu = mBulletUnitList[i];
-            if (null != bu.mEnemy && false == bu.mEnemy.pIsDead)
+            if (null != bu.mEnemy && !bu.mEnemy.pIsDead)
             {
                 UnityEngine.Vector3 dir = new UnityEngine.Vector3(bu.mEnemy.pGOInfo.mTrans.position.x - bu.mGOInfo.mTrans.position.x, 0, bu.mEnemy.pGOInfo.mTrans.position.z - bu.mGOInfo.mTrans.position.z);
                 // Turns at most 0.8 * PI radians per second toward the target on the XZ plane, so
@@ -261,12 +261,12 @@ public class BulletHoming : BulletBase
             }
             // A dead or not-hurtable target is dropped for another random enemy once the shot is
             // old enough, unless a search already found nobody.
-            if (null == bu.mEnemy || (null != bu.mEnemy && (bu.mEnemy.pIsDead || false == bu.mEnemy.IfCanHurt())))
+            if (null == bu.mEnemy || (null != bu.mEnemy && (bu.mEnemy.pIsDead || !bu.mEnemy.IfCanHurt())))
             {
                 if (bu.mLiveTime <= 2.7f && bu.randomParam >= 0)
                 {
                     EnemyBase eb = LogicGame.instance.GetRandomEnemy(0);
-                    if (null != eb && false == eb.pIsDead)
+                    if (null != eb && !eb.pIsDead)
                     {
                         bu.mEnemy = eb;
                     }
@@ -288,7 +288,7 @@ public class BulletHoming : BulletBase
             for (int j = LogicGame.instance.mEnemyActiveList.Count - 1; j >= 0; --j)
             {
                 EnemyBase eb = LogicGame.instance.mEnemyActiveList[j];
-                if (eb.pIsDead || false == eb.IfCanHurt())
+                if (eb.pIsDead || !eb.IfCanHurt())
                 {
                     continue;
                 }

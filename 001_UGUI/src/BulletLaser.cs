@@ -53,7 +53,7 @@ public class BulletLaser : BulletBase
                     }
                 }
 
-                if (bCache == false)
+                if (!bCache)
                 {
                     bu = new BulletUnit();
                     bu.mGOInfo = LogicGOCache.instance.GetGOInfoIns(bulletParam.prefabId[LogicGame.instance.pCurCraftFireLv - 1]);
@@ -226,7 +226,7 @@ public class BulletLaser : BulletBase
                 tmpEB = LogicGame.instance.mEnemyActiveList[j];
 
                 // Only enemies at or ahead of the beam's start along Z can be struck.
-                if (tmpEB.pIsDead || false == tmpEB.IfCanHurt() || tmpEB.pGOInfo.mTrans.position.z < bu.mGOInfo.mTrans.position.z)
+                if (tmpEB.pIsDead || !tmpEB.IfCanHurt() || tmpEB.pGOInfo.mTrans.position.z < bu.mGOInfo.mTrans.position.z)
                 {
                     continue;
                 }
@@ -267,7 +267,7 @@ public class BulletLaser : BulletBase
                     curEB.OnHurt(bu, 0);
                 }
 
-                if (false == bu.mJizhongGOInfo.mPS.isPlaying)
+                if (!bu.mJizhongGOInfo.mPS.isPlaying)
                 {
                     bu.mJizhongGOInfo.mPS.loop = true;
                     bu.mJizhongGOInfo.mPS.enableEmission = true;

@@ -43,10 +43,10 @@ public class BulletSideShot : BulletBase
         this.mChangeGPIdxTi -= deltaTime;
 
         //按一定时间产生子弹
-        if (this.mGenBulletTi < 0f && LogicGame.instance.pIsDrag == true && LogicGame.instance.pCharacter.IfCanFire() == true)
+        if (this.mGenBulletTi < 0f && LogicGame.instance.pIsDrag && LogicGame.instance.pCharacter.IfCanFire())
         {
             //产生子弹
-            if (this.mFiring == false)
+            if (!this.mFiring)
             {
                 this.mFiring = true;
                 // OnStartFire runs only on the change from idle to firing, so the looping sound is
@@ -86,7 +86,7 @@ public class BulletSideShot : BulletBase
                         break;
                     }
                 }
-                if (lcache_get == false)
+                if (!lcache_get)
                 {
                     tbullet = new BulletUnit();
                     // A new instance is made only when no pooled bullet has a matching prefab, so
@@ -311,10 +311,10 @@ public class BulletSideShot : BulletBase
             // s gives one volley every 0.13 s.
             this.mGenBulletTi = LogicGame.instance.pBaseBetweenTi * 1.3f;
         }
-        else if (LogicGame.instance.pIsDrag == false || LogicGame.instance.pCharacter.IfCanFire() == false)
+        else if (!LogicGame.instance.pIsDrag || !LogicGame.instance.pCharacter.IfCanFire())
         {
             //停止产生子弹
-            if (this.mFiring == true)
+            if (this.mFiring)
             {
                 // Firing stops only when drag ends or firing is blocked; a timer still counting
                 // down does not count as stopping.
@@ -337,7 +337,7 @@ public class BulletSideShot : BulletBase
             {
                 EnemyBase tenemyBase = LogicGame.instance.mEnemyActiveList[j];
 
-                if (tenemyBase.pIsDead == true || tenemyBase.IfCanHurt() == false)
+                if (tenemyBase.pIsDead || !tenemyBase.IfCanHurt())
                 {
                     continue;
                 }

@@ -63,11 +63,11 @@ public class BulletSmallSwing : BulletBase
         this.mChangeGPIdxTi -= deltaTime;
 
         //按一定时间产生子弹
-        if (this.mGenBulletTi < 0f && LogicGame.instance.pIsDrag == true && LogicGame.instance.pCharacter.IfCanFire() == true)
+        if (this.mGenBulletTi < 0f && LogicGame.instance.pIsDrag && LogicGame.instance.pCharacter.IfCanFire())
         {
             //产生子弹
             bool lgen = false;
-            if (this.mFiring == false)
+            if (!this.mFiring)
             {
                 this.mFiring = true;
                 this.OnStartFire();
@@ -118,7 +118,7 @@ public class BulletSmallSwing : BulletBase
                         }
                     }
 
-                    if (lcache_get == false)
+                    if (!lcache_get)
                     {
                         tbullet = new BulletUnit();
                         tbullet.mGOInfo = LogicGOCache.instance.GetGOInfoIns(bulletParam.prefabId[LogicGame.instance.pCurCraftFireLv - 1], -1f, null, EFollowIgnore.NONE);
@@ -216,10 +216,10 @@ public class BulletSmallSwing : BulletBase
 
             this.mGenBulletTi = LogicGame.instance.pBaseBetweenTi;
         }
-        else if (LogicGame.instance.pIsDrag == false || LogicGame.instance.pCharacter.IfCanFire() == false)
+        else if (!LogicGame.instance.pIsDrag || !LogicGame.instance.pCharacter.IfCanFire())
         {
             //停止产生子弹
-            if (this.mFiring == true)
+            if (this.mFiring)
             {
                 this.mFiring = false;
                 this.OnStopFire();
@@ -239,7 +239,7 @@ public class BulletSmallSwing : BulletBase
             {
                 EnemyBase tenemyBase = LogicGame.instance.mEnemyActiveList[j];
 
-                if (tenemyBase.pIsDead == true || tenemyBase.IfCanHurt() == false)
+                if (tenemyBase.pIsDead || !tenemyBase.IfCanHurt())
                 {
                     continue;
                 }
