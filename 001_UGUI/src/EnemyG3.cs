@@ -13,10 +13,10 @@ public class EnemyG3 : EnemyBase
     public override void DoInit()
     {
         base.DoInit();
-        int InsId = 41;
+        int goId = 41;
         if (pGOInfo == null)
         {
-            pGOInfo = LogicGOCache.instance.GetGOInfoIns(InsId);
+            pGOInfo = LogicGOCache.instance.GetGOInfoIns(goId);
         }
         LoadRenderers();
 

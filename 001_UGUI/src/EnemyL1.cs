@@ -17,25 +17,25 @@ public class EnemyL1 : EnemyBase
     public override void DoInit()
     {
         base.DoInit();
-        int InsId = 16;
+        int goId = 16;
 
         // Levels 1 and 2 have their own models. Any other level uses the level-3 model.
         if (pLv == 1)
         {
-            InsId = 16;
+            goId = 16;
         }
         else if (pLv == 2)
         {
-            InsId = 29;
+            goId = 29;
         }
         else
         {
-            InsId = 30;
+            goId = 30;
         }
 
         if (pGOInfo == null)
         {
-            pGOInfo = LogicGOCache.instance.GetGOInfoIns(InsId);
+            pGOInfo = LogicGOCache.instance.GetGOInfoIns(goId);
         }
         LoadRenderers();
         int r = UnityEngine.Random.Range(0, 100);
@@ -104,13 +104,13 @@ public class EnemyL1 : EnemyBase
 
         // The base drop chance is 70%, raised by pTechnoDropMul percent. For example, a value of
         // 20 gives 0.7 * 1.2 = 84%.
-        bool ra = UnityEngine.Random.Range(0f, 1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-        if (ra == true)
+        bool ifDrop = UnityEngine.Random.Range(0f, 1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+        if (ifDrop == true)
         {
             // The drop roll is an integer from 1 to 100: 80% coin, 7% fragment, 3% nothing, 10%
             // crystal.
-            int w = UnityEngine.Random.Range(1, 101);
-            if (w <= 80)
+            int dropIdx = UnityEngine.Random.Range(1, 101);
+            if (dropIdx <= 80)
             {
                 WutiCoin a = new WutiCoin();
                 a.DoInit(19);
@@ -118,7 +118,7 @@ public class EnemyL1 : EnemyBase
                 a.pGOInfo.mTrans.forward = UnityEngine.Vector3.back;
                 LogicGame.instance.mWutiList.Add(a);
             }
-            else if (w > 80 && w <= 87)
+            else if (dropIdx > 80 && dropIdx <= 87)
             {
                 WutiFragment a = new WutiFragment();
                 a.DoInit(93);
@@ -126,10 +126,10 @@ public class EnemyL1 : EnemyBase
                 a.pGOInfo.mTrans.forward = UnityEngine.Vector3.back;
                 LogicGame.instance.mWutiList.Add(a);
             }
-            else if (w > 87 && w <= 90 && LogicSwitch.instance.pShowLuckyChest == true)
+            else if (dropIdx > 87 && dropIdx <= 90 && LogicSwitch.instance.pShowLuckyChest == true)
             {
             }
-            else if (w > 90 && w <= 100)
+            else if (dropIdx > 90 && dropIdx <= 100)
             {
                 WutiCrystal a = new WutiCrystal();
                 a.DoInit(92);
@@ -141,20 +141,20 @@ public class EnemyL1 : EnemyBase
 
         if (LogicSwitch.instance.pShowLuckyChest == true)
         {
-            float ri1 = 0;
+            float dropChance = 0;
             // Only the first chest of the wave is likely, at 10%. Each later chest has a 0.3%
             // chance, and both are scaled by pTechnoDropMul.
             if (LogicGame.instance.mCurMissionWaveChestCnt >= 1)
             {
-                ri1 = 0.3f / 100;
+                dropChance = 0.3f / 100;
             }
             else
             {
-                ri1 = 10f / 100;
+                dropChance = 10f / 100;
             }
 
-            bool r1 = UnityEngine.Random.Range(0f, 1f) <= ri1 * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-            if (r1 == true)
+            bool ifDropChest = UnityEngine.Random.Range(0f, 1f) <= dropChance * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+            if (ifDropChest == true)
             {
                 WutiChest a = new WutiChest();
                 a.DoInit(91);

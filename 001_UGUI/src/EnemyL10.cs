@@ -19,23 +19,23 @@ public class EnemyL10 : EnemyBase
     public override void DoInit()
     {
         base.DoInit();
-        int InsId = 116;
+        int goId = 116;
         if (pLv == 1)
         {
-            InsId = 116;
+            goId = 116;
         }
         else if (pLv == 2)
         {
-            InsId = 117;
+            goId = 117;
         }
         else
         {
-            InsId = 118;
+            goId = 118;
         }
 
         if (pGOInfo == null)
         {
-            pGOInfo = LogicGOCache.instance.GetGOInfoIns(InsId);
+            pGOInfo = LogicGOCache.instance.GetGOInfoIns(goId);
         }
         LoadRenderers();
         // With an exclusive upper bound, r is 1 to 99. Values 1 to 49 choose the left spawn and 50
@@ -111,11 +111,11 @@ public class EnemyL10 : EnemyBase
 
 
 
-        bool ra = UnityEngine.Random.Range(0f, 1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-        if (ra == true)
+        bool ifDrop = UnityEngine.Random.Range(0f, 1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+        if (ifDrop == true)
         {
-            int w = UnityEngine.Random.Range(1, 101);
-            if (w <= 80)
+            int dropIdx = UnityEngine.Random.Range(1, 101);
+            if (dropIdx <= 80)
             {
                 WutiCoin a = new WutiCoin();
                 a.DoInit(19);
@@ -123,7 +123,7 @@ public class EnemyL10 : EnemyBase
                 a.pGOInfo.mTrans.forward = UnityEngine.Vector3.back;
                 LogicGame.instance.mWutiList.Add(a);
             }
-            else if (w > 80 && w <= 87)
+            else if (dropIdx > 80 && dropIdx <= 87)
             {
                 WutiFragment a = new WutiFragment();
                 a.DoInit(93);
@@ -131,10 +131,10 @@ public class EnemyL10 : EnemyBase
                 a.pGOInfo.mTrans.forward = UnityEngine.Vector3.back;
                 LogicGame.instance.mWutiList.Add(a);
             }
-            else if (w > 87 && w <= 90 && LogicSwitch.instance.pShowLuckyChest == true)
+            else if (dropIdx > 87 && dropIdx <= 90 && LogicSwitch.instance.pShowLuckyChest == true)
             {
             }
-            else if (w > 90 && w <= 100)
+            else if (dropIdx > 90 && dropIdx <= 100)
             {
                 WutiCrystal a = new WutiCrystal();
                 a.DoInit(92);
@@ -146,18 +146,18 @@ public class EnemyL10 : EnemyBase
 
         if (LogicSwitch.instance.pShowLuckyChest == true)
         {
-            float ri1 = 0;
+            float dropChance = 0;
             if (LogicGame.instance.mCurMissionWaveChestCnt >= 1)
             {
-                ri1 = 0.3f / 100;
+                dropChance = 0.3f / 100;
             }
             else
             {
-                ri1 = 10f / 100;
+                dropChance = 10f / 100;
             }
 
-            bool r1 = UnityEngine.Random.Range(0f, 1f) <= ri1 * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-            if (r1 == true)
+            bool ifDropChest = UnityEngine.Random.Range(0f, 1f) <= dropChance * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+            if (ifDropChest == true)
             {
                 WutiChest a = new WutiChest();
                 a.DoInit(91);
@@ -231,30 +231,30 @@ public class EnemyL10 : EnemyBase
             
             if (pBltGenTi < 0)
             {
-                WutiM2Blt wo1 = new WutiM2Blt();
+                WutiM2Blt blt = new WutiM2Blt();
                 // A level outside 1 to 3 skips DoInit on the bullet, but the lines that follow
                 // still use its pGOInfo.
                 if(pLv == 1)
                 {
-                    wo1.DoInit(100);
-                    wo1.pSpeed = 17f;
+                    blt.DoInit(100);
+                    blt.pSpeed = 17f;
                 }
                 else if(pLv == 2)
                 {
-                    wo1.DoInit(101);
-                    wo1.pSpeed = 20f;
+                    blt.DoInit(101);
+                    blt.pSpeed = 20f;
                 }
                 else if(pLv == 3)
                 {
-                    wo1.DoInit(103);
-                    wo1.pSpeed = 23f;
+                    blt.DoInit(103);
+                    blt.pSpeed = 23f;
                 }
                
-                wo1.pGOInfo.mTrans.localScale = UnityEngine.Vector3.one * 0.9f;
-                wo1.pCollisionSize *= 0.9f;
-                wo1.pGOInfo.mTrans.position = this.pGOInfo.mTrans.position;
-                wo1.pGOInfo.mTrans.forward = -1 * this.pGOInfo.mTrans.forward;
-                LogicGame.instance.mWutiList.Add(wo1);
+                blt.pGOInfo.mTrans.localScale = UnityEngine.Vector3.one * 0.9f;
+                blt.pCollisionSize *= 0.9f;
+                blt.pGOInfo.mTrans.position = this.pGOInfo.mTrans.position;
+                blt.pGOInfo.mTrans.forward = -1 * this.pGOInfo.mTrans.forward;
+                LogicGame.instance.mWutiList.Add(blt);
                 // The reload is 2.5 seconds scaled by pBltTiMul, plus up to 0.2 seconds of random
                 // spread. Because of the doubled countdown, this comes to about 1.25 seconds of
                 // real time.

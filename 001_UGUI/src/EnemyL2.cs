@@ -15,23 +15,23 @@ public class EnemyL2 : EnemyBase
     public override void DoInit()
     {
         base.DoInit();
-        int InsId = 21;
+        int goId = 21;
         if (pLv == 1)
         {
-            InsId = 21;
+            goId = 21;
         }
         else if (pLv == 2)
         {
-            InsId = 33;
+            goId = 33;
         }
         else
         {
-            InsId = 34;
+            goId = 34;
         }
 
         if (pGOInfo == null)
         {
-            pGOInfo = LogicGOCache.instance.GetGOInfoIns(InsId);
+            pGOInfo = LogicGOCache.instance.GetGOInfoIns(goId);
         }
         LoadRenderers();
         // Range(2, 5) excludes 5, so the spawn column is 2, 3 or 4 across the top.
@@ -91,11 +91,11 @@ public class EnemyL2 : EnemyBase
 
         // The drop rules match the other enemies: 70% base, then 80/7/3/10 across coin, fragment,
         // nothing and crystal.
-        bool ra = UnityEngine.Random.Range(0f, 1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-        if (ra == true)
+        bool ifDrop = UnityEngine.Random.Range(0f, 1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+        if (ifDrop == true)
         {
-            int w = UnityEngine.Random.Range(1, 101);
-            if (w <= 80)
+            int dropIdx = UnityEngine.Random.Range(1, 101);
+            if (dropIdx <= 80)
             {
                 WutiCoin a = new WutiCoin();
                 a.DoInit(19);
@@ -103,7 +103,7 @@ public class EnemyL2 : EnemyBase
                 a.pGOInfo.mTrans.forward = UnityEngine.Vector3.back;
                 LogicGame.instance.mWutiList.Add(a);
             }
-            else if (w > 80 && w <= 87)
+            else if (dropIdx > 80 && dropIdx <= 87)
             {
                 WutiFragment a = new WutiFragment();
                 a.DoInit(93);
@@ -111,10 +111,10 @@ public class EnemyL2 : EnemyBase
                 a.pGOInfo.mTrans.forward = UnityEngine.Vector3.back;
                 LogicGame.instance.mWutiList.Add(a);
             }
-            else if (w > 87 && w <= 90 && LogicSwitch.instance.pShowLuckyChest == true)
+            else if (dropIdx > 87 && dropIdx <= 90 && LogicSwitch.instance.pShowLuckyChest == true)
             {
             }
-            else if (w > 90 && w <= 100)
+            else if (dropIdx > 90 && dropIdx <= 100)
             {
                 WutiCrystal a = new WutiCrystal();
                 a.DoInit(92);
@@ -126,18 +126,18 @@ public class EnemyL2 : EnemyBase
 
         if (LogicSwitch.instance.pShowLuckyChest == true)
         {
-            float ri1 = 0;
+            float dropChance = 0;
             if (LogicGame.instance.mCurMissionWaveChestCnt >= 1)
             {
-                ri1 = 0.3f / 100;
+                dropChance = 0.3f / 100;
             }
             else
             {
-                ri1 = 10f / 100;
+                dropChance = 10f / 100;
             }
 
-            bool r1 = UnityEngine.Random.Range(0f, 1f) <= ri1 * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-            if (r1 == true)
+            bool ifDropChest = UnityEngine.Random.Range(0f, 1f) <= dropChance * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+            if (ifDropChest == true)
             {
                 WutiChest a = new WutiChest();
                 a.DoInit(91);
