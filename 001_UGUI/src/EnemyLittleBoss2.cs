@@ -81,30 +81,30 @@ public class EnemyLittleBoss2 : EnemyBase
         if (LogicGame.instance.pBattleMode == EBattleMode.EndlessMode)
         {
             uint addScore = 0;
-            float testScore = 1.0f;
+            float mapRatio = 1.0f;
 
             if (LogicEndless.instance.pSelectedMapId == 1)
             {
-                testScore = 1.0f;
+                mapRatio = 1.0f;
             }
             else if (LogicEndless.instance.pSelectedMapId == 2)
             {
-                testScore = 2.0f;
+                mapRatio = 2.0f;
             }
             else if (LogicEndless.instance.pSelectedMapId == 3)
             {
-                testScore = 3.0f;
+                mapRatio = 3.0f;
             }
 
             if (LogicEndless.instance.pIfOverTime)
             {
                 // Same formula as the other bosses, but with a base of 257. For map 1 at wave 0
                 // that gives 257, or 51 in overtime.
-                addScore = (uint)(0.2f * (testScore * 257.0f * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1.0f)));
+                addScore = (uint)(0.2f * (mapRatio * 257.0f * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1.0f)));
             }
             else
             {
-                addScore = (uint)(testScore * 257.0f * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1.0f));
+                addScore = (uint)(mapRatio * 257.0f * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1.0f));
             }
             LogicEndless.instance.AddScore(addScore);
         }
@@ -123,9 +123,9 @@ public class EnemyLittleBoss2 : EnemyBase
         if (ifDrop)
         {
             //new default 80 fragment 7 chest 3 crystal 10
-            int rowNum = UnityEngine.Random.Range(1, 101);
-            // Split of rowNum 1 to 100: 80 coin, 7 fragment, 3 nothing, 10 crystal.
-            if (rowNum <= 80)
+            int dropIdx = UnityEngine.Random.Range(1, 101);
+            // Split of dropIdx 1 to 100: 80 coin, 7 fragment, 3 nothing, 10 crystal.
+            if (dropIdx <= 80)
             {
 #region coin
                 WutiCoin wuti = new WutiCoin(false);
@@ -135,7 +135,7 @@ public class EnemyLittleBoss2 : EnemyBase
                 LogicGame.instance.mWutiList.Add(wuti);
 #endregion
             }
-            else if(80 < rowNum && rowNum <= 87)
+            else if(80 < dropIdx && dropIdx <= 87)
             {
 #region fragment
                 WutiFragment wuti = new WutiFragment();
@@ -145,13 +145,13 @@ public class EnemyLittleBoss2 : EnemyBase
                 LogicGame.instance.mWutiList.Add(wuti);
 #endregion
             }
-            else if( 87 < rowNum && rowNum <= 90)
+            else if( 87 < dropIdx && dropIdx <= 90)
             {
                 if (!LogicSwitch.instance.pShowLuckyChest)
                 {
                 }
             }
-            else if(90 < rowNum && rowNum <= 100)
+            else if(90 < dropIdx && dropIdx <= 100)
             {
 #region crystal
                 WutiCrystal wuti =  new WutiCrystal();

@@ -89,28 +89,28 @@ public class EnemyLittleBoss3 : EnemyBase
         if (LogicGame.instance.pBattleMode == EBattleMode.EndlessMode)
         {
             uint addScore = 0;
-            float testScore = 1.0f;
+            float mapRatio = 1.0f;
 
             if (LogicEndless.instance.pSelectedMapId == 1)
             {
-                testScore = 1.0f;
+                mapRatio = 1.0f;
             }
             else if (LogicEndless.instance.pSelectedMapId == 2)
             {
-                testScore = 2.0f;
+                mapRatio = 2.0f;
             }
             else if (LogicEndless.instance.pSelectedMapId == 3)
             {
-                testScore = 3.0f;
+                mapRatio = 3.0f;
             }
 
             if (LogicEndless.instance.pIfOverTime)
             {
-                addScore = (uint)(0.2f * (testScore * 1368.0f * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1.0f)));
+                addScore = (uint)(0.2f * (mapRatio * 1368.0f * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1.0f)));
             }
             else
             {
-                addScore = (uint)(testScore * 1368.0f * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1.0f));
+                addScore = (uint)(mapRatio * 1368.0f * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1.0f));
             }
             LogicEndless.instance.AddScore(addScore);
         }
