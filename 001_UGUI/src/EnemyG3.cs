@@ -68,7 +68,7 @@ public class EnemyG3 : EnemyBase
                 rat = 3;
             }
 
-            if (LogicEndless.instance.pIfOverTime == true)
+            if (LogicEndless.instance.pIfOverTime)
             {
                 score = (uint)(0.2f * (rat * 128 * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1)));
             }
@@ -100,8 +100,8 @@ public class EnemyG3 : EnemyBase
             // own OnDead.
             if (e.pInsId == this.pInsId)
                 continue;
-            if (e.pIsDead == true) continue;
-            if (e.IfCanHurt() == false) continue;
+            if (e.pIsDead) continue;
+            if (!e.IfCanHurt()) continue;
             // An enemy is hit when its centre lies within 11 plus its own collision size of this
             // one.
             if (UnityEngine.Vector3.Distance(e.pGOInfo.mTrans.position, this.pGOInfo.mTrans.position) > 11 + e.pCollisionSize) continue;
@@ -121,8 +121,7 @@ public class EnemyG3 : EnemyBase
     public override EnemyBase CopySelf()
     {
         // The clone takes the current pHP, which DoInit has already scaled once.
-        EnemyG3 b = new EnemyG3(pHP);
-        return b;
+        return new EnemyG3(pHP);
     }
 
     public override void DoUpdate(float deltaTime)

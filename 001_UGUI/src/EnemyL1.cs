@@ -41,7 +41,7 @@ public class EnemyL1 : EnemyBase
         int r = UnityEngine.Random.Range(0, 100);
         // When the character is dead no spawn side is set, so the position stays wherever the
         // pooled object was and pBehavior keeps its default.
-        if (LogicGame.instance.pCharacter.pIsDead == false)
+        if (!LogicGame.instance.pCharacter.pIsDead)
         {
             if (r > 50)
             {
@@ -83,7 +83,7 @@ public class EnemyL1 : EnemyBase
                 rat = 3;
             }
 
-            if (LogicEndless.instance.pIfOverTime == true)
+            if (LogicEndless.instance.pIfOverTime)
             {
                 score = (uint)(0.2f * (rat * 128 * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1)));
             }
@@ -104,8 +104,8 @@ public class EnemyL1 : EnemyBase
 
         // The base drop chance is 70%, raised by pTechnoDropMul percent. For example, a value of
         // 20 gives 0.7 * 1.2 = 84%.
-        bool ifDrop = UnityEngine.Random.Range(0f, 1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-        if (ifDrop == true)
+        bool ifDrop = UnityEngine.Random.Range(0f, 1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
+        if (ifDrop)
         {
             // The drop roll is an integer from 1 to 100: 80% coin, 7% fragment, 3% nothing, 10%
             // crystal.
@@ -126,7 +126,7 @@ public class EnemyL1 : EnemyBase
                 a.pGOInfo.mTrans.forward = UnityEngine.Vector3.back;
                 LogicGame.instance.mWutiList.Add(a);
             }
-            else if (dropIdx > 87 && dropIdx <= 90 && LogicSwitch.instance.pShowLuckyChest == true)
+            else if (dropIdx > 87 && dropIdx <= 90 && LogicSwitch.instance.pShowLuckyChest)
             {
             }
             else if (dropIdx > 90 && dropIdx <= 100)
@@ -139,7 +139,7 @@ public class EnemyL1 : EnemyBase
             }
         }
 
-        if (LogicSwitch.instance.pShowLuckyChest == true)
+        if (LogicSwitch.instance.pShowLuckyChest)
         {
             float dropChance = 0;
             // Only the first chest of the wave is likely, at 10%. Each later chest has a 0.3%
@@ -153,8 +153,8 @@ public class EnemyL1 : EnemyBase
                 dropChance = 10f / 100;
             }
 
-            bool ifDropChest = UnityEngine.Random.Range(0f, 1f) <= dropChance * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-            if (ifDropChest == true)
+            bool ifDropChest = UnityEngine.Random.Range(0f, 1f) <= dropChance * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
+            if (ifDropChest)
             {
                 WutiChest a = new WutiChest();
                 a.DoInit(91);
@@ -171,8 +171,7 @@ public class EnemyL1 : EnemyBase
 
     public override EnemyBase CopySelf()
     {
-        EnemyL1 l1 = new EnemyL1(this.pLv, this.pHP, this.pMoveSpeedMul);
-        return l1;
+        return new EnemyL1(this.pLv, this.pHP, this.pMoveSpeedMul);
     }
 
     public override void DoUpdate(float deltaTime)
@@ -180,7 +179,7 @@ public class EnemyL1 : EnemyBase
         base.DoUpdate(deltaTime);
         // The enemy homes toward the player at 35 units per second until it comes within 20 units
         // of the top edge or reaches the player.
-        if (pGOInfo.mTrans.position.z > LogicGame.instance.pTopPos.z - 20 && mIsGoDown == false)
+        if (pGOInfo.mTrans.position.z > LogicGame.instance.pTopPos.z - 20 && !mIsGoDown)
         {
             // Forward points from the player toward this enemy, so subtracting it moves the enemy
             // toward the player.
@@ -196,7 +195,7 @@ public class EnemyL1 : EnemyBase
                 pGOInfo.mTrans.GetChild(0).Rotate(0, -25, 0);
             }
 
-            if (LogicGame.instance.pCharacter.pIsDead == false)
+            if (!LogicGame.instance.pCharacter.pIsDead)
             {
                 pGOInfo.mTrans.forward = (pGOInfo.mTrans.position - LogicGame.instance.pCharacter.pGOInfo.mTrans.position).normalized;
                 // The distance check ignores height, so only x and z decide when the dive ends.
@@ -219,7 +218,7 @@ public class EnemyL1 : EnemyBase
         else
         {
             // The fall tilt is set only once, when the enemy first enters the falling phase.
-            if (mIsGoDown == false)
+            if (!mIsGoDown)
             {
                 mIsGoDown = true;
                 if (pBehavior == 0)

@@ -89,7 +89,7 @@ public class EnemyL10 : EnemyBase
                 rat = 3;
             }
 
-            if (LogicEndless.instance.pIfOverTime == true)
+            if (LogicEndless.instance.pIfOverTime)
             {
                 // Endless score uses a base of 257. For example, map 1 at wave 0 gives 257, and 51
                 // once overtime applies.
@@ -111,8 +111,8 @@ public class EnemyL10 : EnemyBase
 
 
 
-        bool ifDrop = UnityEngine.Random.Range(0f, 1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-        if (ifDrop == true)
+        bool ifDrop = UnityEngine.Random.Range(0f, 1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
+        if (ifDrop)
         {
             int dropIdx = UnityEngine.Random.Range(1, 101);
             if (dropIdx <= 80)
@@ -131,7 +131,7 @@ public class EnemyL10 : EnemyBase
                 a.pGOInfo.mTrans.forward = UnityEngine.Vector3.back;
                 LogicGame.instance.mWutiList.Add(a);
             }
-            else if (dropIdx > 87 && dropIdx <= 90 && LogicSwitch.instance.pShowLuckyChest == true)
+            else if (dropIdx > 87 && dropIdx <= 90 && LogicSwitch.instance.pShowLuckyChest)
             {
             }
             else if (dropIdx > 90 && dropIdx <= 100)
@@ -144,7 +144,7 @@ public class EnemyL10 : EnemyBase
             }
         }
 
-        if (LogicSwitch.instance.pShowLuckyChest == true)
+        if (LogicSwitch.instance.pShowLuckyChest)
         {
             float dropChance = 0;
             if (LogicGame.instance.mCurMissionWaveChestCnt >= 1)
@@ -156,8 +156,8 @@ public class EnemyL10 : EnemyBase
                 dropChance = 10f / 100;
             }
 
-            bool ifDropChest = UnityEngine.Random.Range(0f, 1f) <= dropChance * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-            if (ifDropChest == true)
+            bool ifDropChest = UnityEngine.Random.Range(0f, 1f) <= dropChance * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
+            if (ifDropChest)
             {
                 WutiChest a = new WutiChest();
                 a.DoInit(91);
@@ -175,8 +175,7 @@ public class EnemyL10 : EnemyBase
 
     public override EnemyBase CopySelf()
     {
-        EnemyL10 l10 = new EnemyL10(this.pLv, this.pHP, this.pBltTiMul);
-        return l10;
+        return new EnemyL10(this.pLv, this.pHP, this.pBltTiMul);
     }
 
     public override void DoUpdate(float deltaTime)
@@ -222,7 +221,7 @@ public class EnemyL10 : EnemyBase
 
             // This is a second decrement, so during state 1 the timer runs at twice real time.
             pBltGenTi -= deltaTime;
-            if (LogicGame.instance.pCharacter.pIsDead == false)
+            if (!LogicGame.instance.pCharacter.pIsDead)
             {
                 // Forward points away from the player here, so the bullet uses the negated forward
                 // to aim at the player.

@@ -64,7 +64,7 @@ public class EnemyL2 : EnemyBase
                 rat = 3;
             }
 
-            if (LogicEndless.instance.pIfOverTime == true)
+            if (LogicEndless.instance.pIfOverTime)
             {
                 // For example, map 3 at wave 10 gives 3 * 128 * 2 = 768, and 153 once overtime
                 // applies, since the cast to uint truncates.
@@ -91,8 +91,8 @@ public class EnemyL2 : EnemyBase
 
         // The drop rules match the other enemies: 70% base, then 80/7/3/10 across coin, fragment,
         // nothing and crystal.
-        bool ifDrop = UnityEngine.Random.Range(0f, 1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-        if (ifDrop == true)
+        bool ifDrop = UnityEngine.Random.Range(0f, 1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
+        if (ifDrop)
         {
             int dropIdx = UnityEngine.Random.Range(1, 101);
             if (dropIdx <= 80)
@@ -111,7 +111,7 @@ public class EnemyL2 : EnemyBase
                 a.pGOInfo.mTrans.forward = UnityEngine.Vector3.back;
                 LogicGame.instance.mWutiList.Add(a);
             }
-            else if (dropIdx > 87 && dropIdx <= 90 && LogicSwitch.instance.pShowLuckyChest == true)
+            else if (dropIdx > 87 && dropIdx <= 90 && LogicSwitch.instance.pShowLuckyChest)
             {
             }
             else if (dropIdx > 90 && dropIdx <= 100)
@@ -124,7 +124,7 @@ public class EnemyL2 : EnemyBase
             }
         }
 
-        if (LogicSwitch.instance.pShowLuckyChest == true)
+        if (LogicSwitch.instance.pShowLuckyChest)
         {
             float dropChance = 0;
             if (LogicGame.instance.mCurMissionWaveChestCnt >= 1)
@@ -136,8 +136,8 @@ public class EnemyL2 : EnemyBase
                 dropChance = 10f / 100;
             }
 
-            bool ifDropChest = UnityEngine.Random.Range(0f, 1f) <= dropChance * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-            if (ifDropChest == true)
+            bool ifDropChest = UnityEngine.Random.Range(0f, 1f) <= dropChance * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
+            if (ifDropChest)
             {
                 WutiChest a = new WutiChest();
                 a.DoInit(91);
@@ -153,8 +153,7 @@ public class EnemyL2 : EnemyBase
 
     public override EnemyBase CopySelf()
     {
-        EnemyL2 l2 = new EnemyL2(pLv, pHP, this.pMoveSpeedMul);
-        return l2;
+        return new EnemyL2(pLv, pHP, this.pMoveSpeedMul);
     }
 
     public override void DoUpdate(float deltaTime)

@@ -146,7 +146,7 @@ public class EnemyL3 : EnemyBase
 
         // The base chance is 70%, raised by pTechnoDropMul in percent; with 20 it becomes 0.84. A
         // value of 100 or more makes a drop certain.
-        bool ifGen = Random.Range(0.0f, 1.0f) <= (0.7f * (1.0 + 0.01 * LogicGame.instance.pTechnoDropMul)) ? true : false;
+        bool ifGen = Random.Range(0.0f, 1.0f) <= (0.7f * (1.0 + 0.01 * LogicGame.instance.pTechnoDropMul));
         if (ifGen)//掉钱
         {
             // The int range 1..100 splits as 1–80 coin, 81–87 fragment, 91–100 crystal.
@@ -193,7 +193,7 @@ public class EnemyL3 : EnemyBase
             {
                 chestRate = 0.1f;
             }
-            bool ifGenChest = Random.Range(0.0f, 1.0f) <= (chestRate * (1.0 + 0.01 * LogicGame.instance.pTechnoDropMul)) ? true : false;
+            bool ifGenChest = Random.Range(0.0f, 1.0f) <= (chestRate * (1.0 + 0.01 * LogicGame.instance.pTechnoDropMul));
             if (ifGenChest)
             {
                 WutiChest tWutiChest = new WutiChest();
@@ -246,8 +246,7 @@ public class EnemyL3 : EnemyBase
                 // head at the player. While the player is dead, the last aim is kept.
                 if (!LogicGame.instance.pCharacter.pIsDead)
                 {
-                    var vecTo = (pGOInfo.mTrans.position - LogicGame.instance.pCharacter.pGOInfo.mTrans.position).normalized;
-                    pGOInfo.mTrans.forward = vecTo;
+                    pGOInfo.mTrans.forward = (pGOInfo.mTrans.position - LogicGame.instance.pCharacter.pGOInfo.mTrans.position).normalized;
                 }
                 // pBltGenTi starts from whatever the base sets, so the first volley timing depends
                 // on it. Later volleys come every 1.8 * pBltTiMul s.
@@ -295,8 +294,7 @@ public class EnemyL3 : EnemyBase
             {
                 if (!LogicGame.instance.pCharacter.pIsDead)
                 {
-                    var vecTo = (pGOInfo.mTrans.position - LogicGame.instance.pCharacter.pGOInfo.mTrans.position).normalized;
-                    pGOInfo.mTrans.forward = vecTo;
+                    pGOInfo.mTrans.forward = (pGOInfo.mTrans.position - LogicGame.instance.pCharacter.pGOInfo.mTrans.position).normalized;
                 }
                 pBltGenTi -= deltaTime;
                 if (pBltGenTi < 0)

@@ -111,7 +111,7 @@ public class EnemyL4 : EnemyBase
         sp.pAutoDestroy = true;
         AudioSystem.instance.pSound.PlaySound(sp);
 
-        bool ifGen = Random.Range(0.0f, 1.0f) <= (0.7f * (1.0 + 0.01 * LogicGame.instance.pTechnoDropMul)) ? true : false;
+        bool ifGen = Random.Range(0.0f, 1.0f) <= (0.7f * (1.0 + 0.01 * LogicGame.instance.pTechnoDropMul));
         if (ifGen)//掉钱
         {
             int dropIdx = Random.Range(1, 101);
@@ -155,7 +155,7 @@ public class EnemyL4 : EnemyBase
             {
                 chestRate = 0.1f;
             }
-            bool ifGenChest = Random.Range(0.0f, 1.0f) <= (chestRate * (1.0 + 0.01 * LogicGame.instance.pTechnoDropMul)) ? true : false;
+            bool ifGenChest = Random.Range(0.0f, 1.0f) <= (chestRate * (1.0 + 0.01 * LogicGame.instance.pTechnoDropMul));
             if (ifGenChest)
             {
                 WutiChest tWutiChest = new WutiChest();

@@ -101,7 +101,7 @@ public class EnemyL5 : EnemyBase
         sp.pAutoDestroy = true;
         AudioSystem.instance.pSound.PlaySound(sp);
 
-        bool ifGen = Random.Range(0.0f, 1.0f) <= (0.7f * (1.0 + 0.01 * LogicGame.instance.pTechnoDropMul)) ? true : false;
+        bool ifGen = Random.Range(0.0f, 1.0f) <= (0.7f * (1.0 + 0.01 * LogicGame.instance.pTechnoDropMul));
         if (ifGen)//掉钱
         {
             int dropIdx = Random.Range(1, 101);
@@ -145,7 +145,7 @@ public class EnemyL5 : EnemyBase
             {
                 chestRate = 0.1f;
             }
-            bool ifGenChest = Random.Range(0.0f, 1.0f) <= (chestRate * (1.0 + 0.01 * LogicGame.instance.pTechnoDropMul)) ? true : false;
+            bool ifGenChest = Random.Range(0.0f, 1.0f) <= (chestRate * (1.0 + 0.01 * LogicGame.instance.pTechnoDropMul));
             if (ifGenChest)
             {
                 WutiChest tWutiChest = new WutiChest();

@@ -92,7 +92,7 @@ public class EnemyL7 : EnemyBase {
 		
 		// The 0.7 chance is raised by pTechnoDropMul percent: 20 gives 0.84, and from 43 up every
 		// kill drops.
-		bool ifDrop = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul )? true : false;
+		bool ifDrop = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul );
 		if (ifDrop)
 		{
 			int randomV = UnityEngine.Random.Range(1, 101);
@@ -136,7 +136,7 @@ public class EnemyL7 : EnemyBase {
 				randomRatio = 0.003f;
 			else
 				randomRatio = 0.1f;
-			bool ifDropChest = UnityEngine.Random.Range(0.0f, 1.0f) <= randomRatio *  (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+			bool ifDropChest = UnityEngine.Random.Range(0.0f, 1.0f) <= randomRatio *  (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
 			if (ifDropChest)
 			{
 				WutiChest wt = new WutiChest();

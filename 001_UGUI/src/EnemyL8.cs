@@ -91,7 +91,7 @@ public class EnemyL8 : EnemyBase {
 		AudioSystem.instance.pSound.PlaySound(soundParam);
 		
 		// The 0.7 chance is raised by pTechnoDropMul percent; from 43 up every kill drops.
-		bool ifDrop = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+		bool ifDrop = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
 		if (ifDrop)
 		{
 			// Range excludes the int max: 1–80 is a coin, 81–87 a fragment, 91–100 a crystal.
@@ -134,7 +134,7 @@ public class EnemyL8 : EnemyBase {
 				randomRatio = 0.003f;
 			else
 				randomRatio = 0.1f;
-			bool ifDropChest = UnityEngine.Random.Range(0.0f, 1.0f) <= randomRatio * (1 + 0.01 * LogicGame.instance.pTechnoDropMul)? true : false;
+			bool ifDropChest = UnityEngine.Random.Range(0.0f, 1.0f) <= randomRatio * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
 			if (ifDropChest)
 			{
 				WutiChest wt = new WutiChest();

@@ -107,7 +107,7 @@ public class EnemyL9 : EnemyBase {
 		
 		// The 0.7 chance is raised by pTechnoDropMul percent, e.g. 20 gives 0.84; from 43 up every
 		// kill drops.
-		bool ifDrop = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+		bool ifDrop = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
 		if (ifDrop)
 		{
 			// 1–80 is a coin, 81–87 a fragment, 91–100 a crystal.
@@ -151,7 +151,7 @@ public class EnemyL9 : EnemyBase {
 			else
 				randomRatio = 0.1f;
 			
-			bool ifDropChest = UnityEngine.Random.Range(0.0f, 1.0f) <= randomRatio * (1 + 0.01 * LogicGame.instance.pTechnoDropMul)? true : false;
+			bool ifDropChest = UnityEngine.Random.Range(0.0f, 1.0f) <= randomRatio * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
 				
 			if (ifDropChest)
 			{

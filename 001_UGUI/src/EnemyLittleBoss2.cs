@@ -119,7 +119,7 @@ public class EnemyLittleBoss2 : EnemyBase
         AudioSystem.instance.pSound.PlaySound(sp);
 
         //碎片、crystal掉落
-        bool ifDrop = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1.0+0.01*LogicGame.instance.pTechnoDropMul) ? true : false;
+        bool ifDrop = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1.0+0.01*LogicGame.instance.pTechnoDropMul);
         if (ifDrop)
         {
             //new default 80 fragment 7 chest 3 crystal 10
@@ -178,7 +178,7 @@ public class EnemyLittleBoss2 : EnemyBase
                 dropChestFactor = 0.1f;
             }
 
-            bool ifDropChest = UnityEngine.Random.Range(0.0f, 1.0f) <= dropChestFactor * (1.0 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+            bool ifDropChest = UnityEngine.Random.Range(0.0f, 1.0f) <= dropChestFactor * (1.0 + 0.01 * LogicGame.instance.pTechnoDropMul);
             if (ifDropChest)
             {
                 WutiChest wuti = new WutiChest();
