@@ -149,11 +149,11 @@ public class EnemyM11 : EnemyBase
             bool ifChestDroped = UnityEngine.Random.Range(0.0f, 1.0f) <= weight * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
             if (ifChestDroped)
             {
-                WutiChest gold = new WutiChest();
-                gold.DoInit(91);
-                gold.pGOInfo.mTrans.position = pGOInfo.mTrans.position;
-                gold.pGOInfo.mTrans.forward = Vector3.back;
-                LogicGame.instance.mWutiList.Add(gold);
+                WutiChest chest = new WutiChest();
+                chest.DoInit(91);
+                chest.pGOInfo.mTrans.position = pGOInfo.mTrans.position;
+                chest.pGOInfo.mTrans.forward = Vector3.back;
+                LogicGame.instance.mWutiList.Add(chest);
 
                 LogicGame.instance.mCurMissionWaveChestCnt += 1;
             }

@@ -117,11 +117,11 @@ public class EnemyM14 : EnemyBase
             }
             else if (randInt > 80 && randInt <= 87)
             {
-                WutiFragment ding = new WutiFragment();
-                ding.DoInit(93);
-                ding.pGOInfo.mTrans.position = pGOInfo.mTrans.position;
-                ding.pGOInfo.mTrans.forward = Vector3.back;
-                LogicGame.instance.mWutiList.Add(ding);
+                WutiFragment fragment = new WutiFragment();
+                fragment.DoInit(93);
+                fragment.pGOInfo.mTrans.position = pGOInfo.mTrans.position;
+                fragment.pGOInfo.mTrans.forward = Vector3.back;
+                LogicGame.instance.mWutiList.Add(fragment);
             }
             else if (randInt > 90 && randInt <= 100)
             {
@@ -149,11 +149,11 @@ public class EnemyM14 : EnemyBase
             bool iscreatChest = Random.Range(0f, 1f) <= chestRate * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
             if (iscreatChest == true)
             {
-                WutiChest wc = new WutiChest();
-                wc.DoInit(91);
-                wc.pGOInfo.mTrans.position = pGOInfo.mTrans.position;
-                wc.pGOInfo.mTrans.forward = Vector3.back;
-                LogicGame.instance.mWutiList.Add(wc);
+                WutiChest chest = new WutiChest();
+                chest.DoInit(91);
+                chest.pGOInfo.mTrans.position = pGOInfo.mTrans.position;
+                chest.pGOInfo.mTrans.forward = Vector3.back;
+                LogicGame.instance.mWutiList.Add(chest);
                 LogicGame.instance.mCurMissionWaveChestCnt++;
             }
         }

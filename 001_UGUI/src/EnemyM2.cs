@@ -111,8 +111,8 @@ public class EnemyM2 : EnemyBase
         CameraMgr.instance.ShakeCamera(0.28f, 0.2f);
 
         //科技点
-        bool lIf = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-        if (lIf)
+        bool lIfDrop = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+        if (lIfDrop)
         {
             int lRan = UnityEngine.Random.Range(1, 100 + 1);
             if (lRan <= 80)

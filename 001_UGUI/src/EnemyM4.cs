@@ -201,20 +201,20 @@ public class EnemyM4 : EnemyBase
 
         if (LogicSwitch.instance.pShowLuckyChest)
         {
-            float tStart = 0;
+            float dropChance = 0;
             // The first chest in a wave has a 10% chance and each later one 0.3%, both raised by
             // pTechnoDropMul percent.
             if (LogicGame.instance.mCurMissionWaveChestCnt >= 1)
             {
-                tStart = 0.003f;
+                dropChance = 0.003f;
             }
             else
             {
-                tStart = 0.1f;
+                dropChance = 0.1f;
             }
 
             bool getChest = Random.Range(0f, 1f) <=
-                            tStart * (1 + 0.01 * LogicGame.instance.pTechnoDropMul)
+                            dropChance * (1 + 0.01 * LogicGame.instance.pTechnoDropMul)
                 ? true
                 : false;
             if (getChest)

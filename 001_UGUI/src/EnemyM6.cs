@@ -78,7 +78,7 @@ public class EnemyM6:EnemyBase
         pGOInfo.mTrans.localScale = Vector3.one * pModelScale; 
     }
     /// <summary>
-    /// Grants score or energy, plays the death effects, may drop items, then destroys the enemy.
+    /// Grants score, plays the death effects, may drop items, then destroys the enemy.
     /// The drop rolls must run before DoDestroy because they read this enemy's position.
     /// </summary>
     public override void OnDead()
@@ -87,23 +87,23 @@ public class EnemyM6:EnemyBase
         LogicGame.instance.AddScore((uint)1);
         if (LogicGame.instance.pBattleMode == EBattleMode.EndlessMode)
         {
-            uint addEnergyVal = 0;
+            uint addScore = 0;
             float environmentRatio = 1f;
             if (LogicEndless.instance.pSelectedMapId == 1) environmentRatio = 1f;
             else if (LogicEndless.instance.pSelectedMapId == 2) environmentRatio = 2f;
             else if (LogicEndless.instance.pSelectedMapId == 3) environmentRatio = 3f;
             if (LogicEndless.instance.pIfOverTime)
             {
-                // Energy = map ratio × 257 × (1 + wave × 0.1), cut to a fifth after overtime.
+                // Score = map ratio × 257 × (1 + wave × 0.1), cut to a fifth after overtime.
                 // Example: map 2, wave 5, gives 2 × 257 × 1.5 = 771, or 154 after overtime. Any
                 // other map id keeps ratio 1.
-                addEnergyVal = (uint)(0.2f * (environmentRatio * 257f * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1)));
+                addScore = (uint)(0.2f * (environmentRatio * 257f * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1)));
             }
             else
             {
-                addEnergyVal = (uint)(environmentRatio * 257 * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1));
+                addScore = (uint)(environmentRatio * 257 * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1));
             }
-            LogicEndless.instance.AddScore(addEnergyVal);
+            LogicEndless.instance.AddScore(addScore);
         }
         //爆炸光效
         GOInfo explosionGOInfo = LogicGOCache.instance.GetGOInfoIns(50,3f);
@@ -131,11 +131,11 @@ public class EnemyM6:EnemyBase
             }
              else if(80 < randWutiVal && randWutiVal <= 87)
             {
-                WutiFragment wutiCrystal = new WutiFragment();
-                wutiCrystal.DoInit(93);
-                wutiCrystal.pGOInfo.mTrans.position = this.pGOInfo.mTrans.position;
-                wutiCrystal.pGOInfo.mTrans.forward = new Vector3(0,0,-1);
-                LogicGame.instance.mWutiList.Add(wutiCrystal);
+                WutiFragment wutiFragment = new WutiFragment();
+                wutiFragment.DoInit(93);
+                wutiFragment.pGOInfo.mTrans.position = this.pGOInfo.mTrans.position;
+                wutiFragment.pGOInfo.mTrans.forward = new Vector3(0,0,-1);
+                LogicGame.instance.mWutiList.Add(wutiFragment);
             }
             else if(90 < randWutiVal && randWutiVal <= 100)
             {
@@ -162,11 +162,11 @@ public class EnemyM6:EnemyBase
             bool ifDropWutiChest = Random.Range(0f, 1f) <= ratio * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
             if (ifDropWutiChest)
             {
-                WutiChest wutiCrystal = new WutiChest();
-                wutiCrystal.DoInit(91);
-                wutiCrystal.pGOInfo.mTrans.position = this.pGOInfo.mTrans.position;
-                wutiCrystal.pGOInfo.mTrans.forward = new Vector3(0, 0, -1);
-                LogicGame.instance.mWutiList.Add(wutiCrystal);
+                WutiChest wutiChest = new WutiChest();
+                wutiChest.DoInit(91);
+                wutiChest.pGOInfo.mTrans.position = this.pGOInfo.mTrans.position;
+                wutiChest.pGOInfo.mTrans.forward = new Vector3(0, 0, -1);
+                LogicGame.instance.mWutiList.Add(wutiChest);
                 LogicGame.instance.mCurMissionWaveChestCnt += 1;
             }
 

@@ -55,20 +55,20 @@ public class EnemyM8:EnemyBase
         LogicGame.instance.AddScore((uint)1);
         if (LogicGame.instance.pBattleMode == EBattleMode.EndlessMode)
         {
-            uint addEnergyVal = 0;
+            uint addScore = 0;
             float environmentRatio = 1f;
             if (LogicEndless.instance.pSelectedMapId == 1) environmentRatio = 1f;
             else if (LogicEndless.instance.pSelectedMapId == 2) environmentRatio = 2f;
             else if (LogicEndless.instance.pSelectedMapId == 3) environmentRatio = 3f;
             if (LogicEndless.instance.pIfOverTime)
             {
-                addEnergyVal = (uint)(0.2f * (environmentRatio * 521f * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1)));
+                addScore = (uint)(0.2f * (environmentRatio * 521f * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1)));
             }
             else
             {
-                addEnergyVal = (uint)(environmentRatio * 521 * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1));
+                addScore = (uint)(environmentRatio * 521 * (LogicEndless.instance.pCurMonsterWave * 0.1f + 1));
             }
-            LogicEndless.instance.AddScore(addEnergyVal);
+            LogicEndless.instance.AddScore(addScore);
         }
         GOInfo explosionGOInfo = LogicGOCache.instance.GetGOInfoIns(50,3f);
         explosionGOInfo.mTrans.position = pGOInfo.mTrans.position;
@@ -95,11 +95,11 @@ public class EnemyM8:EnemyBase
             }
             else if(80 < randWutiVal && randWutiVal <= 87)
             {
-                WutiFragment wutiCrystal = new WutiFragment();
-                wutiCrystal.DoInit(93);
-                wutiCrystal.pGOInfo.mTrans.position = this.pGOInfo.mTrans.position;
-                wutiCrystal.pGOInfo.mTrans.forward = new Vector3(0,0,-1);
-                LogicGame.instance.mWutiList.Add(wutiCrystal);
+                WutiFragment wutiFragment = new WutiFragment();
+                wutiFragment.DoInit(93);
+                wutiFragment.pGOInfo.mTrans.position = this.pGOInfo.mTrans.position;
+                wutiFragment.pGOInfo.mTrans.forward = new Vector3(0,0,-1);
+                LogicGame.instance.mWutiList.Add(wutiFragment);
             }
             else if(90 < randWutiVal && randWutiVal <= 100)
             {
@@ -124,11 +124,11 @@ public class EnemyM8:EnemyBase
             bool ifDropWutiChest = Random.Range(0f, 1f) <= ratio * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
             if (ifDropWutiChest)
             {
-                WutiChest wutiCrystal = new WutiChest();
-                wutiCrystal.DoInit(91);
-                wutiCrystal.pGOInfo.mTrans.position = this.pGOInfo.mTrans.position;
-                wutiCrystal.pGOInfo.mTrans.forward = new Vector3(0, 0, -1);
-                LogicGame.instance.mWutiList.Add(wutiCrystal);
+                WutiChest wutiChest = new WutiChest();
+                wutiChest.DoInit(91);
+                wutiChest.pGOInfo.mTrans.position = this.pGOInfo.mTrans.position;
+                wutiChest.pGOInfo.mTrans.forward = new Vector3(0, 0, -1);
+                LogicGame.instance.mWutiList.Add(wutiChest);
 				LogicGame.instance.mCurMissionWaveChestCnt++;
             }
         }
