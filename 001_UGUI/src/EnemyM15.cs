@@ -209,12 +209,12 @@ public class EnemyM15 : EnemyBase
                 // of plus or minus 30 degrees varies the gaps between rings.
                 for (int i = 0; i < 15; i++)
                 {
-                    WutiM2Blt wbb = new WutiM2Blt();
-                    wbb.DoInit(mBltGOId);
-                    wbb.pGOInfo.mTrans.position = pGOInfo.mTrans.position;
-                    wbb.pGOInfo.mTrans.forward = Vector3.back;
-                    wbb.pGOInfo.mTrans.Rotate(0f, firstAngle + i * 24f, 0f);
-                    LogicGame.instance.mWutiList.Add(wbb);
+                    WutiM2Blt blt = new WutiM2Blt();
+                    blt.DoInit(mBltGOId);
+                    blt.pGOInfo.mTrans.position = pGOInfo.mTrans.position;
+                    blt.pGOInfo.mTrans.forward = Vector3.back;
+                    blt.pGOInfo.mTrans.Rotate(0f, firstAngle + i * 24f, 0f);
+                    LogicGame.instance.mWutiList.Add(blt);
                 }
 
                 // The next ring comes after 1.6 s times pBltTiMul, with plus or minus 10% jitter.

@@ -283,7 +283,7 @@ public class EnemyM5 : EnemyBase
             if (pBltGenTi < 0)
             {
                 // 海星子弹
-                float mulRand = Random.Range(-30f, 30f);
+                float startAngle = Random.Range(-30f, 30f);
                 // 15 bullets * 24° = 360°, an even full ring. Changing the count requires changing
                 // the step to 360 / count.
                 for (int i = 0; i < 15; i++)
@@ -292,7 +292,7 @@ public class EnemyM5 : EnemyBase
                     wuti.DoInit(mBltGOId);
                     wuti.pGOInfo.mTrans.position = pGOInfo.mTrans.position;
                     wuti.pGOInfo.mTrans.forward = Vector3.back;
-                    wuti.pGOInfo.mTrans.Rotate(0, (mulRand + i * 24f), 0);
+                    wuti.pGOInfo.mTrans.Rotate(0, (startAngle + i * 24f), 0);
 
                     LogicGame.instance.mWutiList.Add(wuti);
                 }
