@@ -84,9 +84,9 @@ public class EnemyM1 : EnemyBase
             // Example: map 2, wave 10 gives 2 * 521 * 2 = 2084; after overtime only a fifth, 416
             // after truncation to uint.
             if (LogicEndless.instance.pIfOverTime)
-                score = (uint)((float)mapMul * 521 * ((float)LogicEndless.instance.pCurMonsterWave * 0.1f + 1) * 0.2f);
+                score = (uint)(mapMul * 521 * ((float)LogicEndless.instance.pCurMonsterWave * 0.1f + 1) * 0.2f);
             else
-                score = (uint)((float)mapMul * 521 * ((float)LogicEndless.instance.pCurMonsterWave * 0.1f + 1));
+                score = (uint)(mapMul * 521 * ((float)LogicEndless.instance.pCurMonsterWave * 0.1f + 1));
 
             LogicEndless.instance.AddScore(score);
         }
@@ -104,7 +104,7 @@ public class EnemyM1 : EnemyBase
 
         // Base drop chance is 0.7, raised 1% per point of pTechnoDropMul; at 43 points the
         // threshold passes 1.0 and a drop is certain.
-        bool ifDroped = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+        bool ifDroped = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
         if (ifDroped)
         {
             // Range(1, 101) gives 1 to 100: 1-80 coin (80%), 81-87 fragment (7%), 91-100 crystal
@@ -149,7 +149,7 @@ public class EnemyM1 : EnemyBase
             {
                 weight = 0.10f;
             }
-            bool ifChestDroped = UnityEngine.Random.Range(0.0f, 1.0f) <= weight * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+            bool ifChestDroped = UnityEngine.Random.Range(0.0f, 1.0f) <= weight * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
             if (ifChestDroped)
             {
                 WutiChest chest = new WutiChest();
@@ -170,8 +170,7 @@ public class EnemyM1 : EnemyBase
     {
         // Built from the current pHP, which DoInit has already multiplied by pEnemyHPRatio; a copy
         // initialised again gets that ratio applied a second time.
-        EnemyBase replica = new EnemyM1(pLv, pBeginPosX, pBeginPosY, pTurnToward, pHP, pModelScale, pMoveSpeedMul, pBltTiMul, pIfBoss);
-        return replica;
+        return new EnemyM1(pLv, pBeginPosX, pBeginPosY, pTurnToward, pHP, pModelScale, pMoveSpeedMul, pBltTiMul, pIfBoss);
     }
 
     public override void DoUpdate(float deltaTime)

@@ -89,9 +89,9 @@ public class EnemyM11 : EnemyBase
                 mapMul = 3.0f;
 
             if (LogicEndless.instance.pIfOverTime)
-                score = (uint)((float)mapMul * 257 * ((float)LogicEndless.instance.pCurMonsterWave * 0.1f + 1) * 0.2f);
+                score = (uint)(mapMul * 257 * ((float)LogicEndless.instance.pCurMonsterWave * 0.1f + 1) * 0.2f);
             else
-                score = (uint)((float)mapMul * 257 * ((float)LogicEndless.instance.pCurMonsterWave * 0.1f + 1));
+                score = (uint)(mapMul * 257 * ((float)LogicEndless.instance.pCurMonsterWave * 0.1f + 1));
 
             LogicEndless.instance.AddScore(score);
         }
@@ -105,7 +105,7 @@ public class EnemyM11 : EnemyBase
         paramDie.pAutoDestroy = true;
         AudioSystem.instance.pSound.PlaySound(paramDie);
 
-        bool ifDroped = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+        bool ifDroped = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
         if (ifDroped)
         {
             int rnd = UnityEngine.Random.Range(1, 101);
@@ -146,7 +146,7 @@ public class EnemyM11 : EnemyBase
             {
                 weight = 0.10f;
             }
-            bool ifChestDroped = UnityEngine.Random.Range(0.0f, 1.0f) <= weight * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+            bool ifChestDroped = UnityEngine.Random.Range(0.0f, 1.0f) <= weight * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
             if (ifChestDroped)
             {
                 WutiChest chest = new WutiChest();
@@ -166,8 +166,7 @@ public class EnemyM11 : EnemyBase
 
     public override EnemyBase CopySelf()
     {
-        EnemyBase replica = new EnemyM11(pLv, pBeginPosX, pBeginPosY, pTurnToward, pHP, pModelScale, pMoveSpeedMul, pBltTiMul, pIfBoss);
-        return replica;
+        return new EnemyM11(pLv, pBeginPosX, pBeginPosY, pTurnToward, pHP, pModelScale, pMoveSpeedMul, pBltTiMul, pIfBoss);
     }
 
     public override void DoUpdate(float deltaTime)

@@ -121,8 +121,8 @@ public class EnemyM13 : EnemyBase
 
         // Drop chance is 70% scaled by pTechnoDropMul percent. With a multiplier of 20 it is 0.84,
         // and at 43 or more it reaches 1.0, so there is always a drop.
-        bool iscreat = Random.Range(0f, 1f) <= 0.7f * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-        if (iscreat == true)
+        bool iscreat = Random.Range(0f, 1f) <= 0.7f * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul);
+        if (iscreat)
         {
             // Rolls 1 to 100. Coin covers 1-80 (80%), fragment 81-87 (7%) and crystal 91-100
             // (10%). A roll of 88-90 drops nothing.
@@ -166,8 +166,8 @@ public class EnemyM13 : EnemyBase
             {
                 chestRate = 0.1f;
             }
-            bool iscreatChest = Random.Range(0f, 1f) <= chestRate * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-            if (iscreatChest == true)
+            bool iscreatChest = Random.Range(0f, 1f) <= chestRate * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul);
+            if (iscreatChest)
             {
                 WutiChest chest = new WutiChest();
                 chest.DoInit(91);
@@ -192,7 +192,7 @@ public class EnemyM13 : EnemyBase
     public override bool IfCanHurt()
     {
         // Cannot be hurt until the born animation has finished, that is in states 0 and 1.
-        return pSkillState == 0 || pSkillState == 1 ? false : true;
+        return !(pSkillState == 0 || pSkillState == 1);
     }
 
     public override void DoUpdate(float deltaTime)
@@ -250,7 +250,7 @@ public class EnemyM13 : EnemyBase
 
         // The enemy is removed without dying after 9 s of life or once it passes 10 units below
         // the bottom edge. Neither path calls OnDead, so it gives no score or drops.
-        bool isOvertime = pLiveTime >= 9f ? true : false;
+        bool isOvertime = pLiveTime >= 9f;
         if (pGOInfo.mTrans.position.z < LogicGame.instance.pBottomPos.z - 10 || isOvertime)
         {
             pIsDead = true;

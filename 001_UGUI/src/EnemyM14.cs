@@ -101,8 +101,8 @@ public class EnemyM14 : EnemyBase
         sp.pAutoDestroy = true;
         AudioSystem.instance.pSound.PlaySound(sp);
 
-        bool iscreat = Random.Range(0f, 1f) <= 0.7f * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-        if (iscreat == true)
+        bool iscreat = Random.Range(0f, 1f) <= 0.7f * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul);
+        if (iscreat)
         {
             // Same drop split as the other enemies: 80% coin, 7% fragment, 10% crystal, and
             // nothing on 88-90.
@@ -146,8 +146,8 @@ public class EnemyM14 : EnemyBase
             {
                 chestRate = 0.1f;
             }
-            bool iscreatChest = Random.Range(0f, 1f) <= chestRate * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-            if (iscreatChest == true)
+            bool iscreatChest = Random.Range(0f, 1f) <= chestRate * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul);
+            if (iscreatChest)
             {
                 WutiChest chest = new WutiChest();
                 chest.DoInit(91);

@@ -105,8 +105,8 @@ public class EnemyM15 : EnemyBase
         AudioSystem.instance.pSound.PlaySound(sp);
         CameraMgr.instance.ShakeCamera(0.28f, 0.2f);
 
-        bool iscreat = Random.Range(0f, 1f) <= 0.7f * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-        if (iscreat == true)
+        bool iscreat = Random.Range(0f, 1f) <= 0.7f * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul);
+        if (iscreat)
         {
             int randInt = Random.Range(1, 101);
             if (randInt <= 80)
@@ -146,8 +146,8 @@ public class EnemyM15 : EnemyBase
             {
                 chestRate = 0.1f;
             }
-            bool iscreatChest = Random.Range(0f, 1f) <= chestRate * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
-            if (iscreatChest == true)
+            bool iscreatChest = Random.Range(0f, 1f) <= chestRate * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul);
+            if (iscreatChest)
             {
                 WutiChest chest = new WutiChest();
                 chest.DoInit(91);
@@ -203,8 +203,7 @@ public class EnemyM15 : EnemyBase
 
             if (pBltGenTi < 0f)
             {
-                float firstAngle = 0;
-                firstAngle = Random.Range(-30f, 30f);
+                float firstAngle = Random.Range(-30f, 30f);
                 // 15 bullets spaced 24 degrees apart make a full 360 degree ring. The start offset
                 // of plus or minus 30 degrees varies the gaps between rings.
                 for (int i = 0; i < 15; i++)

@@ -128,7 +128,7 @@ public class EnemyM17 : EnemyBase
         CameraMgr.instance.ShakeCamera(0.28f, 0.2f);
 
         //科技点
-        bool lIfDrop = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+        bool lIfDrop = UnityEngine.Random.Range(0.0f, 1.0f) <= 0.7f * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul);
         if (lIfDrop)
         {
             int lRan = UnityEngine.Random.Range(1, 100 + 1);
@@ -174,7 +174,7 @@ public class EnemyM17 : EnemyBase
             {
                 lPercent = 0.1f;
             }
-            bool lIfGenChest = UnityEngine.Random.Range(0.0f, 1.0f) <= lPercent * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+            bool lIfGenChest = UnityEngine.Random.Range(0.0f, 1.0f) <= lPercent * (1.0f + 0.01 * LogicGame.instance.pTechnoDropMul);
             if (lIfGenChest)
             {
                 WutiChest lWuti = new WutiChest();
@@ -192,8 +192,7 @@ public class EnemyM17 : EnemyBase
 
     public override EnemyBase CopySelf()
     {
-        EnemyBase lEnemy = new EnemyM17(pLv, pBeginPosX, pBeginPosY, pTurnToward, pHP, pModelScale, pMoveSpeedMul, pBltTiMul, pIfBoss);
-        return lEnemy;
+        return new EnemyM17(pLv, pBeginPosX, pBeginPosY, pTurnToward, pHP, pModelScale, pMoveSpeedMul, pBltTiMul, pIfBoss);
     }
 
     public override void DoUpdate(float deltaTime)

@@ -160,9 +160,7 @@ public class EnemyM4 : EnemyBase
 
         // 概率掉落金币,碎片,水晶
         bool getDrop = Random.Range(0f, 1f) <=
-                       0.70f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul)
-            ? true
-            : false;
+                       0.70f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
 
         if (getDrop)
         {
@@ -214,9 +212,7 @@ public class EnemyM4 : EnemyBase
             }
 
             bool getChest = Random.Range(0f, 1f) <=
-                            dropChance * (1 + 0.01 * LogicGame.instance.pTechnoDropMul)
-                ? true
-                : false;
+                            dropChance * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
             if (getChest)
             {
                 WutiChest wuti = new WutiChest();

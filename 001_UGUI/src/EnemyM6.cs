@@ -115,7 +115,7 @@ public class EnemyM6:EnemyBase
         AudioSystem.instance.pSound.PlaySound(param);
         // Base drop chance is 70%, raised by 1% of itself per point of pTechnoDropMul. At 50
         // points it reaches 1.05, so a drop is certain.
-        bool ifDropWuti = Random.Range(0f,1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true:false;
+        bool ifDropWuti = Random.Range(0f,1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
         if(ifDropWuti)
         {
             // Rolls 1 to 100: 1 to 80 gives a coin and 81 to 87 a fragment. 88 to 90 match no
@@ -159,7 +159,7 @@ public class EnemyM6:EnemyBase
             {
                 ratio = 0.1f;
             }
-            bool ifDropWutiChest = Random.Range(0f, 1f) <= ratio * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+            bool ifDropWutiChest = Random.Range(0f, 1f) <= ratio * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
             if (ifDropWutiChest)
             {
                 WutiChest wutiChest = new WutiChest();

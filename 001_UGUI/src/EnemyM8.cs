@@ -81,7 +81,7 @@ public class EnemyM8:EnemyBase
 
         CameraMgr.instance.ShakeCamera(0.28f,0.2f);
 
-        bool ifDropWuti = Random.Range(0f,1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true:false;
+        bool ifDropWuti = Random.Range(0f,1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
         if(ifDropWuti)
         {
             int randWutiVal = Random.Range(1,101);
@@ -121,7 +121,7 @@ public class EnemyM8:EnemyBase
             {
                 ratio = 0.1f;
             }
-            bool ifDropWutiChest = Random.Range(0f, 1f) <= ratio * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+            bool ifDropWutiChest = Random.Range(0f, 1f) <= ratio * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
             if (ifDropWutiChest)
             {
                 WutiChest wutiChest = new WutiChest();

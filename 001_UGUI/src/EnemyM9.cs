@@ -176,7 +176,7 @@ public class EnemyM9 : EnemyBase
         AudioSystem.instance.pSound.PlaySound(sp);
 
         // 掉落货币
-        bool ifGenWuti = UnityEngine.Random.Range(0f, 1f) <= 0.7f *(1+ 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+        bool ifGenWuti = UnityEngine.Random.Range(0f, 1f) <= 0.7f *(1+ 0.01 * LogicGame.instance.pTechnoDropMul);
         
         // Base chance is 0.7, raised by pTechnoDropMul percent; at 43 or more the chance reaches
         // 1.
@@ -235,7 +235,7 @@ public class EnemyM9 : EnemyBase
                 ratioSilverBox = 0.1f;
             }
 
-            bool ifGenWutibox = Random.Range(0f, 1f) <= ratioSilverBox * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+            bool ifGenWutibox = Random.Range(0f, 1f) <= ratioSilverBox * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
 
             if (ifGenWutibox)
             {
@@ -356,7 +356,7 @@ public class EnemyM9 : EnemyBase
         }
 
         // 判断死亡
-        bool ifOutOfPath = ((pBeginPosX < 0 || pBeginPosX > 6) && pLiveTime >= 9f) ? true : false;
+        bool ifOutOfPath = (pBeginPosX < 0 || pBeginPosX > 6) && pLiveTime >= 9f;
 
         if (pGOInfo.mTrans.position.z < LogicGame.instance.pBottomPos.z - 10f || ifOutOfPath)
         {

@@ -125,7 +125,7 @@ public class EnemyPinenut : EnemyBase
         AudioSystem.instance.pSound.PlaySound(sp);
 
         // 掉落货币
-        bool ifGenWuti = UnityEngine.Random.Range(0f, 1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+        bool ifGenWuti = UnityEngine.Random.Range(0f, 1f) <= 0.7f * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
 
         if (ifGenWuti)
         {
@@ -181,7 +181,7 @@ public class EnemyPinenut : EnemyBase
                 ratioSilverBox = 0.1f;
             }
 
-            bool ifGenWutibox = Random.Range(0f, 1f) <= ratioSilverBox * (1 + 0.01 * LogicGame.instance.pTechnoDropMul) ? true : false;
+            bool ifGenWutibox = Random.Range(0f, 1f) <= ratioSilverBox * (1 + 0.01 * LogicGame.instance.pTechnoDropMul);
 
             if (ifGenWutibox)
             {
