@@ -152,7 +152,7 @@ public class EnemyYuanbao : EnemyBase
         }
 
         // 受伤闪烁时间
-        pHurtBlinkTime = 0.1f;
+        pHurtBlinkTime = HURT_BLINK_TIME;
 
         if (pHP <= 0)
         {
