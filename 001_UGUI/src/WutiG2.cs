@@ -46,9 +46,9 @@ public class WutiG2 : WutiBase
             if (Vector3.Distance (new Vector3 (pGOInfo.mTrans.position.x, 0f, pGOInfo.mTrans.position.z), 
                 new Vector3 (LogicGame.instance.pCharacter.pGOInfo.mTrans.position.x, 0f, LogicGame.instance.pCharacter.pGOInfo.mTrans.position.z)) < (LogicGame.instance.pCharacter.pCollisionSize + pCollisionSize))
             {
-                SoundParam param2 = new SoundParam (new SoundContent ("Character/UseNormalSkill", ESoundType.Game));
-				param2.pAutoDestroy = true;
-				AudioSystem.instance.pSound.PlaySound (param2);
+                SoundParam param = new SoundParam (new SoundContent ("Character/UseNormalSkill", ESoundType.Game));
+				param.pAutoDestroy = true;
+				AudioSystem.instance.pSound.PlaySound (param);
 
                 pIsDead = true;
 
